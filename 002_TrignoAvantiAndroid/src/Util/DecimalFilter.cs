@@ -1,0 +1,30 @@
+using Java.Lang;
+using System.Text.RegularExpressions;
+using Android.Text;
+
+namespace TrignoAvantiAndroid.Util
+{
+    class DecimalFilter : Java.Lang.Object, IInputFilter
+    {
+        string regex = "[0-9]+((\\.[0-9]{0,"+1+"})?)||(\\.)?";
+
+        public DecimalFilter(int digitsAfterZero)
+        {
+            // A digitsAfterZero of 3 builds the quantifier {0,2}.
+            regex = "[0-9]+((\\.[0-9]{0,"+(digitsAfterZero-1)+"})?)||(\\.)?";
+        }
+
+        public ICharSequence FilterFormatted(ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend)
+        {
+            // The pattern is tested against the text already in the field, not the typed source.
+            // An empty result rejects the typed characters; null keeps them.
+            if (Regex.IsMatch(dest.ToString(), regex))
+            {
+                return new String(string.Empty);
+            }
+
+            //else return null which represented we keep the origin input
+            return null;
+        }
+    }
+}
