@@ -9,8 +9,6 @@ using Com.Syncfusion.SfPicker;
 using Android.Views;
 using System;
 using Com.Syncfusion.Sfbusyindicator;
-using Syncfusion.SfRadialMenu.Android;
-using Syncfusion.SfKanban.Android;
 using Android.Support.V7.Widget;
 
 namespace TrignoAvantiAndroid

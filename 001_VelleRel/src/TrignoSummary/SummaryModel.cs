@@ -203,7 +203,7 @@ namespace VelleRel.TrignoSummary
         /// Loads the whole recording; with Absolute the X values are DateTimes, with Relative they
         /// are seconds from the start.
         /// </summary>
-        public SummaryModel(string filename, bool isMVC, float gain, string grouptype, TimeRangeType type)
+        public SummaryModel(string filename, bool isMVC, float gain, string grouptype, TimeRangeType type = TimeRangeType.Absolute)
         {
             // Only '/' counts as a separator; with none, LastIndexOf gives -1 and the whole name
             // is kept.
@@ -347,7 +347,7 @@ namespace VelleRel.TrignoSummary
         /// values are DateTimes here whatever type is.
         /// </summary>
         public SummaryModel(string filename, bool isMVC,
-            DateTime startdate, DateTime enddate, float gain, string grouptype, TimeRangeType type)
+            DateTime startdate, DateTime enddate, float gain, string grouptype, TimeRangeType type = TimeRangeType.Absolute)
         {
             this._FileName = filename.Substring(filename.LastIndexOf("/") + 1);
             this._IsMVC = isMVC;

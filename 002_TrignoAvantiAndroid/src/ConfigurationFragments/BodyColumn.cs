@@ -11,7 +11,6 @@ using Syncfusion.SfKanban.Android;
 using Android.Graphics;
 
 using Java.Util;
-using Syncfusion.SfKanban;
 using Android.Util;
 using DelsysPlot.AndroidPlot.Bodymap;
 

@@ -13,15 +13,12 @@ using Android.Graphics;
 using Android.App;
 using TrignoAvantiAndroid.TrignoLayout;
 using TrignoAvantiAndroid.TrignoEvent;
-using TrignoAvantiAndroid.TrignoChart;
 using DelsysPlot.AndroidPlot.Model;
 using DelsysPlot.AndroidPlot.Global;
 using DelsysAPI.Pipelines;
 using TrignoAvantiAndroid.TrignoTrigger;
 using VelleRel.TrignoTrigger;
-using VelleRel.TrignoSessionSummary;
 using TrignoAvantiAndroid.Util;
-using TrignoAvantiAndroid.ExceptionTracking;
 using DelsysAPI.Utils;
 using static Android.App.ActionBar;
 

@@ -26,9 +26,7 @@ using VelleRel.TrignoTrigger;
 using VelleRel.TrignoAttribute;
 using DelsysAPI.Utils;
 using TrignoAvantiAndroid.Util;
-using TrignoAvantiAndroid.TrignoChart;
 using DelsysPlot.AndroidPlot.Events;
-using DelsysPlot.AndroidPlot.PlotInfo;
 using TrignoAvantiAndroid.RealTimeFragments;
 using TrignoAvantiAndroid.TrignoLayout;
 

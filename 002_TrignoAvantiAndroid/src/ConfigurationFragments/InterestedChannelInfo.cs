@@ -1,7 +1,7 @@
 namespace TrignoAvantiAndroid.ConfigurationFragments
 {
     using System;
-    using VelleRel;
+    using TrignoTrigger = VelleRel.TrignoTrigger;
     /// <summary>
     /// One selectable channel of one sensor; identity fields are set only in the constructor or by
     /// a subclass, while IsSelected stays writable so a picker can toggle it.

@@ -9,34 +9,24 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Android.Support.V4.App;
-using Java.Interop;
 
 using TrignoAvantiAndroid.TrignoActivity;
 using TrignoAvantiAndroid.TrignoEvent;
 using TrignoAvantiAndroid.TrignoGlobal;
 using TrignoAvantiAndroid.TrignoInterface;
-using TrignoAvantiAndroid.TrignoResources;
 using TrignoAvantiAndroid.TrignoSensor;
 using TrignoAvantiAndroid.TrignoTrigger;
-using TrignoAvantiAndroid.TrignoView;
 using TrignoAvantiAndroid.RealTimeFragments;
 
-using DelsysAPI.Collection;
 using DelsysAPI.Components;
 using DelsysAPI.Channels;
-using DelsysAPI.Devices;
-using DelsysAPI.Discover;
 using DelsysAPI.Pipelines;
 using DelsysAPI.Utils;
 using DelsysAPI.Transforms;
 
-using DelsysPlot.Static;
-using DelsysPlot.AndroidPlot;
 
 using VelleRel;
 using VelleRel.TrignoTrigger;
-using VelleRel.SingleSummary;
-using VelleRel.CompositeSummary;
 
 
 namespace TrignoAvantiAndroid.ConfigurationFragments

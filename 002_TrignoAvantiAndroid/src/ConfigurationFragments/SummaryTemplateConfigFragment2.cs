@@ -18,12 +18,9 @@ using VelleRel.TrignoTrigger;
 using DelsysAPI.Utils;
 using Newtonsoft.Json;
 using TrignoAvantiAndroid.TrignoTrigger;
-using TrignoAvantiAndroid.TrignoToast;
 using TrignoAvantiAndroid.Util;
-using TrignoAvantiAndroid.TrignoSensorStream;
 using TrignoAvantiAndroid.RealTimeFragments;
 using TrignoAvantiAndroid.TrignoAdapter;
-using TrignoAvantiAndroid.TrignoColor;
 using TrignoAvantiAndroid.TrignoEvent;
 using TrignoAvantiAndroid.TrignoGlobal;
 using TrignoAvantiAndroid.TrignoDB;
@@ -37,7 +34,6 @@ using Android.Views;
 using Android.Views.Animations;
 using Android.Graphics.Drawables;
 using Android.Widget;
-using static TrignoAvantiAndroid.TrignoGlobal.DialogTag;
 
 namespace TrignoAvantiAndroid.ConfigurationFragments
 {
@@ -722,7 +718,7 @@ namespace TrignoAvantiAndroid.ConfigurationFragments
 
             Android.App.FragmentManager manager = mActivity.FragmentManager;
             Android.App.FragmentTransaction transaction = manager.BeginTransaction();
-            var IdentifyDialog = new TrignoBTSensorIdentifyDialog(mActivity, Singleton.Instance.SensorList.Where(t => t.SensorID == id).FirstOrDefault());
+            var IdentifyDialog = new TrignoBTSensorIdentifyDialog(mActivity, Singleton.Instance.SensorList.Where(t => t.SensorID == id).FirstOrDefault(), 0);
             IdentifyDialog.Cancelable = false;
             IdentifyDialog.Show(transaction, "TrignoBT Identify");
             // The handler is attached after Show. It is not detached, but each dialog is a new

@@ -6,15 +6,12 @@ using Android.Content;
 using Android.OS;
 using Android.Support.V4.App;
 using Android.Text;
-using Android.Text.Method;
 using Android.Views;
 using Android.Views.Animations;
 using Android.Widget;
 
-using TrignoAvantiAndroid.Resources;
 using TrignoAvantiAndroid.TrignoInterface;
 using System.Threading;
-using TrignoAvantiAndroid.TrignoTypes;
 using TrignoAvantiAndroid;
 using TrignoAvantiAndroid.TrignoEvent;
 using DelsysPlot.AndroidPlot.Model;
@@ -26,27 +23,18 @@ using Android.Graphics;
 using Android.Content.PM;
 using Android.Runtime;
 using Android.Media;
-using TrignoAvantiAndroid.Exceptions;
-using TrignoAvantiAndroid.Exceptions.TrignoSDKExceptions;
-using TrignoAvantiAndroid.TrignoLog;
 using DelsysPlot.AndroidPlot.Abstraction;
 using TrignoAvantiAndroid.TrignoActivity;
 using DelsysAPI.Pipelines;
 using DelsysAPI.Transforms;
 using DelsysAPI.Configurations;
 using DelsysAPI.Configurations.DataSource;
-using DelsysAPI.Components.TrignoF;
-using DelsysAPI.Configurations.Server;
-using DelsysAPI.LoadedModules;
 using DelsysAPI.Components;
 using DelsysAPI.Utils;
-using TrignoSDK;
 using System.Threading.Tasks;
 using Android.Util;
-using DelsysAPI.EMG;
 using Newtonsoft.Json;
 using Syncfusion.SfRadialMenu.Android;
-using TrignoAvantiAndroid.TrignoUtils;
 
 namespace TrignoAvantiAndroid.RealTimeFragments
 {

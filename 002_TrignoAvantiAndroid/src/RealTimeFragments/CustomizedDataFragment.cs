@@ -9,12 +9,9 @@ using Android.Widget;
 using Android.Graphics;
 using DelsysPlot.AndroidPlot.Model;
 using DelsysPlot.AndroidPlot.Abstraction;
-using DelsysPlot.AndroidPlot.Util;
 using DelsysPlot.AndroidPlot.Events;
 using TrignoAvantiAndroid.TrignoEvent;
 
-using Com.Syncfusion.SfPicker;
-using Com.Syncfusion.SfPicker.Enums;
 
 using DelsysAPI.Pipelines;
 using DelsysAPI.Components.TrignoBT;
@@ -29,7 +26,6 @@ using TrignoAvantiAndroid.TrignoSensor;
 using System.Linq;
 
 using Com.Syncfusion.Charts;
-using Com.Syncfusion.Charts.Enums;
 using TrignoAvantiAndroid.Util;
 using TrignoAvantiAndroid.TrignoLayout;
 using static Android.Widget.AdapterView;
@@ -37,8 +33,6 @@ using VelleRel.TrignoTrigger;
 using VelleRel.TrignoSummary;
 using VelleRel.TrignoSummaryEvent;
 using VelleRel.TrignoAttribute;
-using TrignoAvantiAndroid.TrignoDialog;
-using VelleRel.TrignoFilter;
 
 namespace TrignoAvantiAndroid.RealTimeFragments
 {
@@ -677,7 +671,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 TrignoChannel sourceChannel1 = res1.FirstOrDefault().Value;
 
                 float chengshu = 1f;
-                if (sourceChannel.Type == TrignoChannelTypes.RAW || sourceChannel.Type == TrignoChannelTypes.RMS)
+                if (sourceChannel.Type == TrignoChannelTypes.EMG || sourceChannel.Type == TrignoChannelTypes.RMS)
                 {
 
                     chengshu = 1000f;

@@ -22,7 +22,6 @@ using DelsysAPI.Utils;
 using DelsysAPI.Utils.TrignoBt;
 
 using DelsysAPI.Transforms;
-using DelsysAPI.Components.Interfaces;
 
 using TrignoAvantiAndroid.TrignoSensor;
 using TrignoAvantiAndroid.TrignoActivity;

@@ -15,21 +15,16 @@ using DelsysAPI.Pipelines;
 using DelsysAPI.Configurations.DataSource;
 using static DelsysAPI.Configurations.DataSource.BTDsConfig;
 using static TrignoAvantiAndroid.TrignoGlobal.Singleton;
-using TrignoAvantiAndroid.TrignoView;
 using VelleRel.TrignoTrigger;
 using DelsysPlot.AndroidPlot.Model;
-using DelsysPlot.AndroidPlot.Global;
 using System.Numerics;
-using static TrignoAvantiAndroid.TrignoEvent;
-using static TrignoAvantiAndroid.TrignoGlobal;
+using TrignoAvantiAndroid.TrignoEvent;
 using DelsysPlot.AndroidPlot.Events;
 using TrignoAvantiAndroid.Util;
 using VelleRel;
 using VelleRel.TrignoSummary;
 using VelleRel.TrignoSummaryEvent;
 using DelsysAPI.Transforms;
-using DelsysAPI.AnalysisError;
-using VelleRel.TrignoTrigger.Util;
 
 namespace TrignoAvantiAndroid.RealTimeFragments
 {

@@ -1,6 +1,7 @@
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using VelleRel.TrignoSummary;
@@ -14,20 +15,14 @@ using Java.Util;
 using Newtonsoft.Json;
 using Android.Util;
 using Color = Android.Graphics.Color;
-using Syncfusion.SfKanban.Android;
 using Appcompat = Android.Support.V7.App;
-using Syncfusion.SfRadialMenu;
 using Com.Syncfusion.Charts;
 using TrignoAvantiAndroid.TrignoLayout;
 using TrignoAvantiAndroid.Util;
 using Android.Graphics.Pdf;
-using Syncfusion.SfPullToRefresh.Android;
-using Android.Text.Format;
 using Android.Text;
 using Android.Graphics;
 using Android.Support.V7.Widget;
-using Syncfusion.SfSparkline.Android;
-using Syncfusion.SfGridConverter;
 using Shpf;
 
 

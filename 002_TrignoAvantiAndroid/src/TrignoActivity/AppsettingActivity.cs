@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Text;
 using Android.Widget;
 using Android.Support.V7.App;
-using Android.Support.V4.Graphics.Drawable;
 using Android.Graphics;
 using Java.IO;
 using Android.Support.V4.Content;

@@ -27,8 +27,6 @@ using Shpf;
 
 using Syncfusion.SfRadialMenu.Android;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
-using Android.Preferences;
 
 using File = System.IO.File;
 using Trace = System.Diagnostics.Trace;

@@ -35,7 +35,6 @@ using TrignoAvantiAndroid.TrignoTrigger;
 using Android.Views.Animations;
 using static Android.Views.View;
 using System.Threading.Tasks;
-using TrignoAvantiAndroid.Fragments;
 using VelleRel;
 using VelleRel.TrignoAttribute;
 using VelleRel.TrignoTrigger;
@@ -841,7 +840,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                                          count,
                                          inputchannel.SampleRate,
                                          inputchannel.SamplesPerFrame,
-                                         inputchannel.Type,
+                                         (TrignoChannelTypes)inputchannel.Type,
                                          inputchannel.Unit,
                                          inputchannel.MinValue,
                                          inputchannel.MaxValue,
@@ -1276,7 +1275,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                                                  count,
                                                  inputchannel.SampleRate,
                                                  inputchannel.SamplesPerFrame,
-                                                 inputchannel.Type,
+                                                 (TrignoChannelTypes)inputchannel.Type,
                                                  inputchannel.Unit,
                                                  inputchannel.MinValue,
                                                  inputchannel.MaxValue,
@@ -1381,7 +1380,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                                              count,
                                              inputchannel.SampleRate,
                                              inputchannel.SamplesPerFrame,
-                                             inputchannel.Type,
+                                             (TrignoChannelTypes)inputchannel.Type,
                                              inputchannel.Unit,
                                              inputchannel.MinValue,
                                              inputchannel.MaxValue,
@@ -1451,7 +1450,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                                          count,
                                          inputchannel.SampleRate,
                                          inputchannel.SamplesPerFrame,
-                                         inputchannel.Type,
+                                         (TrignoChannelTypes)inputchannel.Type,
                                          inputchannel.Unit,
                                          inputchannel.MinValue,
                                          inputchannel.MaxValue,

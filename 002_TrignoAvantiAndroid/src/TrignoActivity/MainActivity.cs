@@ -34,7 +34,6 @@ using TrignoAvantiAndroid.TrignoGlobal;
 using DelsysAPI;
 using DelsysAPI.Channels;
 using DelsysAPI.Channels.BT;
-using DelsysAPI.Collections;
 using DelsysAPI.Configurations;
 using DelsysAPI.Events;
 using DelsysAPI.Pipelines;
@@ -57,7 +56,7 @@ using Log = Android.Util.Log;
 namespace TrignoAvantiAndroid.TrignoActivity
 {
     [Activity(Theme = "@style/MyTheme", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
-    public class MainActivity : TopActivity, ITouchListener
+    public partial class MainActivity : TopActivity, ITouchListener
     {
         // region private fields
         
@@ -1030,7 +1029,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                                     Guid guid_i = outputConfig.MapOutputChannel(pipelineOutputIndex, tempChanT);
                                     // channelNames[i] relies on GetChannelName ordering names
                                     // exactly as BtChannels is ordered.
-                                    mOuputChannelDict.Add(guid_i, new TrignoChannel(guid_i, channelNames[i], sensorItem.SensorID, aliasName, pipelineOutputIndex, tempChanBt.SampleRate, tempChanBt.SamplesPerFrame, tempChanBt.Type, tempChanBt.Unit, tempChanBt.MinValue, tempChanBt.MaxValue, tempChanBt.Gain));
+                                    mOuputChannelDict.Add(guid_i, new TrignoChannel(guid_i, channelNames[i], sensorItem.SensorID, aliasName, pipelineOutputIndex, tempChanBt.SampleRate, tempChanBt.SamplesPerFrame, (TrignoChannelTypes)tempChanBt.Type, tempChanBt.Unit, tempChanBt.MinValue, tempChanBt.MaxValue, tempChanBt.Gain));
                                     mDataLineIndexDictionary.Add(guid_i, 0);
                                     mDataDropIndexDictionary.Add(guid_i, 0);
                                     pipelineOutputIndex++;
@@ -1099,7 +1098,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                                 PipelineController.Instance.PipelineIds[0].TransformManager.AddInputChannel(tempTransformRawData, tempChanBt);
                                 PipelineController.Instance.PipelineIds[0].TransformManager.AddOutputChannel(tempTransformRawData, tempChanT);
                                 Guid guid_i = outputConfig.MapOutputChannel(pipelineOutputIndex, tempChanT);
-                                mOuputChannelDict.Add(guid_i, new TrignoChannel(guid_i, channelNames[i], sensorItem.SensorID, aliasName, pipelineOutputIndex, tempChanBt.SampleRate, tempChanBt.SamplesPerFrame, tempChanBt.Type, tempChanBt.Unit, tempChanBt.MinValue, tempChanBt.MaxValue, tempChanBt.Gain));
+                                mOuputChannelDict.Add(guid_i, new TrignoChannel(guid_i, channelNames[i], sensorItem.SensorID, aliasName, pipelineOutputIndex, tempChanBt.SampleRate, tempChanBt.SamplesPerFrame, (TrignoChannelTypes)tempChanBt.Type, tempChanBt.Unit, tempChanBt.MinValue, tempChanBt.MaxValue, tempChanBt.Gain));
                                 mDataLineIndexDictionary.Add(guid_i, 0);
                                 mDataDropIndexDictionary.Add(guid_i, 0);
                                 pipelineOutputIndex++;
@@ -1270,7 +1269,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                 Toast.MakeText(Android.App.Application.Context, Resources.GetString(Resource.String.Text_FileSave) + saveAs, ToastLength.Long).Show();
                 renameDialog.Dispose();
 
-                if (Singleton.Instance.AppSetting.IsShowData)
+                if (Singleton.Instance.AppSetting.IsShowSummary)
                 {
                     var ft = FragmentManager.BeginTransaction();
                     RangeViewerDialog2 df = new RangeViewerDialog2(this, renameSrc.ToString())
@@ -1657,7 +1656,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
 
                 // info_anchor[0] and anchor[0] assume the line plot has at least one sensor view.
                 // With none, indexing throws.
-                ToolTip.Builder builder2 = new ToolTip.Builder(this, info_anchor[0], mLineplotFragment.rootlayout, GetString(Resource.String.Help_LinePlot_Meter), ToolTip.PositionRightTo);
+                ToolTip.Builder builder2 = new ToolTip.Builder(this, info_anchor[0], mPlottingLayout, GetString(Resource.String.Help_LinePlot_Meter), ToolTip.PositionRightTo);
                 builder2.SetTextSize(20);
                 builder2.SetAlign(ToolTip.AlignCenter);
                 builder2.SetBackgroundColor(Android.Graphics.Color.ParseColor("#bab8b8"));

@@ -4,6 +4,7 @@ using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.OS;
+using Android.Runtime;
 using Android.Support.V4.Content;
 using Android.Util;
 using Android.Views;
@@ -107,7 +108,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
             CreateMenuButton(this, _RootLayout);
             // The chart and the range strip are filled only when the model reports IsReady;
             // otherwise they stay empty and a toast is shown.
-            SummaryModel summaryModel = new SummaryModel(_DataFile, false, 1000, "RMS", TimeRangeType.FULL, null);
+            SummaryModel summaryModel = new SummaryModel(_DataFile, false, 1000, "RMS", TimeRangeType.FULL);
             if (summaryModel.IsReady)
             {
                 // The top chart must be set up before the range strip, because the strip's

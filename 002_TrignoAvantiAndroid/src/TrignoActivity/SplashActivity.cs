@@ -2,14 +2,10 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using TrignoAvantiAndroid.DatabaseObjects;
 using System.Threading.Tasks;
-using TrignoAvantiAndroid.Resources;
 using TrignoAvantiAndroid.Util;
 using Android.Graphics;
 using Android.Runtime;
-using VelleRel.TrignoSummary.SummaryDatabase;
-using EvrelixAPI;
 
 namespace TrignoAvantiAndroid.TrignoActivity
 {

@@ -11,12 +11,8 @@ using Android.Widget;
 using DelsysAPI.Configurations;
 using DelsysAPI.Contracts;
 using DelsysAPI.Pipelines;
-using TrignoAvantiAndroid.Gesture;
-using TrignoAvantiAndroid.TrignoView;
-using TrignoAvantiAndroid.TrignoViewModel;
 using Shpf;
 using TrignoAvantiAndroid.TrignoSensor;
-using TrignoAvantiAndroid.Gestures;
 using TrignoAvantiAndroid.TrignoEvent;
 using TrignoAvantiAndroid.TrignoInterface;
 

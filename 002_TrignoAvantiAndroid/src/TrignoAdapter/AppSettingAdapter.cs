@@ -7,12 +7,10 @@ using Android.Views;
 using Android.Content;
 using Android.App;
 using Android.Support.V4.Content;
-using Android.Support.V4.Graphics.Drawable;
 using Android.Util;
 using Android.Runtime;
 using TrignoAvantiAndroid.TrignoGlobal;
 using TrignoAvantiAndroid.TrignoSensor;
-using DelsysAPI.Sensors;
 using Android.Views.Animations;
 using static Android.Views.View;
 

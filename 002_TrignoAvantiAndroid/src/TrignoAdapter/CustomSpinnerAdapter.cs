@@ -2,7 +2,6 @@ using Android.App;
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Support.V4.Content;
-using Android.Support.V4.Graphics.Drawable;
 using Android.Views;
 using Android.Widget;
 using TrignoAvantiAndroid.TrignoSensor;

@@ -23,7 +23,6 @@ using DelsysAPI.Contracts;
 using DelsysAPI.Pipelines;
 using Android.Util;
 using Android.Content.Res;
-using Android.Icu.Text;
 using TrignoAvantiAndroid.TrignoActivity;
 
 

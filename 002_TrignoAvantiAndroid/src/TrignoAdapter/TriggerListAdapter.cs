@@ -116,7 +116,7 @@ namespace TrignoAvantiAndroid.TrignoAdapter
 
             // Text is set before the TextChanged handler is attached, so filling the row does not
             // write the threshold back.
-            ThreshEV.Text = item.Threshold.DoFormat4Dig();
+            ThreshEV.Text = StringUtils.DoFormat4Dig(item.Threshold);
             ThreshEV.TextChanged += EditThreshold_TextChanged; ;
 
 

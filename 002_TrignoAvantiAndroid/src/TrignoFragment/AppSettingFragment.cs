@@ -3,7 +3,6 @@ using Android.Content;
 using Android.OS;
 using Android.Support.V4.App;
 using Android.Text;
-using Android.Text.Format;
 using Android.Views;
 using Android.Widget;
 using System;
@@ -20,14 +19,12 @@ using Android.Content.PM;
 using System.Linq;
 using DelsysAPI.Pipelines;
 using DelsysAPI.Channels;
-using DelsysAPI.Sensors;
 using System.Text;
 using System.IO;
 using DelsysAPI.Transforms;
 using DelsysAPI.Utils;
 using Java.IO;
 using Android.Net;
-using TrignoAvantiAndroid.TrignoAdapter.TrignoSettings;
 using static TrignoAvantiAndroid.Util.DeviceInformation;
 
 namespace TrignoAvantiAndroid.TrignoFragment
@@ -261,8 +258,8 @@ namespace TrignoAvantiAndroid.TrignoFragment
 
         private void mShowDataSwitch_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            Singleton.Instance.AppSetting.IsShowData = e.IsChecked;
-            mTxtShowData.Text = Singleton.Instance.AppSetting.IsShowData ? GetString(Resource.String.turn_on) : GetString(Resource.String.turn_off);
+            Singleton.Instance.AppSetting.IsShowSummary = e.IsChecked;
+            mTxtShowData.Text = Singleton.Instance.AppSetting.IsShowSummary ? GetString(Resource.String.turn_on) : GetString(Resource.String.turn_off);
         }
 
         private void MDisplayOrientationSwitch_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
@@ -380,9 +377,9 @@ namespace TrignoAvantiAndroid.TrignoFragment
 
             mTxtDelsysAPIVersion.Text = "DelsysAPI Version: " + Singleton.Instance.DelsysAPIVersion;
 
-            mShowDataSwitch.Checked = Singleton.Instance.AppSetting.IsShowData;
+            mShowDataSwitch.Checked = Singleton.Instance.AppSetting.IsShowSummary;
 
-            mTxtShowData.Text = Singleton.Instance.AppSetting.IsShowData ? GetString(Resource.String.turn_on) : GetString(Resource.String.turn_off);
+            mTxtShowData.Text = Singleton.Instance.AppSetting.IsShowSummary ? GetString(Resource.String.turn_on) : GetString(Resource.String.turn_off);
 
             // The normalization label is not set here; it is only written when the switch value
             // actually changes and CheckedChange fires.

@@ -50,7 +50,7 @@ namespace TrignoAvantiAndroid.TrignoFragment
 
         // Plot View Wrapper
         private RelativeLayout mPlotViewWrapperContainerLayout;
-        private PlotViewWrapperContainer mPlotViewWrapperContainer;
+        public PlotViewWrapperContainer mPlotViewWrapperContainer;
 
         public override void OnCreate(Bundle savedInstanceState)
         {

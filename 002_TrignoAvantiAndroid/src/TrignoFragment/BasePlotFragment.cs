@@ -12,23 +12,17 @@ using Android.Widget;
 using TrignoAvantiAndroid.TrignoActivity;
 using DelsysPlot.AndroidPlot.Abstraction;
 using DelsysPlot.AndroidPlot.Model;
-using DelsysAPI.Transforms.Lcl;
 using DelsysAPI.Pipelines;
 using TrignoAvantiAndroid.TrignoEvent;
-using DelsysAPI.Transforms.Common;
 using TrignoAvantiAndroid.TrignoGlobal;
-using Syncfusion.SfPicker.Android;
 using DelsysPlot.AndroidPlot.Global;
 using Android.Graphics.Drawables;
 using Android.Graphics;
 using Android.Views.Animations;
 using DelsysAPI.Configurations;
-using DelsysAPI.Configurations.Lcl;
 using DelsysAPI.Components.TrignoBT;
 using DelsysAPI.Utils;
 using Android.Content.Res;
-using Android.Graphics.Drawables.Shapes;
-using Syncfusion.SfAutoComplete.Android;
 using DelsysAPI.Transforms;
 using System.Threading.Tasks;
 using Syncfusion.SfRadialMenu.Android;
@@ -72,6 +66,11 @@ namespace TrignoAvantiAndroid.TrignoFragment
 
 
         protected bool mStartFlag = false;
+
+        /// <summary>
+        /// Whether a task is running here, for code outside the fragment.
+        /// </summary>
+        public bool mStartFlagBackup => mStartFlag;
 
         protected bool mRecordFlag = false;
 

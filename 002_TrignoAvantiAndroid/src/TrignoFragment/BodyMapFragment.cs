@@ -15,7 +15,6 @@ using DelsysAPI.Configurations.DataSource;
 using DelsysAPI.Pipelines;
 using DelsysAPI.Transforms;
 using DelsysAPI.Utils.TrignoBt;
-using DelsysPlot.AndroidPlot.Custom;
 using DelsysPlot.AndroidPlot.Global;
 using DelsysPlot.AndroidPlot.Model;
 using DelsysPlot.AndroidPlot.Bodymap;
@@ -25,7 +24,6 @@ using Android.Graphics.Drawables;
 using TrignoAvantiAndroid.TrignoActivity;
 using TrignoAvantiAndroid.TrignoEvent;
 using Android.Content;
-using DelsysPlot.AndroidPlot.View;
 using DelsysPlot.AndroidPlot.PlotView;
 using DelsysPlot.AndroidPlot.Events;
 using TrignoAvantiAndroid.TrignoSensor;
@@ -39,7 +37,7 @@ namespace TrignoAvantiAndroid.TrignoFragment {
     public class BodyMapFragment : BasePlotFragment {
         private readonly object DataTransmitLock = new object();
 
-        private BodymapContainer mBodymapContainer;
+        public BodymapContainer mBodymapContainer;
         private static string PACKAGE_NAME;
         public override string MajorFragmentTag {
             get {

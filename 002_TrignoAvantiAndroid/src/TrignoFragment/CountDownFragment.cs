@@ -13,7 +13,6 @@ using TrignoAvantiAndroid.TrignoInterface;
 using TrignoAvantiAndroid.TrignoEvent;
 using TrignoAvantiAndroid.TrignoSensor;
 using DelsysAPI.Transforms;
-using DelsysPlot.AndroidPlot.Custom;
 
 namespace TrignoAvantiAndroid.TrignoFragment {
     /// <summary>

@@ -24,7 +24,6 @@ using Android.Support.V4.App;
 using AlertDialog = Android.Support.V7.App.AlertDialog;
 using TrignoAvantiAndroid.TrignoSummary;
 using TrignoAvantiAndroid.Util;
-using TrignoAvantiAndroid.TrignoArray;
 using TrignoAvantiAndroid.TrignoSensor;
 using Java.Util.Zip;
 using Java.IO;

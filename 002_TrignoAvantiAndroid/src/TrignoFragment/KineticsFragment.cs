@@ -455,7 +455,7 @@ namespace TrignoAvantiAndroid.TrignoFragment
                         {
                             IPlotDataSeries p2 = new DelsysPlot.AndroidPlot.Model.LineSeries(channel.ChannelGuid, p1.SensorID,
                                 channel.ChannelName, channel.ParentName, (float)channel.Frequency, sensoritem.IsTarget,
-                                (float)sensoritem.TargetMVC, sensoritem.MVCRatio, gainfactor);
+                                (float)sensoritem.TargetMVC1, sensoritem.MVCRatio, gainfactor);
                             // The colour index runs across every channel of every sensor, so
                             // colours cycle through the palette instead of restarting for each
                             // gauge.

@@ -37,7 +37,7 @@ namespace TrignoAvantiAndroid.TrignoFragment
         private static string PACKAGE_NAME;
 
         private RelativeLayout mPlotViewWrapperContainerLayout;
-        private PlotViewWrapperContainer mPlotViewWrapperContainer;
+        public PlotViewWrapperContainer mPlotViewWrapperContainer;
 
         public override event EventHandler<OnShowFragmentEventArgs> ShowFragment;
         public override event EventHandler<OnHideFragmentEventArgs> HideFragment;

@@ -13,15 +13,14 @@ using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
 using Newtonsoft.Json;
+using DelsysAPI.Pipelines;
 using TrignoAvantiAndroid.TrignoActivity;
-using TrignoAvantiAndroid.TrignoActivity.TopPage;
 using TrignoAvantiAndroid.TrignoAdapter;
 using TrignoAvantiAndroid.TrignoEvent;
 using TrignoAvantiAndroid.TrignoGlobal;
 using TrignoAvantiAndroid.TrignoInterface;
 using TrignoAvantiAndroid.TrignoSensor;
 using TrignoAvantiAndroid.Util;
-using TrignoAvantiAndroid.Util.Delegate;
 
 namespace TrignoAvantiAndroid.TrignoFragment
 {

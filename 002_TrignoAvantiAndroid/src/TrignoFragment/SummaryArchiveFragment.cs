@@ -10,7 +10,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using Android.Webkit;
 using Android.Widget;
 using Java.IO;
 using TrignoAvantiAndroid.TrignoActivity;

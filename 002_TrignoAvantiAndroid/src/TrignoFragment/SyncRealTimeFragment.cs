@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Util;
 using TrignoAvantiAndroid.Util;
-using DelsysPlot.AndroidPlot.Util;
 using DelsysPlot.AndroidPlot.Global;
 using DelsysPlot.AndroidPlot.Model;
 using DelsysPlot.AndroidPlot.Events;
@@ -21,14 +20,11 @@ using VelleRel.TrignoSummary;
 using VelleRel.TrignoSummaryEvent;
 
 using TrignoAvantiAndroid.TrignoEvent;
-using TrignoAvantiAndroid.TrignoData;
 using TrignoAvantiAndroid.TrignoActivity;
 using TrignoAvantiAndroid.TrignoSensor;
 
 using Com.Syncfusion.Charts;
 
-using static TrignoAvantiAndroid.TrignoRealization.TrignoSystemController;
-using static TrignoAvantiAndroid.TrignoEvent.CategoriedEventCenter;
 
 
 namespace TrignoAvantiAndroid.TrignoFragment

@@ -35,6 +35,11 @@ namespace TrignoAvantiAndroid.TrignoGlobal
         /// </summary>
         public int CountDownSeconds { get; set; } = 3;
 
+        /// <summary>
+        /// Whether the file browser lists PDF reports; toggled by its PDF button.
+        /// </summary>
+        public bool IsShowPDF { get; set; }
+
         private Singleton()
         { }
 
@@ -117,6 +122,11 @@ namespace TrignoAvantiAndroid.TrignoGlobal
             }
         }
         public Dictionary<string, TransformInfo> TransformInfoDict{get;set;}
+
+        /// <summary>
+        /// The motion sensors shown by SensorCustomAdapterMotion.
+        /// </summary>
+        public List<SensorItem> SensorMotionList { get; set; } = new List<SensorItem>();
 
         public SortedDictionary<string, SensorSetting> SensorDictionary
         {

@@ -5,7 +5,6 @@ using Android.Support.V4.App;
 using Android.Widget;
 using TrignoAvantiAndroid.RealTimeFragments;
 using TrignoAvantiAndroid.TrignoLayout;
-using Syncfusion.SfPdfViewer.Android;
 using Android.Content.Res;
 using Android.Support.V4.Content;
 using DelsysAPI.Transforms;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using DelsysApi.Constants;
 using TrignoAvantiAndroid.TrignoSignalQualityCheck;
 
 namespace TrignoAvantiAndroid.TrignoLayout

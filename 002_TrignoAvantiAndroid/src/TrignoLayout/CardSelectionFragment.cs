@@ -13,7 +13,6 @@ using DelsysAPI.Components.TrignoBT;
 using DelsysAPI.Events;
 using TrignoAvantiAndroid.TrignoSensor;
 using DelsysAPI.Utils;
-using DelsysPlot.AndroidPlot.Utils;
 using TrignoAvantiAndroid.TrignoGlobal;
 using TrignoAvantiAndroid.TrignoActivity;
 using TrignoAvantiAndroid.TrignoAdapter;

@@ -2,11 +2,10 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using DelsysPlot.AndroidPlot.Utils;
 using System.Linq;
 using TrignoAvantiAndroid.TrignoActivity;
 using TrignoAvantiAndroid.TrignoSensor;
-using TrignoAvantiAndroid.UtilClass;
+using TrignoAvantiAndroid.Util;
 
 namespace TrignoAvantiAndroid.TrignoLayout
 {

@@ -9,6 +9,7 @@ using Android.Support.V4.View;
 using Android.Views;
 using Android.Widget;
 using VelleRel.TrignoTrigger;
+using TrignoAttribute = VelleRel.TrignoAttribute;
 using TrignoAvantiAndroid.TrignoActivity;
 using TrignoAvantiAndroid.TrignoAdapter;
 using TrignoAvantiAndroid.TrignoLayout;

@@ -10,7 +10,6 @@ using Android.Widget;
 using TrignoAvantiAndroid.TrignoActivity;
 using TrignoAvantiAndroid.TrignoLayout;
 using TrignoAvantiAndroid.Util;
-using Xamarin.Forms;
 
 namespace TrignoAvantiAndroid.TrignoLayout
 {

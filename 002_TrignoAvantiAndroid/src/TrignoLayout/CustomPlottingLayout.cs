@@ -5,7 +5,6 @@ using Android.Runtime;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using TrignoAvantiAndroid.DL.Plot;
 using TrignoAvantiAndroid.TrignoActivity;
 
 namespace TrignoAvantiAndroid.TrignoLayout

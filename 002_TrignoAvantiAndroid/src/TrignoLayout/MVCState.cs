@@ -3,13 +3,10 @@ using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
-using Android.Text.Style;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Java.Lang;
-using TrignoAvantiAndroid.EmgCustomEventArgs;
-using TrignoAvantiAndroid.Sensors;
 using Exception = System.Exception;
 
 namespace TrignoAvantiAndroid.TrignoLayout

@@ -8,8 +8,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Java.Util;
-using Syncfusion.SfPicker.Android;
-using TrignoAvantiAndroid.DL.Plot;
 using TrignoAvantiAndroid.TrignoActivity;
 using AndroidColor = Android.Graphics.Color;
 namespace TrignoAvantiAndroid.TrignoLayout

@@ -6,11 +6,9 @@ using Com.Syncfusion.Rangenavigator;
 using Syncfusion.SfRadialMenu.Android;
 using System;
 using Android.Content;
-using TrignoAvantiAndroid.ReportManager;
 using TrignoAvantiAndroid.Util;
 using Android.Widget;
 using VelleRel.TrignoSummary;
-using Com.Syncfusion.Linq;
 using Android.Graphics;
 using Java.Util;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using VelleRel;
 using TrignoAvantiAndroid.TrignoSignalQualityCheck;
-using DelsysPlot;
 using System.Linq;
 using System.Collections.Concurrent;
 using System.Numerics;

@@ -6,7 +6,6 @@ using Android.Runtime;
 using Android.Support.V4.Content;
 using Android.Views;
 using Android.Widget;
-using Com.Syncfusion.Sparkline;
 using TrignoAvantiAndroid.TrignoActivity;
 
 namespace TrignoAvantiAndroid.TrignoLayout

@@ -15,7 +15,6 @@ using System.Text.RegularExpressions;
 using Android.Text;
 using Android.Support.V7.App;
 using Newtonsoft.Json;
-using TrignoAvantiAndroid.TrignoDataModule;
 using TrignoAvantiAndroid.TrignoAdapter;
 using Android.Support.V4.View;
 using TrignoAvantiAndroid.TrignoActivity;

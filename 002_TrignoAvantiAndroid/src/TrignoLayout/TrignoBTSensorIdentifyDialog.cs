@@ -6,14 +6,12 @@ using Android.OS;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using DelsysAPI.Delsys.Capture;
 using static Android.Views.View;
 using TrignoAvantiAndroid.TrignoLayout;
 using TrignoAvantiAndroid.TrignoSensor;
 using Android.Text;
 using TrignoAvantiAndroid.Util;
 using System.IO;
-using TrignoAvantiAndroid.TrignoLog;
 
 namespace TrignoAvantiAndroid.TrignoLayout
 {

@@ -13,7 +13,6 @@ using Android.Widget;
 using Android.OS;
 using Android.Content;
 using Android.Text;
-using Android.Text.Style;
 using DelsysAPI.Configurations.Component;
 using DelsysAPI.Contracts;
 using DelsysAPI.Components;

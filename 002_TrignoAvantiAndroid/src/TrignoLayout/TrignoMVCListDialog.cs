@@ -10,12 +10,8 @@ using DelsysAPI.Components.TrignoBT;
 using TrignoAvantiAndroid.TrignoAdapter;
 using TrignoAvantiAndroid.TrignoActivity;
 using DelsysAPI.Pipelines;
-using DelsysAPI.Streams;
 using Android.Support.V4.App;
-using DelsysPlot.AndroidPlot.ChildView;
-using DelsysPlot.AndroidPlot.Model;
 using TrignoAvantiAndroid.Util;
-using DelsysPlot.AndroidPlot.Global;
 using Android.Text;
 using TrignoAvantiAndroid.TrignoEvent;
 

@@ -1,7 +1,5 @@
 using System.ComponentModel;
 using Android.Graphics;
-using DelsysAPI.Sensors;
-using TrignoAvantiAndroid.ChartEntities;
 using TrignoAvantiAndroid.RealTimeFragments;
 using TrignoAvantiAndroid.TrignoSensor;
 

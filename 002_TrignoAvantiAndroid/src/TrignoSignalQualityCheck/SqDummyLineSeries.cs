@@ -13,7 +13,6 @@ using Android.Graphics;
 
 using DelsysPlot.AndroidPlot.Model;
 using DelsysPlot.AndroidPlot.Global;
-using DelsysPlot.AndroidPlot.Core.Axes;
 
 namespace TrignoAvantiAndroid.TrignoSignalQualityCheck
 {

@@ -23,6 +23,7 @@ namespace TrignoAvantiAndroid.Util
         public static readonly string APP_CUSTOMIZED_FOLDER = Path.Combine(APP_ROOT_FOLDER, CUSTOMIZED_FOLDER_NAME);
         public static readonly string APP_CYCLIC_FOLDER = Path.Combine(APP_ROOT_FOLDER, CYCLIC_FOLDER_NAME);
         public static readonly string APP_RMS_FOLDER = Path.Combine(APP_ROOT_FOLDER, RMS_FOLDER_NAME);
+        public static readonly string APP_DEFAULT_SESSION = APP_RMS_FOLDER;
         public static readonly float APP_THRESHOLD_RMS = 0.002f;
         public static readonly float APP_THRESHOLD_ACC = 0.5f;
         public static readonly float APP_THRESHOLD_GYRO = 90;

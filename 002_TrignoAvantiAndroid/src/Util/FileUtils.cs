@@ -69,6 +69,20 @@ namespace TrignoAvantiAndroid.Util
         }
 
         /// <summary>
+        /// Updates the table as above, then records sessionPath as a session when it is an
+        /// existing folder that has no record yet (for example a folder just renamed). A null
+        /// path only updates.
+        /// </summary>
+        public static void UpdateFileRecordTable(string sessionPath)
+        {
+            UpdateFileRecordTable();
+            if (sessionPath != null && Directory.Exists(sessionPath) && !Instance.AppSetting._FileRecordDictionary.ContainsKey(sessionPath))
+            {
+                Instance.AppSetting._FileRecordDictionary.Add(sessionPath, new FileRecord(sessionPath));
+            }
+        }
+
+        /// <summary>
         /// n must be at least 2, since an n of 1 divides by zero. The first and last items are
         /// always picked. For example, 10 items with n 4 gives indices 0, 3, 6, 9.
         /// </summary>
@@ -84,50 +98,7 @@ namespace TrignoAvantiAndroid.Util
         /// </summary>
         public static List<T> DownSampleList<T>(this List<T> list, int n)
         {
-            List<T> downSampleData = new List<T>();
-            if (list.Count <= n)
-            {
-                return list;
-            }
-
-            int data_per_times = list.Count / n;
-            for (int i = 0; i < list.Count; i++)
-            {
-                if (downSampleData.Count == i / data_per_times)
-                {
-                    downSampleData.Add(list[i]);
-                }
-
-            }
-
-
-
-            return downSampleData;
-        }
-
-
-        /// <summary>
-        /// Yields exactly n items when Count &gt; n, and every index stays below Count. For
-        /// example, 10 items with n 4 gives step 2.5 and indices 0, 2, 5, 8, since Math.Round
-        /// rounds halves to even.
-        /// </summary>
-        public static List<T> DownSampleListFixedSize<T>(this List<T> list, int n)
-        {
-
-            List<T> downSampleData = new List<T>();
-            if (list.Count <= n)
-            {
-                return list;
-            }
-
-            float per_times = (float)list.Count / (float)n;
-
-            for (int i = 0; i < n; i++)
-            {
-                downSampleData.Add(list[(int)Math.Round(per_times * i)]);
-            }
-
-            return downSampleData;
+            return VelleRel.Util.FileUtils.DownSampleList(list, n);
         }
 
 

@@ -1,7 +1,5 @@
-using DelsysPlot.AndroidPlot.ViewModels;
 using System;
 using System.Collections.Generic;
-using SVP=DelsysPlot.AndroidPlot.Plugins.PlotViewModel;
 using DelsysPlot.AndroidPlot.Model;
 
 namespace TrignoAvantiAndroid.Util

@@ -31,7 +31,7 @@ namespace TrignoAvantiAndroid.Util
             }
         }
         // 0.0000 format used in Accelerator and Gyro
-        public static string DoFormat4Dig(double myNumber)
+        public static string DoFormat4Dig(this double myNumber)
         {
             // Same rule as DoFormat2Dig with four decimals, e.g. 0.12345 gives "0.1235", while
             // 0.00001 gives "0.0000" and is returned as "0".
@@ -87,7 +87,7 @@ namespace TrignoAvantiAndroid.Util
             }
         }
 
-        public static Java.Util.Calendar ConvertToCalendar(DateTime date)
+        public static Java.Util.Calendar ConvertToCalendar(this DateTime date)
         {
             var cal = Java.Util.Calendar.Instance;
             // Java Calendar months are zero-based, hence Month - 1. Milliseconds are not set and
@@ -188,7 +188,7 @@ namespace TrignoAvantiAndroid.Util
         /// <typeparam name="T">Enum</typeparam>
         /// <param name="description">Corresponding description</param>
         /// <returns></returns>
-        public static T GetEnumValueFromDescription<T>(string description)
+        public static T GetEnumValueFromDescription<T>(this string description)
         {
             var type = typeof(T);
             if (!type.IsEnum) throw new ArgumentException();

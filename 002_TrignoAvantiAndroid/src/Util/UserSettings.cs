@@ -41,6 +41,12 @@ namespace TrignoAvantiAndroid.Util
         public bool IsRenameEnable { get; set; }
         // default is true
         public bool IsCountdownEnabled { get; set; }
+        // light or dark display theme, default is light
+        public bool IsLightTheme { get; set; } = true;
+        // show EMG graphs as a share of the target, default is false
+        public bool IsNormalizeEMGGraph { get; set; }
+        // session folder the file browser opens, default is the EMG RMS folder
+        public string _FavouriteDataLocation { get; set; } = AppGlobal.APP_DEFAULT_SESSION;
       
         public string language { get; set; }
         //Constructor

@@ -1,0 +1,19 @@
+// Stand-in for the sensor SDK's DelsysAPI.Utils.Units: the unit of a channel's values.
+namespace DelsysAPI.Utils
+{
+    public enum Units
+    {
+        Volts = 0,
+        G = 1,
+        MicroTesla = 2,
+        DegreesPerSecond = 3,
+        Degrees = 4,
+        Quaternion = 5,
+        QuaternionAccuracy = 6,
+        Orientation = 7,
+        OrientationAccuracy = 8,
+        Hertz = 9,
+        Percentage = 10,
+        Steps = 11
+    }
+}
