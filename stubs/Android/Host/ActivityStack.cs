@@ -111,7 +111,7 @@ namespace Android.Host
             {
                 activity.PerformPause();
             }
-            activity.mResultTarget?.Invoke(activity.mRequestCode, activity.mResultCode, activity.mResultData);
+            activity.mResultTarget?.Invoke(activity.mRequestCode, activity.mResultCode, null);
             Activity below = Top;
             if (wasTop && below != null && below.mState != Activity.LifeState.Resumed)
             {

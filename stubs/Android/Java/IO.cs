@@ -22,15 +22,6 @@ namespace Java.IO
             mPath = path ?? "";
         }
 
-        public File(File parent, string child) : this(System.IO.Path.Combine(parent.mPath, child))
-        {
-        }
-
-        public string Path
-        {
-            get { return mPath; }
-        }
-
         public string AbsolutePath
         {
             get { return System.IO.Path.GetFullPath(mPath); }
@@ -41,7 +32,7 @@ namespace Java.IO
             get { return System.IO.Path.GetFileName(mPath.TrimEnd('/')); }
         }
 
-        public string Parent
+        internal string Parent
         {
             get { return System.IO.Path.GetDirectoryName(mPath.TrimEnd('/')); }
         }
@@ -51,7 +42,7 @@ namespace Java.IO
             get { return Directory.Exists(mPath); }
         }
 
-        public bool IsFile
+        internal bool IsFile
         {
             get { return System.IO.File.Exists(mPath); }
         }
@@ -59,11 +50,6 @@ namespace Java.IO
         public bool Exists()
         {
             return IsDirectory || IsFile;
-        }
-
-        public long Length()
-        {
-            return IsFile ? new FileInfo(mPath).Length : 0;
         }
 
         // Deletes a file or an empty folder, as the host does.
@@ -173,7 +159,7 @@ namespace Java.IO
 
         public FileOutputStream(File file)
         {
-            mStream = new FileStream(file.Path, FileMode.Create, FileAccess.Write);
+            mStream = new FileStream(file.ToString(), FileMode.Create, FileAccess.Write);
         }
 
         public override void Write(byte[] buffer, int offset, int count)

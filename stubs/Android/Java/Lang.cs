@@ -7,7 +7,6 @@ namespace Java.Lang
 {
     public partial interface ICharSequence
     {
-        int Length();
     }
 
     public sealed partial class String : Object, ICharSequence
@@ -17,11 +16,6 @@ namespace Java.Lang
         public String(string text) : base(text)
         {
             mText = text ?? "";
-        }
-
-        public int Length()
-        {
-            return mText.Length;
         }
 
         public override string ToString()
@@ -49,11 +43,6 @@ namespace Java.Lang
         }
 
         internal System.Type ClassType { get; }
-
-        public string Name
-        {
-            get { return ClassType.FullName; }
-        }
 
         public Reflect.Field GetDeclaredField(string name)
         {

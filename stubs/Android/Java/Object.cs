@@ -69,49 +69,14 @@ namespace Java.Lang
             return new Object(value);
         }
 
-        public static implicit operator Object(long value)
-        {
-            return new Object(value);
-        }
-
-        public static implicit operator Object(float value)
-        {
-            return new Object(value);
-        }
-
-        public static implicit operator Object(double value)
-        {
-            return new Object(value);
-        }
-
         public static implicit operator Object(string value)
         {
             return value == null ? null : new Object(value);
         }
 
-        public static explicit operator bool(Object value)
-        {
-            return Unbox<bool>(value);
-        }
-
         public static explicit operator int(Object value)
         {
             return Unbox<int>(value);
-        }
-
-        public static explicit operator long(Object value)
-        {
-            return Unbox<long>(value);
-        }
-
-        public static explicit operator float(Object value)
-        {
-            return Unbox<float>(value);
-        }
-
-        public static explicit operator double(Object value)
-        {
-            return Unbox<double>(value);
         }
 
         public static explicit operator string(Object value)

@@ -19,7 +19,7 @@ namespace Java.Util
             mLanguage = language ?? "";
         }
 
-        public string Language
+        internal string Language
         {
             get { return mLanguage.Split('-', '_')[0].ToLowerInvariant(); }
         }
@@ -27,11 +27,6 @@ namespace Java.Util
         public string ToLanguageTag()
         {
             return mLanguage.Replace('_', '-');
-        }
-
-        public override string ToString()
-        {
-            return mLanguage.Replace('-', '_');
         }
     }
 
@@ -124,7 +119,7 @@ namespace Java.Util.Zip
             Name = name;
         }
 
-        public string Name { get; }
+        internal string Name { get; }
     }
 
     // Writes a real zip archive to the stream it is given; closing it closes that stream.

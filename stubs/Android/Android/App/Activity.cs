@@ -44,18 +44,9 @@ namespace Android.App
         {
             get { return sApplication; }
         }
-
-        public override Context ApplicationContext
-        {
-            get { return this; }
-        }
     }
 
-    public partial class ContextThemeWrapper : ContextWrapper
-    {
-    }
-
-    public partial class Activity : ContextThemeWrapper
+    public partial class Activity : ContextWrapper
     {
         internal enum LifeState
         {
@@ -73,7 +64,6 @@ namespace Android.App
         internal int mRequestCode = -1;
         internal Action<int, Result, Intent> mResultTarget;
         internal Result mResultCode = Result.Canceled;
-        internal Intent mResultData;
         internal IMenu mOptionsMenu;
         private readonly Window mWindow;
         private readonly FragmentManager mFragmentManager;
@@ -236,13 +226,7 @@ namespace Android.App
 
         public void SetResult(Result resultCode)
         {
-            SetResult(resultCode, null);
-        }
-
-        public void SetResult(Result resultCode, Intent data)
-        {
             mResultCode = resultCode;
-            mResultData = data;
         }
 
         public virtual void Finish()

@@ -14,8 +14,7 @@ namespace Android.App
     public enum DialogButtonType
     {
         Positive = -1,
-        Negative = -2,
-        Neutral = -3
+        Negative = -2
     }
 
     public partial class Dialog : Java.Lang.Object, IDialogInterface
@@ -31,7 +30,7 @@ namespace Android.App
             mWindow = new Window(context);
         }
 
-        public Context Context { get; }
+        internal Context Context { get; }
 
         public Window Window
         {
@@ -59,12 +58,6 @@ namespace Android.App
         {
             mWindow.Content.RemoveAllViews();
             mWindow.Content.AddView(view);
-        }
-
-        public void SetContentView(int layoutResID)
-        {
-            mWindow.Content.RemoveAllViews();
-            LayoutBuilder.Inflate(Context, layoutResID, mWindow.Content, true);
         }
 
         public View FindViewById(int id)
@@ -142,12 +135,6 @@ namespace Android.App
                 return this;
             }
 
-            public Builder SetTitle(int titleId)
-            {
-                mParams.Title = mContext.GetString(titleId);
-                return this;
-            }
-
             public Builder SetMessage(string message)
             {
                 mParams.Message = message;
@@ -163,12 +150,6 @@ namespace Android.App
             public Builder SetView(View view)
             {
                 mParams.View = view;
-                return this;
-            }
-
-            public Builder SetCancelable(bool cancelable)
-            {
-                mParams.Cancelable = cancelable;
                 return this;
             }
 

@@ -37,8 +37,6 @@ namespace Android.App
             get { return mState.View; }
         }
 
-        public Bundle Arguments { get; set; }
-
         public string Tag
         {
             get { return mState.Tag; }
@@ -54,16 +52,6 @@ namespace Android.App
             get { return mState.Added; }
         }
 
-        public bool IsHidden
-        {
-            get { return mState.Hidden; }
-        }
-
-        public bool IsVisible
-        {
-            get { return mState.Added && !mState.Hidden && mState.View != null && mState.Level >= FragmentCore.Started; }
-        }
-
         public global::Android.Content.Res.Resources Resources
         {
             get { return global::Android.Content.Res.Resources.Shared; }
@@ -72,11 +60,6 @@ namespace Android.App
         public string GetString(int resId)
         {
             return Resources.GetString(resId);
-        }
-
-        public void StartActivity(Intent intent)
-        {
-            ActivityStack.Start(Activity, intent, -1, null);
         }
 
         public virtual void OnAttach(Activity activity)
@@ -247,12 +230,6 @@ namespace Android.App
             }
         }
 
-        public void Show(FragmentManager manager, string tag)
-        {
-            mDismissed = false;
-            manager.BeginTransaction().Add(this, tag).Commit();
-        }
-
         public int Show(FragmentTransaction transaction, string tag)
         {
             mDismissed = false;
@@ -340,71 +317,14 @@ namespace Android.App
 
         internal FragmentCore Core { get; }
 
-        public int BackStackEntryCount
-        {
-            get { return Core.BackStackCount; }
-        }
-
         public FragmentTransaction BeginTransaction()
         {
             return new FragmentTransaction(Core);
         }
 
-        public Fragment FindFragmentById(int id)
-        {
-            return (Fragment)Core.FindById(id);
-        }
-
-        public Fragment FindFragmentByTag(string tag)
-        {
-            return (Fragment)Core.FindByTag(tag);
-        }
-
-        public IBackStackEntry GetBackStackEntryAt(int index)
-        {
-            return new BackStackEntry(Core.BackStackAt(index));
-        }
-
-        public bool ExecutePendingTransactions()
-        {
-            return Core.ExecutePending();
-        }
-
-        public void PopBackStack()
-        {
-            Core.Pop();
-        }
-
         internal bool PopBackStackImmediate()
         {
             return Core.PopImmediate();
-        }
-
-        public partial interface IBackStackEntry
-        {
-            int Id { get; }
-
-            string Name { get; }
-        }
-
-        private sealed class BackStackEntry : Java.Lang.Object, IBackStackEntry
-        {
-            private readonly FragmentCore.Record mRecord;
-
-            internal BackStackEntry(FragmentCore.Record record)
-            {
-                mRecord = record;
-            }
-
-            public int Id
-            {
-                get { return mRecord.Id; }
-            }
-
-            public string Name
-            {
-                get { return mRecord.Name; }
-            }
         }
     }
 
@@ -429,11 +349,6 @@ namespace Android.App
             return Op(FragmentCore.OpKind.Add, 0, fragment, tag);
         }
 
-        public FragmentTransaction Add(int containerViewId, Fragment fragment)
-        {
-            return Op(FragmentCore.OpKind.Add, containerViewId, fragment, null);
-        }
-
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
         {
             return Op(FragmentCore.OpKind.Add, containerViewId, fragment, tag);
@@ -442,16 +357,6 @@ namespace Android.App
         public FragmentTransaction Remove(Fragment fragment)
         {
             return Op(FragmentCore.OpKind.Remove, 0, fragment, null);
-        }
-
-        public FragmentTransaction Show(Fragment fragment)
-        {
-            return Op(FragmentCore.OpKind.Show, 0, fragment, null);
-        }
-
-        public FragmentTransaction Hide(Fragment fragment)
-        {
-            return Op(FragmentCore.OpKind.Hide, 0, fragment, null);
         }
 
         public FragmentTransaction AddToBackStack(string name)

@@ -78,10 +78,6 @@ namespace Android.Content
 
     public partial class ContextWrapper : Context
     {
-        public ContextWrapper()
-        {
-        }
-
         public virtual Context BaseContext
         {
             get { return HostContext.Instance; }

@@ -30,10 +30,6 @@ namespace Android.Content
         private readonly Bundle mExtras = new Bundle();
         private readonly List<string> mCategories = new List<string>();
 
-        public Intent()
-        {
-        }
-
         public Intent(string action)
         {
             Action = action;
@@ -50,13 +46,13 @@ namespace Android.Content
             Component = type;
         }
 
-        public string Action { get; set; }
+        internal string Action { get; set; }
 
         public global::Android.Net.Uri Data { get; set; }
 
-        public string Type { get; set; }
+        internal string Type { get; set; }
 
-        public ActivityFlags Flags { get; set; }
+        internal ActivityFlags Flags { get; set; }
 
         // The activity class the intent names, or null for an intent to another app.
         internal Type Component { get; set; }
@@ -152,7 +148,6 @@ namespace Android.Content
 
     public partial interface IDialogInterface
     {
-        void Dismiss();
     }
 
     public partial class DialogClickEventArgs : EventArgs

@@ -87,8 +87,6 @@ namespace Android.Content.PM
 
     public partial class PackageInfo : Java.Lang.Object
     {
-        public string PackageName { get; set; }
-
         public string VersionName { get; set; }
 
         public int VersionCode { get; set; }
@@ -106,7 +104,7 @@ namespace Android.Content.PM
 
         public PackageInfo GetPackageInfo(string packageName, int flags)
         {
-            return new PackageInfo { PackageName = AppManifest.Package, VersionName = AppManifest.VersionName, VersionCode = AppManifest.VersionCode };
+            return new PackageInfo { VersionName = AppManifest.VersionName, VersionCode = AppManifest.VersionCode };
         }
 
         // An intent for the app's launcher activity.

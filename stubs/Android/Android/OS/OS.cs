@@ -31,12 +31,7 @@ namespace Android.OS
             return mValues.TryGetValue(key, out object value) && value is T t ? t : defaultValue;
         }
 
-        public bool ContainsKey(string key)
-        {
-            return mValues.ContainsKey(key);
-        }
-
-        public int Size()
+        internal int Size()
         {
             return mValues.Count;
         }
@@ -76,9 +71,6 @@ namespace Android.OS
 
     public sealed partial class PersistableBundle : BaseBundle
     {
-        public PersistableBundle()
-        {
-        }
     }
 
     // The stand-in's one looper is its main thread's (see Android.Host.MainLoop).
@@ -91,8 +83,6 @@ namespace Android.OS
 
     public sealed partial class Message : Java.Lang.Object
     {
-        public int What { get; set; }
-
         public Java.Lang.Object Obj { get; set; }
 
         public static Message Obtain()

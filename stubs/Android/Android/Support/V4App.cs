@@ -374,11 +374,6 @@ namespace Android.Support.V4.App
             return Op(FragmentCore.OpKind.Replace, containerViewId, fragment, tag);
         }
 
-        public FragmentTransaction Remove(Fragment fragment)
-        {
-            return Op(FragmentCore.OpKind.Remove, 0, fragment, null);
-        }
-
         public FragmentTransaction Show(Fragment fragment)
         {
             return Op(FragmentCore.OpKind.Show, 0, fragment, null);

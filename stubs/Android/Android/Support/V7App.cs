@@ -146,13 +146,6 @@ namespace Android.Support.V7.App
                 dialog.mAlert.Apply(mParams);
                 return dialog;
             }
-
-            public AlertDialog Show()
-            {
-                AlertDialog dialog = Create();
-                dialog.Show();
-                return dialog;
-            }
         }
     }
 

@@ -13,11 +13,6 @@ namespace Android.Views
             mContext = context;
         }
 
-        public Context Context
-        {
-            get { return mContext; }
-        }
-
         public static LayoutInflater From(Context context)
         {
             return new LayoutInflater(context);

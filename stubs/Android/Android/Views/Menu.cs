@@ -11,10 +11,6 @@ namespace Android.Views
     public partial interface IMenu
     {
         IMenuItem FindItem(int id);
-
-        int Size();
-
-        IMenuItem GetItem(int index);
     }
 
     public partial interface IMenuItem
@@ -22,8 +18,6 @@ namespace Android.Views
         int ItemId { get; }
 
         Java.Lang.ICharSequence TitleFormatted { get; }
-
-        bool IsVisible { get; }
 
         IMenuItem SetVisible(bool visible);
 
@@ -58,16 +52,6 @@ namespace Android.Views
             }
             return null;
         }
-
-        public int Size()
-        {
-            return mItems.Count;
-        }
-
-        public IMenuItem GetItem(int index)
-        {
-            return mItems[index];
-        }
     }
 
     internal sealed class MenuItem : Java.Lang.Object, IMenuItem
@@ -83,7 +67,7 @@ namespace Android.Views
 
         public Java.Lang.ICharSequence TitleFormatted { get; }
 
-        public bool IsVisible { get; private set; }
+        internal bool IsVisible { get; private set; }
 
         internal View ActionView { get; private set; }
 
@@ -99,11 +83,6 @@ namespace Android.Views
         {
             ActionView = view;
             return this;
-        }
-
-        public override string ToString()
-        {
-            return TitleFormatted.ToString();
         }
     }
 

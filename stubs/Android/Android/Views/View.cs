@@ -78,8 +78,6 @@ namespace Android.Views
 
         public bool FocusableInTouchMode { get; set; }
 
-        public virtual bool Selected { get; set; }
-
         public bool SoundEffectsEnabled { get; set; }
 
         public bool DrawingCacheEnabled { get; set; }
@@ -294,13 +292,10 @@ namespace Android.Views
 
         public partial class TouchEventArgs : EventArgs
         {
-            public TouchEventArgs(bool handled, MotionEvent e)
+            public TouchEventArgs(MotionEvent e)
             {
-                Handled = handled;
                 Event = e;
             }
-
-            public bool Handled { get; set; }
 
             public MotionEvent Event { get; }
         }

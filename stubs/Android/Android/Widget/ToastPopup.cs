@@ -51,23 +51,13 @@ namespace Android.Widget
 
         internal Context Context { get; }
 
-        public IMenu Menu
-        {
-            get { return mMenu; }
-        }
-
-        public MenuInflater MenuInflater
-        {
-            get { return new MenuInflater(Context); }
-        }
-
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
 
         public event EventHandler<DismissEventArgs> DismissEvent;
 
         public void Inflate(int menuRes)
         {
-            MenuInflater.Inflate(menuRes, mMenu);
+            new MenuInflater(Context).Inflate(menuRes, mMenu);
         }
 
         public void Show()
@@ -78,44 +68,34 @@ namespace Android.Widget
         public void Dismiss()
         {
             DialogHost.Gone(this);
-            DismissEvent?.Invoke(this, new DismissEventArgs(this));
+            DismissEvent?.Invoke(this, new DismissEventArgs());
         }
 
         // A user's tap on the item with the id: raises MenuItemClick, then the menu closes.
         public bool PerformMenuItemClick(int itemId)
         {
-            IMenuItem item = mMenu.FindItem(itemId);
+            MenuItem item = (MenuItem)mMenu.FindItem(itemId);
             if (item == null || !item.IsVisible)
             {
                 return false;
             }
-            MenuItemClickEventArgs args = new MenuItemClickEventArgs(true, item);
-            MenuItemClick?.Invoke(this, args);
+            MenuItemClick?.Invoke(this, new MenuItemClickEventArgs(item));
             Dismiss();
-            return args.Handled;
+            return true;
         }
 
         public partial class MenuItemClickEventArgs : EventArgs
         {
-            public MenuItemClickEventArgs(bool handled, IMenuItem item)
+            public MenuItemClickEventArgs(IMenuItem item)
             {
-                Handled = handled;
                 Item = item;
             }
-
-            public bool Handled { get; set; }
 
             public IMenuItem Item { get; }
         }
 
         public partial class DismissEventArgs : EventArgs
         {
-            public DismissEventArgs(PopupMenu menu)
-            {
-                Menu = menu;
-            }
-
-            public PopupMenu Menu { get; }
         }
 
         private sealed class PopupHelper : Java.Lang.Object

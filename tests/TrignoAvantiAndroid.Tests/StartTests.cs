@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.Host;
+using Android.Widget;
+using TrignoAvantiAndroid.TrignoGlobal;
+using Xunit;
+
+namespace TrignoAvantiAndroid.Tests
+{
+    /// <summary>
+    /// J0: start-up from the launcher activity.
+    /// </summary>
+    public class StartTests
+    {
+        [Fact]
+        public void StartOpensFirstActivityPreparesStorageAndScans()
+        {
+            var source = TestHost.NewSource();
+            source.AddSensor(new Guid("00000000-0000-0000-0000-000000000002"), "0000C0DE", "16", "1.4.0");
+            source.AddSensor(new Guid("00000000-0000-0000-0000-000000000001"), "0000BEEF", "14", "1.2.0");
+
+            var app = TestHost.Launch(source);
+
+            Assert.NotNull(TestHost.OnMain(() => app.FindViewById<Button>(Resource.Id.EmgSummaryBtn)));
+            Assert.True(Directory.Exists(Path.Combine(TestHost.SummaryFolder, "EMG RMS")));
+            Assert.True(Directory.Exists(Path.Combine(TestHost.SummaryFolder, "Cyclic")));
+            Assert.True(File.Exists(Path.Combine(AndroidHost.DownloadDir, "summarylogfile.txt")));
+
+            TestHost.WaitFor(() => Singleton.Instance.SensorList.Count == 2, "the scan lists both sensors");
+            var names = TestHost.OnMain(() => Singleton.Instance.SensorList.Select(t => t.SensorName).ToList());
+            Assert.Equal(new[] { "Avanti Sensor 1", "Quattro Sensor 2" }, names);
+            Assert.Empty(AndroidHost.Errors);
+        }
+    }
+}
