@@ -105,7 +105,7 @@ namespace TrignoAvantiAndroid.ConfigurationFragments
             // pops to it through the back stack entry.
             var nextFragment = new OnsetCyclicDataFragment();
             var transaction = FragmentManager.BeginTransaction();
-            transaction.Add(Resource.Id.RealTimeContentFrameLayout, nextFragment).AddToBackStack(FragmentTag.PlotTag.CustomizedTriggerRealTimeTag);
+            transaction.Add(Resource.Id.majorFragmentContainer, nextFragment).AddToBackStack(FragmentTag.PlotTag.CustomizedTriggerRealTimeTag);
             transaction.Commit();
         }
 
@@ -138,7 +138,7 @@ namespace TrignoAvantiAndroid.ConfigurationFragments
             // The plot fragment is opened only after the summary template has been rebuilt above.
             var nextFragment = new OnsetCyclicDataFragment();
             var transaction = FragmentManager.BeginTransaction();
-            transaction.Add(Resource.Id.RealTimeContentFrameLayout, nextFragment).AddToBackStack(FragmentTag.PlotTag.CustomizedTriggerRealTimeTag);
+            transaction.Add(Resource.Id.majorFragmentContainer, nextFragment).AddToBackStack(FragmentTag.PlotTag.CustomizedTriggerRealTimeTag);
             transaction.Commit();
         }
 

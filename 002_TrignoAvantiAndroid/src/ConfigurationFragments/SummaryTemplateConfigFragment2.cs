@@ -770,7 +770,7 @@ namespace TrignoAvantiAndroid.ConfigurationFragments
             CustomizedDataFragment fragment = new CustomizedDataFragment();
 
             Android.Support.V4.App.FragmentTransaction ft = FragmentManager.BeginTransaction();
-            ft.Add(Resource.Id.EventManagerFragment_container, fragment).AddToBackStack(FragmentTag.PlotTag.CustomizedTriggerRealTimeTag);
+            ft.Add(Resource.Id.majorFragmentContainer, fragment).AddToBackStack(FragmentTag.PlotTag.CustomizedTriggerRealTimeTag);
             ft.Commit();
         }
         /// <summary>

@@ -423,7 +423,7 @@ namespace TrignoAvantiAndroid.ConfigurationFragments
             Android.Support.V4.App.FragmentTransaction fragmentTransaction = FragmentManager.BeginTransaction();
             // Add with a back-stack entry keeps this screen underneath, so going back returns
             // here.
-            fragmentTransaction.Add(Resource.Id.MainViewContainer, fragment).AddToBackStack(FragmentTag.PlotTag.CustomizedTriggerRealTimeTag);
+            fragmentTransaction.Add(Resource.Id.majorFragmentContainer, fragment).AddToBackStack(FragmentTag.PlotTag.CustomizedTriggerRealTimeTag);
             fragmentTransaction.Commit();
         }
         public void AddPreload()

@@ -1737,6 +1737,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
             {
                 file.Mkdirs();
             }
+            FileUtils.UpdateFileRecordTable(filefolder);
 
             _CurrentFilePath = Path.Combine(filefolder, string.Format("Run{0}.shpf", Singleton.Instance.AppSetting._FileRecordDictionary[filefolder].RunIndex));
             Singleton.Instance.AppSetting._FileRecordDictionary[filefolder].RunIndex++;

@@ -157,6 +157,7 @@ namespace TrignoAvantiAndroid.TrignoFragment
                 var modifyitem = SummaryRepository2.GetSummary(id);
                 var configstring = Newtonsoft.Json.JsonConvert.SerializeObject(modifyitem);
                 string dirPath = Singleton.Instance.AppSetting._DefaultCustomziedLocation;
+                System.IO.Directory.CreateDirectory(dirPath);
                 // The share file is named after the template, so "Walk" becomes "Walk.config". A
                 // second share of the same template overwrites the earlier file, because
                 // WriteConfigFile opens it with FileMode.Create.
@@ -387,6 +388,7 @@ namespace TrignoAvantiAndroid.TrignoFragment
                         // import, so each import overwrites the previous staging file.
                         filePath = "new.config";
                         var destFilePath = System.IO.Path.Combine(_DefaultCustomziedLocation, filePath);
+                        System.IO.Directory.CreateDirectory(_DefaultCustomziedLocation);
                         // The picked content is copied to local storage first, so ImportConfigFile
                         // can open it as an ordinary file path.
                         CopyFileStream(destFilePath, uri);

@@ -763,10 +763,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
         {
             int wind_size = 600;
             double tempSum;
-            // The buffer holds wind_size + 1 slots and the divisor below is its full length, so
-            // each RMS is the root of the sum over 601. The last slot is never written and stays
-            // zero.
-            double[] _sqrData = new double[wind_size + 1];
+            double[] _sqrData = new double[wind_size];
             List<double> _RMS = new List<double>();
             for (int i = 0; i < Data.Length; i = i + wind_size / 2)
             {
@@ -776,7 +773,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
                     // squares of the previous window and that RMS is added again. For example,
                     // with 1500 samples the starts are 0, 300, 600 and 900 (fresh windows), and
                     // 1200 repeats the window from 900.
-                    if (Data.Length - i <= wind_size) break;
+                    if (Data.Length - i < wind_size) break;
                     _sqrData[j - i] = Data[j] * Data[j];
                 }
                 tempSum = _sqrData.Sum();

@@ -35,7 +35,7 @@ namespace TrignoAvantiAndroid.TrignoSensor
         /// Units are looked up by the enum's integer value, so the order of this array must match
         /// the Units enum. A value past the end throws IndexOutOfRangeException.
         /// </summary>
-        public static string[] UnitStrings = new[] { "V", "G", "uT", "dps", "degrees", "Quaternion", "QuaternionAccuracy", "Orientation", "OrientationAccuracy", "Hz"};
+        public static string[] UnitStrings = new[] { "V", "G", "uT", "dps", "degrees", "Quaternion", "QuaternionAccuracy", "Orientation", "OrientationAccuracy", "Hz", "%", "Steps"};
         public static string[] TypeStrings = new[] { "EMG", "ANALOG", "EMG RMS", "ArithmeticMean", "MedianFrequency", "ACC", "GYRO", "MAG", "ORIENTATION", "ACCURACY", "Debug" };
 
         public double FrameInterval = 0.0f;

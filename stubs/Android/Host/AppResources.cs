@@ -221,25 +221,12 @@ namespace Android.Host
                             {
                                 kind = (string)element.Attribute("type");
                             }
-                            values[Kind(kind) + "/" + name] = element;
+                            values[kind + "/" + name] = element;
                         }
                     }
                 }
                 sValues[language] = values;
                 return values;
-            }
-        }
-
-        private static string Kind(string element)
-        {
-            switch (element)
-            {
-                case "string-array":
-                case "integer-array":
-                case "array":
-                    return "array";
-                default:
-                    return element;
             }
         }
 

@@ -17,7 +17,8 @@ namespace Java.Lang
             mValue = value;
         }
 
-        // The object's class, for the host's reflection (Java.Lang.Reflect).
+        // The object's class, for the host's reflection (Java.Lang.Reflect); the runtime's, not the object's data.
+        [System.Runtime.Serialization.IgnoreDataMember]
         public Class Class
         {
             get { return new Class(GetType()); }
@@ -66,7 +67,7 @@ namespace Java.Lang
 
         public static implicit operator Object(int value)
         {
-            return new Object(value);
+            return new Integer(value);
         }
 
         public static implicit operator Object(string value)

@@ -11,7 +11,7 @@ namespace Android.Content.Res
         public Java.Util.Locale Locale { get; set; }
     }
 
-    // The app's resources: strings, colours, arrays and dimensions from Resources/values*/ by the app's ids.
+    // The app's resources: strings, colours and dimensions from Resources/values*/ by the app's ids.
     public partial class Resources : Java.Lang.Object
     {
         internal static readonly Resources Shared = new Resources();

@@ -97,7 +97,7 @@ namespace DelsysAPI.Configurations.Component
                 SetAnalog(config, 1, 6, BTCompConfig.Multiplex.ExtraSensor, BTCompConfig.OperationType.None);
                 return;
             }
-            if (key == "EMG, 1KHz" || key == "EMG (1000 Hz)")
+            if (mode == "EMG, 1KHz" || key == "EMG (1000 Hz)")
             {
                 config.SetFrameInterval(RawFrame);
                 SetAnalog(config, 1, 15, BTCompConfig.Multiplex.EMG, BTCompConfig.OperationType.None);
