@@ -23,6 +23,8 @@ namespace TrignoAvantiAndroid.Tests
             var app = TestHost.Launch(source);
 
             Assert.NotNull(TestHost.OnMain(() => app.FindViewById<Button>(Resource.Id.EmgSummaryBtn)));
+            // The live screens name this string by its number (values/public.xml keeps it there).
+            Assert.Equal("Please stop the task first", app.GetString(2131296378));
             Assert.True(Directory.Exists(Path.Combine(TestHost.SummaryFolder, "EMG RMS")));
             Assert.True(Directory.Exists(Path.Combine(TestHost.SummaryFolder, "Cyclic")));
             Assert.True(File.Exists(Path.Combine(AndroidHost.DownloadDir, "summarylogfile.txt")));

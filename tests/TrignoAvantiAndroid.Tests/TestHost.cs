@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Android.App;
 using Android.Host;
+using Android.Widget;
 using DelsysAPI.Pipelines;
 using DelsysAPI.Simulation;
 using TrignoAvantiAndroid.TrignoActivity;
@@ -67,7 +68,11 @@ namespace TrignoAvantiAndroid.Tests
             PipelineController.Instance.AddPipeline(source);
             AndroidHost.Launch(typeof(Resource).Assembly);
             WaitFor(() => AndroidHost.CurrentActivity is FirstActivity, "FirstActivity is shown");
-            return (FirstActivity)AndroidHost.CurrentActivity;
+            var app = (FirstActivity)AndroidHost.CurrentActivity;
+            // The automatic scan ends when the drawer's list holds a row for each sensor.
+            WaitFor(() => app.FindViewById<ExpandableListView>(Resource.Id.sensorListExpandableListView).ChildCount == source.Sensors.Count,
+                "the automatic scan lists the sensors");
+            return app;
         }
 
         /// <summary>
