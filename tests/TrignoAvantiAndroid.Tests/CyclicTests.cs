@@ -129,6 +129,48 @@ namespace TrignoAvantiAndroid.Tests
         }
 
         [Fact]
+        public void RmsAccCutsTheSecondSensorsCyclesOnTheFirstSensorsTrigger()
+        {
+            // The first sensor streams raw EMG at 1 kHz (15 ms frames): after 0.54 s, one 0.1 s pulse every 1.35 s. The
+            // first (3 mV) stays under the 4 mV CyclicThresholdAcc of the settings (it would cross the 2 mV RMS one); the
+            // next five cross it at 1.89 s, 3.24 s, ... The second streams RMS at 2 samples a 13.5 ms frame (200 samples a
+            // period): in each period 40 silent samples, then 100 at the burst level, then 60 silent.
+            var trigger = new List<double>(Enumerable.Repeat(0.0, 540));
+            var bursts = new List<double>(Enumerable.Repeat(0.0, 80));
+            double[] levels = { 0.060, 0.010, 0.020, 0.030, 0.040, 0.050 };
+            for (int k = 0; k < levels.Length; k++)
+            {
+                trigger.AddRange(Enumerable.Repeat(k == 0 ? 0.003 : 0.010, 100).Concat(Enumerable.Repeat(0.0, 1250)));
+                bursts.AddRange(Enumerable.Repeat(0.0, 40).Concat(Enumerable.Repeat(levels[k], 100)).Concat(Enumerable.Repeat(0.0, 60)));
+            }
+            trigger.AddRange(Enumerable.Repeat(0.0, 540));
+            bursts.AddRange(Enumerable.Repeat(0.0, 80));
+            var source = TestHost.NewSource();
+            source.AddSensor(new Guid("00000000-0000-0000-0000-0000000000e1"), "0000E001", "14", "1.2.0")
+                .SetSamples(SimulatedInput.AnalogA, trigger);
+            source.AddSensor(new Guid("00000000-0000-0000-0000-0000000000e2"), "0000E002", "14", "1.2.0")
+                .SetSamples(SimulatedInput.AnalogA, bursts);
+            var app = LaunchWith(source, "{\"CyclicThresholdAcc\": 0.004}");
+            SelectAll(app, 2);
+
+            var menu = OpenOnsetScreen(app, Resource.Id.rmsaccBtn);
+            TestHost.OnMain(() => menu.Items[0].PerformTap());
+            var peaks = Chart<System.Collections.ObjectModel.ObservableCollection<SummaryDataPoint>>(app, Resource.Id.barLayout);
+            TestHost.WaitFor(() => peaks.Count >= 4, "four cycles are cut");
+            TestHost.WaitFor(() => !app.IsTaskRunning, "the stream ends");
+
+            // The five pulses close four cycles of the second sensor, each holding one burst: its peak is the burst level,
+            // and each starts with the silence before the burst (a cycle cut on the second sensor's own level would not).
+            Assert.Equal(new[] { 10.0, 20.0, 30.0, 40.0 }, Values(peaks));
+            var average = Chart<List<SummaryDataPoint>>(app, Resource.Id.averageLayout);
+            Assert.Equal(80, average.Count);
+            Assert.Equal(0.0, average[8].YValue, 3);
+            Assert.Equal(25.0, average[40].YValue, 3);
+            Assert.Equal(0.0, average[70].YValue, 3);
+            Assert.Empty(AndroidHost.Errors);
+        }
+
+        [Fact]
         public void WrongNumberOrTypeOfSensorsIsTurnedAway()
         {
             var source = TestHost.NewSource();

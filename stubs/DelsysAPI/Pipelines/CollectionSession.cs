@@ -1,7 +1,10 @@
-// Part of the sensor SDK stand-in: one collection run of a pipeline, on its own background thread. Each batch holds
-// two frames of every sensor channel the transforms read; the transforms run in the order they were added and each
-// mapped output channel becomes one TransformData. Batches are raised at the pace of the frames (scaled by the
-// source's TimeScale) until the pipeline stops it, an input that was given samples runs out, or the run time is reached.
+// Part of the sensor SDK stand-in: one collection run of a pipeline, on its own background thread. Each batch covers
+// the same span of time for every sensor channel the transforms read, so the channels stay lined up in time: two frames
+// of the channels with the longest frames, and of a channel with shorter frames the whole frames that end within the
+// span (two or more; the part of a frame left over is carried to the next batch). The transforms run in the order they
+// were added and each mapped output channel becomes one TransformData. Batches are raised at the pace of the frames
+// (scaled by the source's TimeScale) until the pipeline stops it, an input that was given samples runs out, or the run
+// time is reached.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -20,6 +23,7 @@ namespace DelsysAPI.Pipelines
         private sealed class ChannelStream
         {
             public int Position;
+            public long Frames;
             public double[] Window;
             public int WindowCount;
             public int WindowNext;
@@ -33,6 +37,7 @@ namespace DelsysAPI.Pipelines
         private readonly Dictionary<ChannelBt, ChannelStream> mStreams = new Dictionary<ChannelBt, ChannelStream>();
         private readonly double mRunTime;
         private readonly double mTimeScale;
+        private readonly double mFrame;
         private readonly double mBatchSeconds;
         private readonly ManualResetEventSlim mStop = new ManualResetEventSlim(false);
         private readonly TaskCompletionSource<bool> mExited = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
@@ -47,8 +52,8 @@ namespace DelsysAPI.Pipelines
             mTimeScale = timeScale > 0 ? timeScale : 1;
             Context = context;
             mSensorChannels = transforms.SelectMany(t => t.InputChannels).OfType<ChannelBt>().Distinct().ToList();
-            double frame = mSensorChannels.Count > 0 ? mSensorChannels.Max(c => c.FrameInterval) : 0.0135;
-            mBatchSeconds = Pipeline.FramesPerBatch * frame;
+            mFrame = mSensorChannels.Count > 0 ? mSensorChannels.Max(c => c.FrameInterval) : 0.0135;
+            mBatchSeconds = Pipeline.FramesPerBatch * mFrame;
             foreach (ChannelBt channel in mSensorChannels)
             {
                 mStreams[channel] = new ChannelStream();
@@ -94,7 +99,7 @@ namespace DelsysAPI.Pipelines
                         finished = true;
                         break;
                     }
-                    TransformData[] data = BuildBatch();
+                    TransformData[] data = BuildBatch(batch + 1);
                     if (data == null)
                     {
                         finished = true;
@@ -126,8 +131,8 @@ namespace DelsysAPI.Pipelines
             }
         }
 
-        // One batch, or null when an input that was given samples has run out.
-        private TransformData[] BuildBatch()
+        // The given batch (counted from 1), or null when an input that was given samples has run out.
+        private TransformData[] BuildBatch(long batch)
         {
             Dictionary<Guid, double[]> values = new Dictionary<Guid, double[]>();
             Dictionary<Guid, bool[]> lost = new Dictionary<Guid, bool[]>();
@@ -135,10 +140,13 @@ namespace DelsysAPI.Pipelines
             {
                 double[] block;
                 bool[] blockLost;
-                if (!ReadSensorChannel(channel, Pipeline.FramesPerBatch * channel.SamplesPerFrame, out block, out blockLost))
+                ChannelStream stream = mStreams[channel];
+                long frames = (long)Math.Floor(batch * Pipeline.FramesPerBatch * (mFrame / channel.FrameInterval) + 1e-9);
+                if (!ReadSensorChannel(channel, (int)(frames - stream.Frames) * channel.SamplesPerFrame, out block, out blockLost))
                 {
                     return null;
                 }
+                stream.Frames = frames;
                 values[channel.Id] = block;
                 lost[channel.Id] = blockLost;
             }

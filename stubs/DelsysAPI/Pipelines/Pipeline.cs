@@ -1,7 +1,7 @@
 // Stand-in for the sensor SDK's DelsysAPI.Pipelines.Pipeline: a data source's pipeline. It scans for sensors, keeps
-// the input and output configuration and the transforms, and collects: while running, a background thread takes two
-// frames of samples from each selected sensor channel the transforms read, runs the transforms and raises
-// CollectionDataReady with one TransformData per output channel, at the pace of the frames.
+// the input and output configuration and the transforms, and collects: while running, a background thread takes the
+// samples of the same span of time (two of the longest frames) from each selected sensor channel the transforms read,
+// runs the transforms and raises CollectionDataReady with one TransformData per output channel, at the pace of the frames.
 // The app spells the process states several ways; each spelling names one of three states.
 using System;
 using System.Collections.Generic;
@@ -54,7 +54,7 @@ namespace DelsysAPI.Pipelines
             running_Maintained = Running
         }
 
-        /// <summary>Frames of every channel in one CollectionDataReady batch.</summary>
+        /// <summary>Frames in one CollectionDataReady batch of the channels with the longest frames (the others carry the whole frames of the same span).</summary>
         internal const int FramesPerBatch = 2;
 
         private readonly object mLock = new object();
