@@ -71,10 +71,10 @@ namespace Shpf
         public string StopTrigger { get; set; }
         public string StartTime { get; set; }
 
-        /// <summary>The channel's sample rate in whole samples per second (rounded).</summary>
-        public int PerChannelSampleRate
+        /// <summary>The channel's sample rate in samples per second.</summary>
+        public float PerChannelSampleRate
         {
-            get { return (int)Math.Round(SampleRate); }
+            get { return (float)SampleRate; }
         }
     }
 }

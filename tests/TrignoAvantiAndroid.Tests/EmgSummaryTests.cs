@@ -34,7 +34,7 @@ namespace TrignoAvantiAndroid.Tests
         {
             public string Name;
             public List<double> Values = new List<double>();
-            public int Rate;
+            public float Rate;
         }
 
         // Two sensors whose EMG swells and fades at different strengths; recording needs rename off, summary on, no countdown.

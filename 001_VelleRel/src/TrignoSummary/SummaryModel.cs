@@ -277,7 +277,7 @@ namespace VelleRel.TrignoSummary
                     {
                         // A count of 4000 at a rate of 2000 gives a point 2 seconds after the
                         // start.
-                        dataList[channelArray[j]].Add(new SummaryDataPoint(_StartDateTime.AddSeconds((double)channelCountArray[channelArray[j]] /
+                        dataList[channelArray[j]].Add(new SummaryDataPoint(_StartDateTime.AddSeconds(channelCountArray[channelArray[j]] /
                                 shpfparamlist[channelArray[j]].PerChannelSampleRate), data_buffer[j] * gain));
 
                         channelCountArray[channelArray[j]]++;
@@ -286,7 +286,7 @@ namespace VelleRel.TrignoSummary
 
                 // The end time comes from the channel in the first slot only; other channels may
                 // end elsewhere.
-                _EndDateTime = _StartDateTime.AddSeconds((double)channelCountArray[0] / shpfparamlist[channelArray[0]].PerChannelSampleRate);
+                _EndDateTime = _StartDateTime.AddSeconds(channelCountArray[0] / shpfparamlist[channelArray[0]].PerChannelSampleRate);
                 _EndDateTime = DateTime.SpecifyKind(_EndDateTime, DateTimeKind.Utc);
 
                 for (int i = 0; i < dataList.Count; i++)
@@ -403,13 +403,13 @@ namespace VelleRel.TrignoSummary
 
                 for (int j = 0; j < data_buffer.Length; j++)
                 {
-                    dataList[channelArray[j]].Add(new SummaryDataPoint(_StartDateTime.AddSeconds((double)channelCountArray[channelArray[j]] /
+                    dataList[channelArray[j]].Add(new SummaryDataPoint(_StartDateTime.AddSeconds(channelCountArray[channelArray[j]] /
                                     shpfparamlist[channelArray[j]].PerChannelSampleRate), data_buffer[j] * gain));
 
                     channelCountArray[channelArray[j]]++;
                 }
             }
-            _EndDateTime = _StartDateTime.AddSeconds((double)channelCountArray[0] / shpfparamlist[channelArray[0]].PerChannelSampleRate);
+            _EndDateTime = _StartDateTime.AddSeconds(channelCountArray[0] / shpfparamlist[channelArray[0]].PerChannelSampleRate);
             // Clamps the window to the recording: a start before it uses the recording start, an
             // end after it uses the recording end.
             int tcheck = DateTime.Compare(startdate, this._StartDateTime);
