@@ -11,9 +11,9 @@ using Com.Syncfusion.Rangenavigator;
 using DelsysAPI.Simulation;
 using Shpf;
 using Syncfusion.SfRadialMenu.Android;
+using TrignoAvantiAndroid.RealTimeFragments;
 using TrignoAvantiAndroid.SummaryActivitys;
 using TrignoAvantiAndroid.TrignoActivity;
-using TrignoAvantiAndroid.TrignoGlobal;
 using VelleRel.TrignoSummary;
 using Xunit;
 
@@ -28,6 +28,11 @@ namespace TrignoAvantiAndroid.Tests
 
         // The simulated sensors stream this many times faster than real time.
         private const double Pace = 40;
+
+        // The items of the report's radial menu.
+        private const int RangeItem = 0;
+        private const int PdfItem = 1;
+        private const int BackItem = 2;
 
         // One RMS channel of a recording as the file holds it: the values and the sample rate.
         private sealed class RecordedChannel
@@ -49,31 +54,20 @@ namespace TrignoAvantiAndroid.Tests
             {
                 File.Delete(old);
             }
-            var app = TestHost.Launch(source);
-            TestHost.WaitFor(() => Singleton.Instance.SensorList.Count == 2, "the scan lists both sensors");
+            var app = AppSteps.LaunchAndWaitForScan(source);
 
-            var settings = SettingsTests.OpenSettings(app);
+            var settings = AppSteps.OpenSettings(app);
             TestHost.OnMain(() =>
             {
                 settings.FindViewById<Switch>(Resource.Id.switchRenameData).Checked = false;
                 settings.FindViewById<Switch>(Resource.Id.switchShowSummary).Checked = true;
                 settings.FindViewById<Switch>(Resource.Id.switchCountdownBeforeCollection).Checked = false;
             });
-            SettingsTests.Leave(settings);
+            AppSteps.LeaveSettings(settings);
 
             // Select both sensors in the drawer's list, open the live RMS screen and press play.
-            var list = TestHost.OnMain(() => app.SupportFragmentManager.FindFragmentByTag("SensorListFragment").View
-                .FindViewById<ExpandableListView>(Resource.Id.sensorListExpandableListView));
-            for (int i = 0; i < 2; i++)
-            {
-                int group = i;
-                TestHost.OnMain(() => list.GetChildAt(group).FindViewById<ImageView>(Resource.Id.IsSelctSensorImageView).PerformClick());
-                TestHost.WaitFor(() => Singleton.Instance.SensorList[group].IsSelected, "sensor " + group + " is selected");
-            }
-            TestHost.OnMain(() => app.FindViewById<Button>(Resource.Id.EmgSummaryBtn).PerformClick());
-            TestHost.WaitFor(() => app.SupportFragmentManager.FindFragmentByTag(FragmentTag.PlotTag.RmsRealTimeTag) != null, "the live RMS screen is shown");
-            TestHost.OnMain(() => LiveMenu(app).Items[0].PerformTap());
-            TestHost.WaitFor(() => app.IsTaskRunning, "streaming runs");
+            AppSteps.SelectAllSensors(app);
+            AppSteps.Play(app, AppSteps.OpenLiveScreen<RmsRealTimeDataFragment>(app, Resource.Id.EmgSummaryBtn));
             return app;
         }
 
@@ -85,39 +79,21 @@ namespace TrignoAvantiAndroid.Tests
                 .ToArray();
         }
 
-        private static SfRadialMenu LiveMenu(FirstActivity app)
+        private static SfRadialMenu ReportMenu(Activity summary)
         {
-            return FindView<SfRadialMenu>(app.SupportFragmentManager.FindFragmentByTag(FragmentTag.PlotTag.RmsRealTimeTag).View);
-        }
-
-        private static T FindView<T>(View view) where T : View
-        {
-            if (view is T found)
-            {
-                return found;
-            }
-            var group = view as ViewGroup;
-            for (int i = 0; group != null && i < group.ChildCount; i++)
-            {
-                var inner = FindView<T>(group.GetChildAt(i));
-                if (inner != null)
-                {
-                    return inner;
-                }
-            }
-            return null;
+            return AppSteps.FindView<SfRadialMenu>(TestHost.OnMain(() => summary.FindViewById<RelativeLayout>(Resource.Id.emg_summary_root)));
         }
 
         // Records at least `dataSeconds` seconds of data, stops, and returns the summary opened.
         private static EMGSummaryActivity Record(FirstActivity app, double dataSeconds)
         {
-            TestHost.OnMain(() => LiveMenu(app).Items[1].PerformTap());
+            AppSteps.TapMenuItem(AppSteps.LiveMenu(app), AppSteps.RecordItem);
             TestHost.WaitFor(() => app.IsRecordRunning, "recording runs");
             // Two RMS channels of 4-byte values at 148 samples a second: wait until the file holds that much data.
             var folder = new DirectoryInfo(Path.Combine(TestHost.SummaryFolder, RmsFolder));
             TestHost.WaitFor(() => folder.GetFiles("*.shpf").OrderBy(f => f.LastWriteTimeUtc).Last().Length > dataSeconds * 2 * 148 * 4,
                 "the recording holds " + dataSeconds + " s");
-            TestHost.OnMain(() => LiveMenu(app).Items[1].PerformTap());
+            AppSteps.TapMenuItem(AppSteps.LiveMenu(app), AppSteps.RecordItem);
             TestHost.WaitFor(() => AndroidHost.CurrentActivity is EMGSummaryActivity, "the summary is shown");
             return (EMGSummaryActivity)AndroidHost.CurrentActivity;
         }
@@ -125,21 +101,10 @@ namespace TrignoAvantiAndroid.Tests
         // Opens the file browser from the options menu, goes into the EMG RMS folder and taps the recording.
         private static EMGSummaryActivity OpenInFileBrowser(FirstActivity app, string file)
         {
-            TestHost.OnMain(() => LiveMenu(app).Items[0].PerformTap());
-            TestHost.WaitFor(() => !app.IsTaskRunning, "streaming stops");
-            TestHost.OnMain(() => app.OnOptionsItemSelected(AndroidHost.GetOptionsMenu(app).FindItem(Resource.Id.action_filebrowser)));
-            TestHost.WaitFor(() => AndroidHost.CurrentActivity is FileBrowserActivity, "the file browser is shown");
-            var browser = (FileBrowserActivity)AndroidHost.CurrentActivity;
-            foreach (var name in new[] { RmsFolder, Path.GetFileName(file) })
-            {
-                TestHost.OnMain(() =>
-                {
-                    var list = browser.FindViewById<ListView>(Resource.Id.lvFileList);
-                    var entries = (TrignoFileBrowser.FileListAdapter)list.Adapter;
-                    int position = Enumerable.Range(0, entries.Count).First(i => entries.GetItem(i).Name == name);
-                    list.PerformItemClick(list.GetChildAt(position), position, position);
-                });
-            }
+            AppSteps.StopPlaying(app, AppSteps.LiveMenu(app));
+            var browser = AppSteps.OpenFileBrowser(app);
+            AppSteps.TapBrowserRow(browser, RmsFolder);
+            AppSteps.TapBrowserRow(browser, Path.GetFileName(file));
             TestHost.WaitFor(() => AndroidHost.CurrentActivity is EMGSummaryActivity, "the summary is shown");
             return (EMGSummaryActivity)AndroidHost.CurrentActivity;
         }
@@ -147,25 +112,14 @@ namespace TrignoAvantiAndroid.Tests
         // The RMS channels of a recorded file, read back with the file library.
         private static List<RecordedChannel> ReadRms(string file, out DateTime start)
         {
-            using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read))
+            List<ShpfChannelParameter> parameters;
+            var values = AppSteps.ReadShpf(file, out parameters);
+            start = DateTime.Parse(parameters[0].StartTime);
+            var channels = parameters.Select((p, i) => new RecordedChannel
             {
-                var shpf = new ShpfFile();
-                shpf.LoadShpfFile(stream);
-                var header = shpf.ReadHeader();
-                var parameters = shpf.ReadParameterList();
-                start = DateTime.Parse(parameters[0].StartTime);
-                var channels = parameters.Select(p => new RecordedChannel { Name = p.Name, Rate = p.PerChannelSampleRate }).ToList();
-                var slots = parameters.SelectMany((p, i) => Enumerable.Repeat(i, p.ChannelWidth)).ToArray();
-                for (int f = 0; f < shpf.TotalFrames; f++)
-                {
-                    var frame = shpf.ReadDataFrame();
-                    for (int j = 0; j < frame.Length; j++)
-                    {
-                        channels[slots[j]].Values.Add(frame[j] * 1000f);
-                    }
-                }
-                return channels.Where(c => c.Name.IndexOf("RMS", StringComparison.OrdinalIgnoreCase) >= 0).ToList();
-            }
+                Name = p.Name, Rate = p.PerChannelSampleRate, Values = values[i].Select(v => (double)(v * 1000f)).ToList()
+            });
+            return channels.Where(c => c.Name.IndexOf("RMS", StringComparison.OrdinalIgnoreCase) >= 0).ToList();
         }
 
         private static List<SummaryDataPoint> Points(Activity summary, int chartId, int series = 0)
@@ -211,10 +165,10 @@ namespace TrignoAvantiAndroid.Tests
                 Assert.Equal(Path.GetFileNameWithoutExtension(file), TestHost.OnMain(() => summary.FindViewById<EditText>(Resource.Id.TitleEditText).Text));
 
                 // The pdf item writes <run>.pdf next to the recording; the back item closes the report.
-                var menu = FindView<SfRadialMenu>(TestHost.OnMain(() => summary.FindViewById<RelativeLayout>(Resource.Id.emg_summary_root)));
-                TestHost.OnMain(() => menu.Items[1].PerformTap());
+                var menu = ReportMenu(summary);
+                AppSteps.TapMenuItem(menu, PdfItem);
                 Assert.True(File.Exists(Path.ChangeExtension(file, ".pdf")));
-                TestHost.OnMain(() => menu.Items[2].PerformTap());
+                AppSteps.TapMenuItem(menu, BackItem);
                 TestHost.WaitFor(() => !(AndroidHost.CurrentActivity is EMGSummaryActivity), "the report is closed");
             }
             Assert.Equal(files[0], files[2]);
@@ -250,7 +204,7 @@ namespace TrignoAvantiAndroid.Tests
         {
             var summary = Record(StartStreaming(), 6.0);
             var channels = ReadRms(TestHost.OnMain(() => summary.Intent.GetStringExtra("datafile")), out DateTime start);
-            var menu = FindView<SfRadialMenu>(TestHost.OnMain(() => summary.FindViewById<RelativeLayout>(Resource.Id.emg_summary_root)));
+            var menu = ReportMenu(summary);
 
             // The range item opens the range viewer over the whole recording.
             var dialog = OpenRangeViewer(menu);
@@ -281,7 +235,7 @@ namespace TrignoAvantiAndroid.Tests
         // Taps the report's range item; returns the range viewer's view once its dialog is shown.
         private static View OpenRangeViewer(SfRadialMenu menu)
         {
-            TestHost.OnMain(() => menu.Items[0].PerformTap());
+            AppSteps.TapMenuItem(menu, RangeItem);
             TestHost.WaitFor(() => AndroidHost.Dialogs.Any(d => d.Window.DecorView.FindViewById<SfDateTimeRangeNavigator>(Resource.Id.dateTimeRangeNavigator) != null),
                 "the range viewer is shown");
             return TestHost.OnMain(() => AndroidHost.Dialogs.Last().Window.DecorView);

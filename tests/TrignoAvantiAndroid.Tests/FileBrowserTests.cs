@@ -5,17 +5,14 @@ using System.IO.Compression;
 using System.Linq;
 using Android.App;
 using Android.Host;
-using Android.Views;
 using Android.Widget;
 using ClosedXML.Excel;
-using DelsysAPI.Pipelines;
 using DelsysAPI.Simulation;
-using DelsysAPI.Utils;
 using Shpf;
 using Syncfusion.SfRadialMenu.Android;
+using TrignoAvantiAndroid.RealTimeFragments;
 using TrignoAvantiAndroid.SummaryActivitys;
 using TrignoAvantiAndroid.TrignoActivity;
-using TrignoAvantiAndroid.TrignoGlobal;
 using Xunit;
 
 namespace TrignoAvantiAndroid.Tests
@@ -42,16 +39,16 @@ namespace TrignoAvantiAndroid.Tests
         public void BrowseOpenRenameExportShareDeleteAndMoveAround()
         {
             var app = LaunchWithSensors(0.001, 0.002);
-            var live = OpenLiveScreen(app, Resource.Id.EmgSummaryBtn, Resource.Id.ButtonArea);
+            var live = AppSteps.OpenLiveScreen<RmsRealTimeDataFragment>(app, Resource.Id.EmgSummaryBtn);
             Record(app, live, "walkA", "walkB");
-            var browser = OpenBrowser(app);
+            var browser = AppSteps.OpenFileBrowser(app);
             Assert.Equal("Data", TestHost.OnMain(() => browser.FindViewById<TextView>(Resource.Id.TvRFFileName).Text));
             Assert.Equal(new[] { "Customized", "Cyclic", "EMG RMS" }, Names(browser).OrderBy(n => n));
 
-            TapRow(browser, "EMG RMS");
+            AppSteps.TapBrowserRow(browser, "EMG RMS");
             Assert.Equal("EMG RMS", TestHost.OnMain(() => browser.FindViewById<TextView>(Resource.Id.TvRFFileName).Text));
             Assert.Equal(new[] { "walkA", "walkB" }, Names(browser).OrderBy(n => n));
-            TapRow(browser, "walkA.shpf");
+            AppSteps.TapBrowserRow(browser, "walkA.shpf");
             TestHost.WaitFor(() => AndroidHost.CurrentActivity is EMGSummaryActivity, "the EMG summary opens");
             Assert.Equal(Path.Combine(RmsFolder, "walkA.shpf"), TestHost.OnMain(() => AndroidHost.CurrentActivity.Intent.GetStringExtra("datafile")));
             TestHost.OnMain(() => AndroidHost.CurrentActivity.OnBackPressed());
@@ -84,7 +81,7 @@ namespace TrignoAvantiAndroid.Tests
             }
 
             // Delete asks first, then removes the file; the root button comes back from the sub-folder.
-            TapRow(browser, "EMG RMS");
+            AppSteps.TapBrowserRow(browser, "EMG RMS");
             RowMenu(browser, "walkB2.shpf", Resource.Id.FileMenuDelete);
             Dialog confirm = TopDialog();
             TestHost.OnMain(() => Positive(confirm).PerformClick());
@@ -107,22 +104,20 @@ namespace TrignoAvantiAndroid.Tests
         public void FilterHidesTriggerFilesRenameTakesThePairAndExistingNameIsRefused()
         {
             var app = LaunchWithSensors(0.003);
-            TestHost.OnMain(() => app.FindViewById<Button>(Resource.Id.CyclicBtn).PerformClick());
-            TestHost.OnMain(() => app.FindViewById<Button>(Resource.Id.rmsBtn).PerformClick());
-            var live = FindView<SfRadialMenu>(() => app.FindViewById(Resource.Id.onsetrootlayout));
+            var live = AppSteps.OpenCyclicScreen(app, Resource.Id.rmsBtn);
             Record(app, live, "lap");
             Assert.True(File.Exists(Path.Combine(CyclicFolder, "lap.config")));
-            var browser = OpenBrowser(app);
-            TapRow(browser, "Cyclic");
+            var browser = AppSteps.OpenFileBrowser(app);
+            AppSteps.TapBrowserRow(browser, "Cyclic");
             ExportToExcel(browser, "lap.shpf");
 
-            Assert.Equal(new[] { "lap.shpf" }, Files(browser));
+            Assert.Equal(new[] { "lap.shpf" }, AppSteps.BrowserRowFiles(browser));
             SelectFilter(browser, XlsxFilter);
-            Assert.Equal(new[] { "lap.xlsx" }, Files(browser));
+            Assert.Equal(new[] { "lap.xlsx" }, AppSteps.BrowserRowFiles(browser));
             SelectFilter(browser, AllFilter);
-            Assert.Equal(new[] { "lap.shpf", "lap.xlsx" }, Files(browser).OrderBy(n => n));
+            Assert.Equal(new[] { "lap.shpf", "lap.xlsx" }, AppSteps.BrowserRowFiles(browser).OrderBy(n => n));
 
-            TapRow(browser, "lap.shpf");
+            AppSteps.TapBrowserRow(browser, "lap.shpf");
             TestHost.WaitFor(() => AndroidHost.CurrentActivity is CustomizedCyclicSummaryActivity, "the cyclic summary opens");
             Assert.Equal(Path.Combine(CyclicFolder, "lap.config"), TestHost.OnMain(() => AndroidHost.CurrentActivity.Intent.GetStringExtra("triggerfile")));
             TestHost.OnMain(() => AndroidHost.CurrentActivity.OnBackPressed());
@@ -147,15 +142,15 @@ namespace TrignoAvantiAndroid.Tests
         public void ExportWritesTimeAndValueColumnsPerChannel()
         {
             var app = LaunchWithSensors(0.001, 0.004);
-            var live = OpenLiveScreen(app, Resource.Id.EmgSummaryBtn, Resource.Id.ButtonArea);
+            var live = AppSteps.OpenLiveScreen<RmsRealTimeDataFragment>(app, Resource.Id.EmgSummaryBtn);
             Record(app, live, "sprint");
-            var browser = OpenBrowser(app);
-            TapRow(browser, "EMG RMS");
+            var browser = AppSteps.OpenFileBrowser(app);
+            AppSteps.TapBrowserRow(browser, "EMG RMS");
             ExportToExcel(browser, "sprint.shpf");
 
             string shpf = Path.Combine(RmsFolder, "sprint.shpf");
             List<ShpfChannelParameter> channels;
-            List<float>[] recorded = ReadChannels(shpf, out channels);
+            List<float>[] recorded = AppSteps.ReadShpf(shpf, out channels);
             Assert.Equal(2, channels.Count);
             using (var book = new XLWorkbook(Path.Combine(RmsFolder, "sprint.xlsx")))
             {
@@ -186,12 +181,6 @@ namespace TrignoAvantiAndroid.Tests
         // the sensors are ticked in the drawer's list.
         private static FirstActivity LaunchWithSensors(params double[] amplitudes)
         {
-            TestHost.PrepareStorage();
-            if (Directory.Exists(TestHost.SummaryFolder))
-            {
-                Directory.Delete(TestHost.SummaryFolder, true);
-            }
-            File.WriteAllText(TestHost.SettingFile, "{\"IsRenameEnable\":true,\"IsCountdownEnabled\":false,\"IsShowSummary\":false}");
             var source = TestHost.NewSource();
             for (int s = 0; s < amplitudes.Length; s++)
             {
@@ -199,74 +188,22 @@ namespace TrignoAvantiAndroid.Tests
                 source.AddSensor(new Guid("00000000-0000-0000-0000-0000000012a" + s), "0000A00" + s, "14", "1.2.0")
                     .SetSamples(SimulatedInput.AnalogA, Enumerable.Range(0, 200000).Select(i => (i % 2 == 0 ? a : -a) * (1 + i * 1e-6)));
             }
-            var app = TestHost.Launch(source, keepSettings: true);
-            var list = TestHost.OnMain(() => app.FindViewById<ExpandableListView>(Resource.Id.sensorListExpandableListView));
-            TestHost.WaitFor(() => PipelineController.Instance.PipelineIds[0].TrignoBtManager.Components.Count == amplitudes.Length
-                && Singleton.Instance.SensorList.Count == amplitudes.Length && list.ChildCount == amplitudes.Length, "the scan lists the sensors");
-            TestHost.OnMain(() =>
-            {
-                for (int i = 0; i < amplitudes.Length; i++)
-                {
-                    if (!Singleton.Instance.SensorList[i].IsSelected)
-                    {
-                        list.GetChildAt(i).FindViewById<ImageView>(Resource.Id.IsSelctSensorImageView).PerformClick();
-                    }
-                }
-            });
-            TestHost.WaitFor(() => PipelineController.Instance.PipelineIds[0].TrignoBtManager.Components.All(c => c.State == SelectionState.Selected),
-                "the sensors are selected");
+            var app = AppSteps.LaunchWithSettings(source, "{\"IsRenameEnable\":true,\"IsCountdownEnabled\":false,\"IsShowSummary\":false}",
+                emptySummaryFolder: true);
+            AppSteps.SelectAllSensors(app);
             return app;
         }
 
-        private static SfRadialMenu OpenLiveScreen(FirstActivity app, int button, int menuArea)
-        {
-            TestHost.OnMain(() => app.FindViewById<Button>(button).PerformClick());
-            return FindView<SfRadialMenu>(() => app.FindViewById(menuArea));
-        }
-
-        // Play, then per name: record for a moment, stop recording and save it under the name; then stop playing (radial
-        // menu items 0 and 1).
+        // Play, then per name: record for a moment, stop recording and save it under the name; then stop playing.
         private static void Record(FirstActivity app, SfRadialMenu menu, params string[] names)
         {
-            TestHost.OnMain(() => menu.Items[0].PerformTap());
-            TestHost.WaitFor(() => app.IsTaskRunning, "streaming starts");
+            AppSteps.Play(app, menu);
             foreach (string name in names)
             {
-                TestHost.OnMain(() => menu.Items[1].PerformTap());
-                TestHost.WaitFor(() => app.IsRecordRunning, "recording starts");
-                AndroidHost.RunFor(TimeSpan.FromSeconds(0.4));
-                TestHost.OnMain(() => menu.Items[1].PerformTap());
-                Dialog saveAs = TopDialog();
-                TestHost.OnMain(() =>
-                {
-                    FindView<EditText>(saveAs.Window.DecorView).Text = name;
-                    Positive(saveAs).PerformClick();
-                });
+                AppSteps.Record(app, menu, 0.4);
+                AppSteps.SaveAs(name);
             }
-            TestHost.OnMain(() => menu.Items[0].PerformTap());
-            TestHost.WaitFor(() => !app.IsTaskRunning, "streaming stops");
-        }
-
-        private static FileBrowserActivity OpenBrowser(FirstActivity app)
-        {
-            TestHost.OnMain(() => app.OnOptionsItemSelected(AndroidHost.GetOptionsMenu(app).FindItem(Resource.Id.action_filebrowser)));
-            TestHost.WaitFor(() => AndroidHost.CurrentActivity is FileBrowserActivity, "the file browser opens");
-            return (FileBrowserActivity)AndroidHost.CurrentActivity;
-        }
-
-        // The list's rows: the full path each row's more button stands for.
-        private static List<string> RowPaths(FileBrowserActivity browser)
-        {
-            return TestHost.OnMain(() =>
-            {
-                var list = browser.FindViewById<ListView>(Resource.Id.lvFileList);
-                var paths = new List<string>();
-                for (int i = 0; i < list.ChildCount; i++)
-                {
-                    paths.Add(list.GetChildAt(i).FindViewById<ImageView>(Resource.Id.MoreButton).Tag.ToString());
-                }
-                return paths;
-            });
+            AppSteps.StopPlaying(app, menu);
         }
 
         // The names the rows show.
@@ -284,32 +221,10 @@ namespace TrignoAvantiAndroid.Tests
             });
         }
 
-        private static List<string> Files(FileBrowserActivity browser)
-        {
-            return RowPaths(browser).Select(Path.GetFileName).ToList();
-        }
-
-        private static int RowOf(FileBrowserActivity browser, string fileName)
-        {
-            int row = Files(browser).IndexOf(fileName);
-            Assert.True(row >= 0, fileName + " is listed");
-            return row;
-        }
-
-        private static void TapRow(FileBrowserActivity browser, string fileName)
-        {
-            int row = RowOf(browser, fileName);
-            TestHost.OnMain(() =>
-            {
-                var list = browser.FindViewById<ListView>(Resource.Id.lvFileList);
-                list.PerformItemClick(list.GetChildAt(row), row, row);
-            });
-        }
-
         // Opens the row's more menu and picks the item.
         private static void RowMenu(FileBrowserActivity browser, string fileName, int itemId)
         {
-            int row = RowOf(browser, fileName);
+            int row = AppSteps.BrowserRowOf(browser, fileName);
             TestHost.OnMain(() => browser.FindViewById<ListView>(Resource.Id.lvFileList).GetChildAt(row).FindViewById<ImageView>(Resource.Id.MoreButton).PerformClick());
             Assert.True(TestHost.OnMain(() => AndroidHost.PopupMenus.Last().PerformMenuItemClick(itemId)));
         }
@@ -354,29 +269,6 @@ namespace TrignoAvantiAndroid.Tests
                 : ((Android.Support.V7.App.AlertDialog)dialog).GetButton((int)DialogButtonType.Positive);
         }
 
-        // The recorded values of each channel, frame after frame.
-        private static List<float>[] ReadChannels(string path, out List<ShpfChannelParameter> channels)
-        {
-            using (var stream = File.OpenRead(path))
-            {
-                var file = new ShpfFile();
-                file.LoadShpfFile(stream);
-                channels = file.ReadParameterList();
-                var values = channels.Select(c => new List<float>()).ToArray();
-                for (int f = 0; f < file.TotalFrames; f++)
-                {
-                    float[] frame = file.ReadDataFrame();
-                    int at = 0;
-                    for (int c = 0; c < channels.Count; c++)
-                    {
-                        values[c].AddRange(frame.Skip(at).Take(channels[c].ChannelWidth));
-                        at += channels[c].ChannelWidth;
-                    }
-                }
-                return values;
-            }
-        }
-
         // What the app writes to the console while the action runs (the host logs intents to other apps there).
         private static string CaptureConsole(Action action)
         {
@@ -392,31 +284,6 @@ namespace TrignoAvantiAndroid.Tests
                 Console.SetOut(old);
             }
             return output.ToString();
-        }
-
-        private static T FindView<T>(Func<View> root) where T : View
-        {
-            T found = null;
-            TestHost.WaitFor(() => (found = FindView<T>(root())) != null, "a " + typeof(T).Name + " is shown");
-            return found;
-        }
-
-        private static T FindView<T>(View root) where T : View
-        {
-            if (root is T found)
-            {
-                return found;
-            }
-            var group = root as ViewGroup;
-            for (int i = 0; group != null && i < group.ChildCount; i++)
-            {
-                T inner = FindView<T>(group.GetChildAt(i));
-                if (inner != null)
-                {
-                    return inner;
-                }
-            }
-            return null;
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Android.Host;
 using Android.Views;
@@ -9,10 +8,8 @@ using Com.Syncfusion.Charts;
 using DelsysAPI.Pipelines;
 using DelsysAPI.Simulation;
 using DelsysPlot.AndroidPlot.Model;
-using Syncfusion.SfRadialMenu.Android;
 using TrignoAvantiAndroid.RealTimeFragments;
 using TrignoAvantiAndroid.TrignoActivity;
-using TrignoAvantiAndroid.TrignoGlobal;
 using TrignoAvantiAndroid.TrignoSensor;
 using TrignoAvantiAndroid.Util;
 using Xunit;
@@ -31,9 +28,6 @@ namespace TrignoAvantiAndroid.Tests
         public void PlayStreamsRmsInMillivoltsOrShareOfTargetThenStopsAndGoesHome()
         {
             // Saved settings: the Avanti in another mode, both sensors with targets; the Quattro has none for channel 2.
-            // (An earlier run still open would write its own settings when it closes.)
-            TestHost.PrepareStorage();
-            AndroidHost.Shutdown();
             var settings = new UserSettings();
             settings._SensorItemDictionary[AvantiId] = new SensorSetting
             {
@@ -43,37 +37,30 @@ namespace TrignoAvantiAndroid.Tests
             {
                 ID = QuattroId, SensorMode = "EMG RMS x4", SensorGPIO = 3, IsTarget = true, TargetMVC1 = 3.0, MVCRatio = 1f
             };
-            Directory.CreateDirectory(AndroidHost.FilesDir);
-            var writer = new AppSettingWritter(TestHost.SettingFile);
-            writer.SaveSetting(settings);
-            writer.Close();
 
             // Inputs of constant size stream a constant moving RMS: 0.5 mV; 1.5 mV and 1 mV (channels 3 and 4 read 0).
             var source = TestHost.NewSource();
             var avanti = source.AddSensor(AvantiId, "0000A501", "14", "1.2.0").SetSamples(SimulatedInput.AnalogA, Square(0.0005));
             var quattro = source.AddSensor(QuattroId, "0000A502", "16", "1.4.0")
                 .SetSamples(SimulatedInput.AnalogA, Square(0.0015)).SetSamples(SimulatedInput.AnalogB, Square(0.001));
-            var app = TestHost.Launch(source, keepSettings: true);
-            MvcRmsSteps.WaitForScan(2);
-            MvcRmsSteps.Select(app, AvantiId);
-            MvcRmsSteps.Select(app, QuattroId);
+            var app = AppSteps.LaunchWithSettings(source, settings);
+            AppSteps.SelectSensor(app, AvantiId);
+            AppSteps.SelectSensor(app, QuattroId);
 
-            TestHost.OnMain(() => app.FindViewById<Button>(Resource.Id.EmgSummaryBtn).PerformClick());
-            TestHost.WaitFor(() => Fragment(app) != null, "the live RMS screen opens");
+            var menu = AppSteps.OpenLiveScreen<RmsRealTimeDataFragment>(app, Resource.Id.EmgSummaryBtn);
             var fragment = Fragment(app);
-            var menu = TestHost.OnMain(() => Find<SfRadialMenu>(fragment.View));
-            TestHost.OnMain(() => menu.Items[0].PerformTap());
+            AppSteps.TapMenuItem(menu, AppSteps.PlayItem);
             Assert.Equal("EMG RMS", avanti.Component.SensorConfiguration.SampleKeyString);
             Assert.Equal("EMG RMS x4", quattro.Component.SensorConfiguration.SampleKeyString);
             Assert.True(TestHost.OnMain(() => app.IsTaskRunning));
             TestHost.WaitFor(() => Points(fragment).Values.All(p => p.Count > 100), "every channel plots");
-            TestHost.OnMain(() => menu.Items[0].PerformTap());
+            AppSteps.TapMenuItem(menu, AppSteps.PlayItem);
             TestHost.WaitFor(() => !app.IsTaskRunning && PipelineController.Instance.PipelineIds[0].CurrentState != Pipeline.ProcessState.Running,
                 "streaming stops");
 
             // Values shown: a share of the target where one is set, else millivolts.
-            int a = MvcRmsSteps.IndexOf(AvantiId) + 1;
-            int q = MvcRmsSteps.IndexOf(QuattroId) + 1;
+            int a = AppSteps.IndexOfSensor(AvantiId) + 1;
+            int q = AppSteps.IndexOfSensor(QuattroId) + 1;
             var expected = new Dictionary<string, double>
             {
                 { "EMG RMS " + a, 0.5 / 2.0 },
@@ -102,7 +89,7 @@ namespace TrignoAvantiAndroid.Tests
             Assert.Equal(shares, TestHost.OnMain(() => Table(metrics, 1)));
             Assert.Equal(shares, TestHost.OnMain(() => Table(metrics, 3)));
 
-            TestHost.OnMain(() => menu.Items[2].PerformTap());
+            AppSteps.TapMenuItem(menu, AppSteps.HomeItem);
             TestHost.WaitFor(() => Fragment(app) == null, "home is shown again");
             Assert.Empty(AndroidHost.Errors);
         }
@@ -112,13 +99,10 @@ namespace TrignoAvantiAndroid.Tests
         {
             var source = TestHost.NewSource();
             source.AddSensor(new Guid("00000000-0000-0000-0005-000000000003"), "0000A503", "14", "1.2.0");
-            var app = TestHost.Launch(source);
-            MvcRmsSteps.WaitForScan(1);
+            var app = AppSteps.LaunchAndWaitForScan(source);
             int toasts = AndroidHost.Toasts.Count;
 
-            TestHost.OnMain(() => app.FindViewById<Button>(Resource.Id.EmgSummaryBtn).PerformClick());
-            TestHost.WaitFor(() => Fragment(app) != null, "the live RMS screen opens");
-            TestHost.OnMain(() => Find<SfRadialMenu>(Fragment(app).View).Items[0].PerformTap());
+            AppSteps.TapMenuItem(AppSteps.OpenLiveScreen<RmsRealTimeDataFragment>(app, Resource.Id.EmgSummaryBtn), AppSteps.PlayItem);
             Assert.False(TestHost.OnMain(() => app.IsTaskRunning));
             Assert.Equal(TestHost.OnMain(() => app.GetString(Resource.String.toast_no_sensor)), AndroidHost.Toasts.Skip(toasts).Single());
             Assert.Empty(AndroidHost.Errors);
@@ -132,24 +116,6 @@ namespace TrignoAvantiAndroid.Tests
         private static RmsRealTimeDataFragment Fragment(FirstActivity app)
         {
             return TestHost.OnMain(() => app.SupportFragmentManager.FindFragmentById(Resource.Id.majorFragmentContainer) as RmsRealTimeDataFragment);
-        }
-
-        private static T Find<T>(View view) where T : View
-        {
-            if (view is T found)
-            {
-                return found;
-            }
-            var group = view as ViewGroup;
-            for (int i = 0; group != null && i < group.ChildCount; i++)
-            {
-                var inner = Find<T>(group.GetChildAt(i));
-                if (inner != null)
-                {
-                    return inner;
-                }
-            }
-            return null;
         }
 
         // The plotted Y values of each channel chart, by chart title.

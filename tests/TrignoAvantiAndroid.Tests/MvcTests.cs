@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Android.App;
 using Android.Host;
 using Android.Widget;
 using DelsysAPI.Simulation;
@@ -53,24 +52,22 @@ namespace TrignoAvantiAndroid.Tests
             var source = TestHost.NewSource();
             var avanti = source.AddSensor(AvantiId, "0000A401", "14", "1.2.0").SetSamples(SimulatedInput.AnalogA, emg);
             var quattro = source.AddSensor(QuattroId, "0000A402", "16", "1.4.0");
-            var app = TestHost.Launch(source);
-            MvcRmsSteps.WaitForScan(2);
-            MvcRmsSteps.Select(app, QuattroId);
+            var app = AppSteps.LaunchAndSelect(source, QuattroId);
 
-            var list = MvcRmsSteps.OpenMvcList(app);
-            int row = MvcRmsSteps.IndexOf(AvantiId);
+            var list = OpenMvcList(app);
+            int row = AppSteps.IndexOfSensor(AvantiId);
             TestHost.OnMain(() => list.GetChildAt(row).FindViewById<ImageButton>(Resource.Id.mvcButton).PerformClick());
             // Only the sensor calibrated is selected while the MVC dialog is open.
-            TestHost.WaitFor(() => MvcRmsSteps.DialogWith(Resource.Id.mvc_value) != null, "the MVC dialog opens");
+            TestHost.WaitFor(() => AppSteps.DialogWith(Resource.Id.mvc_value) != null, "the MVC dialog opens");
             Assert.Equal(SelectionState.Selected, avanti.Component.State);
             Assert.NotEqual(SelectionState.Selected, quattro.Component.State);
 
-            var dialog = MvcRmsSteps.DialogWith(Resource.Id.mvc_value);
+            var dialog = AppSteps.DialogWith(Resource.Id.mvc_value);
             TestHost.OnMain(() => dialog.FindViewById<Button>(Resource.Id.start).PerformClick());
             Assert.True(TestHost.OnMain(() => app.IsTaskRunning));
             TestHost.WaitFor(() => !app.IsTaskRunning, "the MVC run ends by itself");
             TestHost.OnMain(() => dialog.FindViewById<Button>(Resource.Id.save).PerformClick());
-            TestHost.WaitFor(() => MvcRmsSteps.DialogWith(Resource.Id.mvc_value) == null, "the MVC dialog closes");
+            TestHost.WaitFor(() => AppSteps.DialogWith(Resource.Id.mvc_value) == null, "the MVC dialog closes");
 
             var item = TestHost.OnMain(() => Singleton.Instance.SensorList[row]);
             Assert.Equal(expectedMvc, item.TargetMVC1, 6);
@@ -88,8 +85,8 @@ namespace TrignoAvantiAndroid.Tests
             Assert.True(item.IsTarget);
             Assert.Equal(0.8f, item.MVCRatio, 5);
 
-            TestHost.OnMain(() => MvcRmsSteps.DialogWith(Resource.Id.list_mvc).FindViewById<Button>(Resource.Id.btn_addSensor).PerformClick());
-            TestHost.WaitFor(() => MvcRmsSteps.DialogWith(Resource.Id.list_mvc) == null, "the MVC list closes");
+            TestHost.OnMain(() => AppSteps.DialogWith(Resource.Id.list_mvc).FindViewById<Button>(Resource.Id.btn_addSensor).PerformClick());
+            TestHost.WaitFor(() => AppSteps.DialogWith(Resource.Id.list_mvc) == null, "the MVC list closes");
 
             // Leaving the app saves the targets with the sensor's settings.
             AndroidHost.Shutdown();
@@ -105,16 +102,14 @@ namespace TrignoAvantiAndroid.Tests
         {
             var source = TestHost.NewSource();
             var ekg = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000021"), "0000A421", "21", "1.0.0");
-            var app = TestHost.Launch(source);
-            MvcRmsSteps.WaitForScan(1);
-            MvcRmsSteps.Select(app, ekg.Id);
+            var app = AppSteps.LaunchAndSelect(source, ekg.Id);
             int toasts = AndroidHost.Toasts.Count;
 
-            var list = MvcRmsSteps.OpenMvcList(app);
+            var list = OpenMvcList(app);
             TestHost.OnMain(() => list.GetChildAt(0).FindViewById<ImageButton>(Resource.Id.mvcButton).PerformClick());
             TestHost.WaitFor(() => AndroidHost.Toasts.Count > toasts, "a toast says why");
             Assert.Equal(TestHost.OnMain(() => app.GetString(Resource.String.toast_mvc_sensor_not_supported)), AndroidHost.Toasts.Last());
-            Assert.Null(MvcRmsSteps.DialogWith(Resource.Id.mvc_value));
+            Assert.Null(AppSteps.DialogWith(Resource.Id.mvc_value));
             Assert.Equal(SelectionState.Selected, ekg.Component.State);
 
             // A negative percent keeps the ratio.
@@ -122,46 +117,13 @@ namespace TrignoAvantiAndroid.Tests
             Assert.Equal(1f, TestHost.OnMain(() => Singleton.Instance.SensorList[0].MVCRatio));
             Assert.Empty(AndroidHost.Errors);
         }
-    }
-
-    /// <summary>
-    /// A user's steps shared by the MVC and live RMS tests.
-    /// </summary>
-    internal static class MvcRmsSteps
-    {
-        public static void WaitForScan(int count)
-        {
-            TestHost.WaitFor(() => Singleton.Instance.SensorList.Count == count, "the scan lists the sensors");
-        }
-
-        public static int IndexOf(Guid id)
-        {
-            return TestHost.OnMain(() => Singleton.Instance.SensorList.FindIndex(s => s.SensorID == id));
-        }
-
-        // Taps the group check area of the sensor's row in the drawer's sensor list.
-        public static void Select(FirstActivity app, Guid id)
-        {
-            int index = IndexOf(id);
-            TestHost.OnMain(() =>
-            {
-                var list = app.FindViewById<ExpandableListView>(Resource.Id.sensorListExpandableListView);
-                list.GetChildAt(index).FindViewById<ImageView>(Resource.Id.IsSelctSensorImageView).PerformClick();
-            });
-            TestHost.WaitFor(() => Singleton.Instance.SensorList[index].IsSelected, "the sensor is selected");
-        }
 
         // Options menu, sensor configuration: the MVC list.
-        public static ListView OpenMvcList(FirstActivity app)
+        private static ListView OpenMvcList(FirstActivity app)
         {
-            TestHost.OnMain(() => app.OnOptionsItemSelected(AndroidHost.GetOptionsMenu(app).FindItem(Resource.Id.action_sensorconfig)));
-            TestHost.WaitFor(() => DialogWith(Resource.Id.list_mvc) != null, "the MVC list opens");
-            return TestHost.OnMain(() => DialogWith(Resource.Id.list_mvc).FindViewById<ListView>(Resource.Id.list_mvc));
-        }
-
-        public static Dialog DialogWith(int viewId)
-        {
-            return TestHost.OnMain(() => AndroidHost.Dialogs.LastOrDefault(d => d.FindViewById(viewId) != null));
+            AppSteps.ChooseOptionsItem(app, Resource.Id.action_sensorconfig);
+            TestHost.WaitFor(() => AppSteps.DialogWith(Resource.Id.list_mvc) != null, "the MVC list opens");
+            return TestHost.OnMain(() => AppSteps.DialogWith(Resource.Id.list_mvc).FindViewById<ListView>(Resource.Id.list_mvc));
         }
     }
 }

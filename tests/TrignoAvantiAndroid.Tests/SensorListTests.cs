@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Android.App;
 using Android.Host;
 using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
-using DelsysAPI.Simulation;
 using DelsysAPI.Utils;
-using Newtonsoft.Json;
 using TrignoAvantiAndroid.TrignoGlobal;
 using TrignoAvantiAndroid.TrignoSensor;
 using TrignoAvantiAndroid.Util;
@@ -28,8 +25,7 @@ namespace TrignoAvantiAndroid.Tests
             var source = TestHost.NewSource();
             var quattro = source.AddSensor(Id(1), "0000C0DE", "16", "BT5 v1.4.0");
             var ekg = source.AddSensor(Id(3), "00000A11", "21", "BT5 v1.4.0");
-            var app = TestHost.Launch(source);
-            WaitForList(2);
+            var app = AppSteps.LaunchAndWaitForScan(source);
 
             // A sensor switched on after the start is found by the drawer's Scan button; a second tap while
             // scanning is turned away.
@@ -43,10 +39,10 @@ namespace TrignoAvantiAndroid.Tests
             Assert.Equal(new[] { "Quattro Sensor 1", "Avanti Sensor 2", "EKG Sensor 3" }, Shown(app, Resource.Id.DeviceNameTextView));
             Assert.Equal(new[] { "EMG\u00A0RMS\u00A0x4", "EMG\u00A0RMS", "EKG\u00A0RMS" }, Shown(app, Resource.Id.SensorModeTextView));
 
-            Tap(app, 1, Resource.Id.IsSelctSensorImageView);
-            Tap(app, 0, Resource.Id.IsSelctSensorImageView);
+            AppSteps.TapInSensorRow(app, 1, Resource.Id.IsSelctSensorImageView);
+            AppSteps.TapInSensorRow(app, 0, Resource.Id.IsSelctSensorImageView);
             TestHost.WaitFor(() => quattro.Component.State == SelectionState.Selected, "the Quattro is selected");
-            Tap(app, 0, Resource.Id.IsSelctSensorImageView);
+            AppSteps.TapInSensorRow(app, 0, Resource.Id.IsSelctSensorImageView);
             TestHost.WaitFor(() => quattro.Component.State == SelectionState.Available, "the Quattro is deselected");
             Assert.Equal(SelectionState.Selected, avanti.Component.State);
             Assert.Equal(SelectionState.Unpaired, ekg.Component.State);
@@ -69,16 +65,11 @@ namespace TrignoAvantiAndroid.Tests
                 ID = Id(1), AliasName = "Left Biceps", SensorMode = "EMG RMS+ACC,ACC:+/-16g", SensorGPIO = 1,
                 TargetMVC1 = 0.25, IsTarget = true, MVCRatio = 0.5f, IsSelected = true
             };
-            TestHost.PrepareStorage();
-            AndroidHost.Shutdown();
-            Directory.CreateDirectory(AndroidHost.FilesDir);
             var source = TestHost.NewSource();
             var biceps = source.AddSensor(Id(1), "0000BEEF", "14", "BT5 v1.4.0");
             source.AddSensor(Id(3), "0000BEEE", "14", "BT5 v1.4.0");
             source.AddSensor(Id(2), "0000C0DE", "16", "BT5 v1.4.0");
-            File.WriteAllText(TestHost.SettingFile, JsonConvert.SerializeObject(settings));
-            var app = TestHost.Launch(source, true);
-            WaitForList(3);
+            var app = AppSteps.LaunchWithSettings(source, settings);
 
             Assert.Equal(new[] { "Quattro Sensor 1", "Avanti Sensor 2", "Left Biceps" }, Shown(app, Resource.Id.DeviceNameTextView));
             Assert.Equal("EMG\u00A0RMS+ACC", Shown(app, Resource.Id.SensorModeTextView)[2]);
@@ -101,19 +92,15 @@ namespace TrignoAvantiAndroid.Tests
             var source = TestHost.NewSource();
             var first = source.AddSensor(Id(1), "0000BEEF", "14", "BT5 v1.4.0");
             source.AddSensor(Id(2), "0000C0DE", "16", "BT5 v1.4.0");
-            var app = TestHost.Launch(source);
-            WaitForList(2);
+            var app = AppSteps.LaunchAndWaitForScan(source);
 
-            Tap(app, 0, Resource.Id.ExpandArea);
-            TestHost.OnMain(() => app.FindViewById<ImageButton>(Resource.Id.IdentifyButton).PerformClick());
-            TestHost.WaitFor(() => Dialog(Resource.Id.AliasNameEditText) != null, "the identify dialog is shown");
+            var dialog = OpenIdentifyDialog(app);
             Assert.True(first.IsIdentifying);
-            var dialog = Dialog(Resource.Id.AliasNameEditText);
             TestHost.OnMain(() => dialog.FindViewById<EditText>(Resource.Id.AliasNameEditText).Text = "Right Quad");
             TestHost.OnMain(() => dialog.FindViewById<Button>(Resource.Id.CancelSettingButton).PerformClick());
             TestHost.WaitFor(() => !first.IsIdentifying, "the sensor is idle again");
 
-            Assert.Null(Dialog(Resource.Id.AliasNameEditText));
+            Assert.Null(AppSteps.DialogWith(Resource.Id.AliasNameEditText));
             Assert.Equal("Right Quad", Shown(app, Resource.Id.DeviceNameTextView)[0]);
             Assert.Equal("Right Quad", ReadSaved()[Id(1)].AliasName);
 
@@ -131,22 +118,19 @@ namespace TrignoAvantiAndroid.Tests
         {
             var source = TestHost.NewSource();
             var sensor = source.AddSensor(Id(1), "0000BEEF", "14", "BT5 v1.4.0");
-            var app = TestHost.Launch(source);
-            WaitForList(1);
+            var app = AppSteps.LaunchAndWaitForScan(source);
 
             // The second time the field shows the saved alias; a blank one clears it and still idles the sensor.
             string shown = "";
             foreach (string alias in new[] { "Calf", "   " })
             {
-                Tap(app, 0, Resource.Id.ExpandArea);
-                TestHost.OnMain(() => app.FindViewById<ImageButton>(Resource.Id.IdentifyButton).PerformClick());
-                TestHost.WaitFor(() => Dialog(Resource.Id.AliasNameEditText) != null, "the identify dialog is shown");
-                var field = Dialog(Resource.Id.AliasNameEditText).FindViewById<EditText>(Resource.Id.AliasNameEditText);
+                var dialog = OpenIdentifyDialog(app);
+                var field = dialog.FindViewById<EditText>(Resource.Id.AliasNameEditText);
                 Assert.Equal(shown, field.Text);
                 TestHost.OnMain(() => field.Text = alias);
-                TestHost.OnMain(() => Dialog(Resource.Id.AliasNameEditText).FindViewById<Button>(Resource.Id.CancelSettingButton).PerformClick());
+                TestHost.OnMain(() => dialog.FindViewById<Button>(Resource.Id.CancelSettingButton).PerformClick());
                 TestHost.WaitFor(() => !sensor.IsIdentifying, "the sensor is idle again");
-                Tap(app, 0, Resource.Id.ExpandArea);
+                AppSteps.TapInSensorRow(app, 0, Resource.Id.ExpandArea);
                 shown = alias;
             }
 
@@ -160,10 +144,9 @@ namespace TrignoAvantiAndroid.Tests
             var source = TestHost.NewSource();
             source.AddSensor(Id(1), "0000BEEF", "14", "BT5 v1.4.0");
             source.AddSensor(Id(2), "0000C0DE", "16", "1.4");
-            var app = TestHost.Launch(source);
-            WaitForList(2);
+            var app = AppSteps.LaunchAndWaitForScan(source);
 
-            Tap(app, 0, Resource.Id.ExpandArea);
+            AppSteps.TapInSensorRow(app, 0, Resource.Id.ExpandArea);
             TestHost.OnMain(() => app.FindViewById<ImageButton>(Resource.Id.InfoButton).PerformClick());
             var info = AndroidHost.Dialogs.Last();
             var texts = TestHost.OnMain(() => Texts(info.Window.DecorView));
@@ -175,8 +158,8 @@ namespace TrignoAvantiAndroid.Tests
             Assert.Empty(AndroidHost.Dialogs);
 
             // A firmware text too short for its version part shows a toast instead of the dialog.
-            Tap(app, 0, Resource.Id.ExpandArea);
-            Tap(app, 1, Resource.Id.ExpandArea);
+            AppSteps.TapInSensorRow(app, 0, Resource.Id.ExpandArea);
+            AppSteps.TapInSensorRow(app, 1, Resource.Id.ExpandArea);
             TestHost.OnMain(() => app.FindViewById<ImageButton>(Resource.Id.InfoButton).PerformClick());
             Assert.Empty(AndroidHost.Dialogs);
             Assert.Contains("Loading the sensor failed", AndroidHost.Toasts);
@@ -188,46 +171,23 @@ namespace TrignoAvantiAndroid.Tests
             return new Guid("00000000-0000-0000-0000-" + n.ToString("D12"));
         }
 
-        private static void WaitForList(int count)
-        {
-            TestHost.WaitFor(() => Singleton.Instance.SensorList.Count == count && AndroidHost.Dialogs.Count == 0, "the scan lists " + count + " sensor(s)");
-        }
-
         private static Dictionary<Guid, SensorSetting> ReadSaved()
         {
             return new AppSettingReader(TestHost.SettingFile).ReadSetting()._SensorItemDictionary;
         }
 
-        // The group rows of the sensor list, top to bottom.
-        private static List<View> Rows(Activity app)
-        {
-            var list = app.FindViewById<ExpandableListView>(Resource.Id.sensorListExpandableListView);
-            var rows = new List<View>();
-            for (int i = 0; i < list.ChildCount; i++)
-            {
-                if (list.GetChildAt(i).FindViewById(Resource.Id.DeviceNameTextView) != null)
-                {
-                    rows.Add(list.GetChildAt(i));
-                }
-            }
-            return rows;
-        }
-
         private static string[] Shown(Activity app, int id)
         {
-            return TestHost.OnMain(() => Rows(app).Select(r => r.FindViewById<TextView>(id).Text).ToArray());
+            return TestHost.OnMain(() => AppSteps.SensorRows(app).Select(r => r.FindViewById<TextView>(id).Text).ToArray());
         }
 
-        private static void Tap(Activity app, int row, int id)
+        // The first row's expand area, then its Identify button: the identify dialog.
+        private static Dialog OpenIdentifyDialog(Activity app)
         {
-            TestHost.OnMain(() => Rows(app)[row].FindViewById(id).PerformClick());
-            AndroidHost.WaitIdle(TimeSpan.FromSeconds(5));
-        }
-
-        // The shown dialog holding a view with this id, or null.
-        private static Dialog Dialog(int id)
-        {
-            return AndroidHost.Dialogs.LastOrDefault(d => d.FindViewById(id) != null);
+            AppSteps.TapInSensorRow(app, 0, Resource.Id.ExpandArea);
+            TestHost.OnMain(() => app.FindViewById<ImageButton>(Resource.Id.IdentifyButton).PerformClick());
+            TestHost.WaitFor(() => AppSteps.DialogWith(Resource.Id.AliasNameEditText) != null, "the identify dialog is shown");
+            return AppSteps.DialogWith(Resource.Id.AliasNameEditText);
         }
 
         private static List<string> Texts(View view)

@@ -17,28 +17,11 @@ namespace TrignoAvantiAndroid.Tests
     public class SettingsTests
     {
         // Starts the app with one sensor and waits until its automatic scan has listed it, so no scan is left pending.
-        internal static FirstActivity LaunchAndScan(bool keepSettings = false)
+        private static FirstActivity LaunchAndScan(bool keepSettings = false)
         {
             var source = TestHost.NewSource();
-            var id = Guid.NewGuid();
-            source.AddSensor(id, "0000BEEF", "14", "1.2.0");
-            var app = TestHost.Launch(source, keepSettings);
-            TestHost.WaitFor(() => Singleton.Instance.SensorList.Any(t => t.SensorID == id), "the scan lists the sensor");
-            return app;
-        }
-
-        // Opens the settings screen from the first activity's options menu, as a user would.
-        internal static AppsettingActivity OpenSettings(FirstActivity app)
-        {
-            TestHost.OnMain(() => app.OnOptionsItemSelected(AndroidHost.GetOptionsMenu(app).FindItem(Resource.Id.action_setting)));
-            TestHost.WaitFor(() => AndroidHost.CurrentActivity is AppsettingActivity, "the settings screen is shown");
-            return (AppsettingActivity)AndroidHost.CurrentActivity;
-        }
-
-        internal static void Leave(AppsettingActivity settings)
-        {
-            TestHost.OnMain(() => settings.OnBackPressed());
-            TestHost.WaitFor(() => AndroidHost.CurrentActivity is FirstActivity, "the first activity is back");
+            source.AddSensor(Guid.NewGuid(), "0000BEEF", "14", "1.2.0");
+            return AppSteps.LaunchAndWaitForScan(source, keepSettings);
         }
 
         private static T View<T>(Activity activity, int id) where T : Android.Views.View
@@ -55,7 +38,7 @@ namespace TrignoAvantiAndroid.Tests
         public void SettingsAreSavedOnLeavingAndAppliedAtNextStart()
         {
             var app = LaunchAndScan();
-            var settings = OpenSettings(app);
+            var settings = AppSteps.OpenSettings(app);
 
             string appVersion = TestHost.OnMain(() => View<TextView>(settings, Resource.Id.textViewAppVersion).Text);
             string sdkVersion = TestHost.OnMain(() => View<TextView>(settings, Resource.Id.textViewDelsysAPIVersion).Text);
@@ -74,7 +57,7 @@ namespace TrignoAvantiAndroid.Tests
                 View<EditText>(settings, Resource.Id.editTextThreshold).Text = "50";
                 View<EditText>(settings, Resource.Id.editTextThresholdAcc).Text = "1.5";
             });
-            Leave(settings);
+            AppSteps.LeaveSettings(settings);
 
             var saved = SavedSetting();
             Assert.Equal("German", (string)saved["language"]);
@@ -87,12 +70,12 @@ namespace TrignoAvantiAndroid.Tests
             // The next start reads them back: the language is applied and the screen shows the saved values (RMS in mV).
             app = LaunchAndScan(keepSettings: true);
             Assert.Equal("de", HostLanguage());
-            settings = OpenSettings(app);
+            settings = AppSteps.OpenSettings(app);
             Assert.Equal(Array.IndexOf(Languages.locale, "German"), TestHost.OnMain(() => View<Spinner>(settings, Resource.Id.spinnerLanguage).SelectedItemPosition));
             Assert.Equal("50", TestHost.OnMain(() => View<EditText>(settings, Resource.Id.editTextThreshold).Text));
             Assert.Equal("1.50", TestHost.OnMain(() => View<EditText>(settings, Resource.Id.editTextThresholdAcc).Text));
             Assert.False(TestHost.OnMain(() => View<Switch>(settings, Resource.Id.switchRenameData).Checked));
-            Leave(settings);
+            AppSteps.LeaveSettings(settings);
             Assert.Empty(AndroidHost.Errors);
         }
 
@@ -102,7 +85,7 @@ namespace TrignoAvantiAndroid.Tests
             var app = LaunchAndScan();
             string run = Path.Combine(TestHost.SummaryFolder, "EMG RMS", "Run-clean.shpf");
             File.WriteAllText(run, "x");
-            var settings = OpenSettings(app);
+            var settings = AppSteps.OpenSettings(app);
 
             // Cancel keeps the recordings, OK deletes the whole folder.
             PressDialogButton(() => View<Button>(settings, Resource.Id.buttonCleanData).PerformClick(), DialogButtonType.Negative);
@@ -119,7 +102,7 @@ namespace TrignoAvantiAndroid.Tests
             PressDialogButton(() => View<Button>(settings, Resource.Id.buttonCleanCache).PerformClick(), DialogButtonType.Negative);
             Assert.Equal(0.08f, Singleton.Instance.AppSetting.CyclicThresholdRMS, 6);
             PressDialogButton(() => View<Button>(settings, Resource.Id.buttonCleanCache).PerformClick(), DialogButtonType.Positive);
-            Leave(settings);
+            AppSteps.LeaveSettings(settings);
 
             var saved = SavedSetting();
             Assert.Equal(0.002, (double)saved["CyclicThresholdRMS"], 6);
@@ -137,7 +120,7 @@ namespace TrignoAvantiAndroid.Tests
         public void EmptyNegativeOrNonNumericEntriesKeepTheSavedValues()
         {
             var app = LaunchAndScan();
-            var settings = OpenSettings(app);
+            var settings = AppSteps.OpenSettings(app);
             var threshold = View<EditText>(settings, Resource.Id.editTextThreshold);
             var acc = View<EditText>(settings, Resource.Id.editTextThresholdAcc);
             TestHost.OnMain(() =>
@@ -151,7 +134,7 @@ namespace TrignoAvantiAndroid.Tests
                 acc.Text = "-1";
                 View<EditText>(settings, Resource.Id.countdownTimerInSeconds).Text = "five";
             });
-            Leave(settings);
+            AppSteps.LeaveSettings(settings);
 
             var saved = SavedSetting();
             Assert.Equal(0.02, (double)saved["CyclicThresholdRMS"], 6);

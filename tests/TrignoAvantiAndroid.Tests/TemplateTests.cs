@@ -15,6 +15,7 @@ using Newtonsoft.Json;
 using Syncfusion.SfRadialMenu.Android;
 using TrignoAvantiAndroid.ConfigurationFragments;
 using TrignoAvantiAndroid.RealTimeFragments;
+using TrignoAvantiAndroid.SummaryActivitys;
 using TrignoAvantiAndroid.TrignoActivity;
 using TrignoAvantiAndroid.TrignoDB;
 using TrignoAvantiAndroid.TrignoFragment;
@@ -28,43 +29,13 @@ namespace TrignoAvantiAndroid.Tests
 {
     /// <summary>
     /// J9: build a custom summary template (trigger wizard, channels of interest, body map), save it and run it;
-    /// J10: the template archive (open with re-mapping, rename, delete, share, import).
+    /// J10: the template archive (open with re-mapping, rename, delete, share, import); J6 in the template's live screen.
     /// </summary>
     public class TemplateTests
     {
         private static Guid Id(int n)
         {
             return new Guid("00000000-0000-0000-0009-" + n.ToString("D12"));
-        }
-
-        /// <summary>
-        /// Silence, then one burst per amplitude (a constant level for half the period, then zero), then silence.
-        /// </summary>
-        private static List<double> Bursts(int lead, int period, params double[] amplitudes)
-        {
-            var samples = new List<double>(Enumerable.Repeat(0.0, lead));
-            foreach (double a in amplitudes)
-            {
-                samples.AddRange(Enumerable.Repeat(a, period / 2));
-                samples.AddRange(Enumerable.Repeat(0.0, period - period / 2));
-            }
-            samples.AddRange(Enumerable.Repeat(0.0, lead));
-            return samples;
-        }
-
-        private static FirstActivity Launch(SimulatedDeviceSource source, params Guid[] selected)
-        {
-            var app = TestHost.Launch(source);
-            TestHost.WaitFor(() => Singleton.Instance.SensorList.Count == source.Sensors.Count, "the scan lists the sensors");
-            foreach (Guid id in selected)
-            {
-                // J1: the group check area of the sensor's row in the drawer's list.
-                int index = TestHost.OnMain(() => Singleton.Instance.SensorList.FindIndex(s => s.SensorID == id));
-                TestHost.OnMain(() => app.FindViewById<ExpandableListView>(Resource.Id.sensorListExpandableListView)
-                    .GetChildAt(index).FindViewById<ImageView>(Resource.Id.IsSelctSensorImageView).PerformClick());
-                TestHost.WaitFor(() => Singleton.Instance.SensorList[index].IsSelected, "the sensor is selected");
-            }
-            return app;
         }
 
         private static SummaryArchiveFragment OpenArchive(FirstActivity app)
@@ -84,27 +55,10 @@ namespace TrignoAvantiAndroid.Tests
             return TestHost.OnMain(() => app.SupportFragmentManager.FindFragmentById(Resource.Id.leftframelayout) as T);
         }
 
-        private static List<T> All<T>(View view) where T : View
-        {
-            var found = new List<T>();
-            if (view is T t)
-            {
-                found.Add(t);
-            }
-            if (view is ViewGroup group)
-            {
-                for (int i = 0; i < group.ChildCount; i++)
-                {
-                    found.AddRange(All<T>(group.GetChildAt(i)));
-                }
-            }
-            return found;
-        }
-
         private static void Tap(View root, Func<Button, bool> which, string what)
         {
-            TestHost.WaitFor(() => All<Button>(root).Any(which), what + " is offered");
-            TestHost.OnMain(() => All<Button>(root).First(which).PerformClick());
+            TestHost.WaitFor(() => AppSteps.AllViews<Button>(root).Any(which), what + " is offered");
+            TestHost.OnMain(() => AppSteps.AllViews<Button>(root).First(which).PerformClick());
         }
 
         /// <summary>
@@ -123,14 +77,14 @@ namespace TrignoAvantiAndroid.Tests
             Tap(root, b => b.Text == channel, "the trigger channel");
             TestHost.OnMain(() =>
             {
-                All<EditText>(root).Single(e => e.Id == Resource.Id.threshold_edittext).Text = threshold;
-                All<Button>(root).Single(b => b.Id == Resource.Id.done_button).PerformClick();
+                AppSteps.AllViews<EditText>(root).Single(e => e.Id == Resource.Id.threshold_edittext).Text = threshold;
+                AppSteps.AllViews<Button>(root).Single(b => b.Id == Resource.Id.done_button).PerformClick();
                 var list = root.FindViewById<ListView>(Resource.Id.interested_channel_select);
                 foreach (int row in rows)
                 {
                     list.PerformItemClick(null, row, row);
                 }
-                All<BodymapConfigContainer>(root).Single().PlaceSensor(trigger, "Biceps", new PointF(12f, 34f));
+                AppSteps.AllViews<BodymapConfigContainer>(root).Single().PlaceSensor(trigger, "Biceps", new PointF(12f, 34f));
             });
             return config;
         }
@@ -155,8 +109,8 @@ namespace TrignoAvantiAndroid.Tests
             ClearRows();
             var source = TestHost.NewSource();
             source.AddSensor(Id(1), "0000D901", "14", "1.2.0")
-                .SetSamples(SimulatedInput.AnalogA, Bursts(150, 150, 0.003, 0.010, 0.020, 0.030, 0.040, 0.050));
-            var app = Launch(source, Id(1));
+                .SetSamples(SimulatedInput.AnalogA, AppSteps.Bursts(150, 150, 0.003, 0.010, 0.020, 0.030, 0.040, 0.050));
+            var app = AppSteps.LaunchAndSelect(source, Id(1));
             OpenArchive(app);
 
             // Save: trigger over 5 mV on the EMG RMS channel, the same channel of interest, under the name typed.
@@ -164,11 +118,11 @@ namespace TrignoAvantiAndroid.Tests
             var save = TestHost.OnMain(() => config.View.FindViewById<Button>(Resource.Id.save_trigger_configuration));
             Assert.True(TestHost.OnMain(() => save.Enabled));
             TestHost.OnMain(() => save.PerformClick());
-            TestHost.WaitFor(() => AndroidHost.Dialogs.Any(d => All<EditText>(d.Window.DecorView).Any()), "the name dialog opens");
+            TestHost.WaitFor(() => AndroidHost.Dialogs.Any(d => AppSteps.AllViews<EditText>(d.Window.DecorView).Any()), "the name dialog opens");
             TestHost.OnMain(() =>
             {
                 var dialog = (AlertDialog)AndroidHost.Dialogs.Last();
-                All<EditText>(dialog.Window.DecorView).Single().Text = "Walk J9";
+                AppSteps.AllViews<EditText>(dialog.Window.DecorView).Single().Text = "Walk J9";
                 dialog.GetButton((int)DialogButtonType.Positive).PerformClick();
             });
             TestHost.WaitFor(() => Left<SummaryTemplateConfigFragment2>(app) == null, "the template screen closes");
@@ -199,15 +153,35 @@ namespace TrignoAvantiAndroid.Tests
             TestHost.OnMain(() => config.View.FindViewById<Button>(Resource.Id.nextconfigStep).PerformClick());
             TestHost.WaitFor(() => Live(app) != null, "the live screen opens");
             Assert.Equal(new[] { "Latest Summary", "Walk J9" }, Rows().Select(r => r.Name).OrderBy(n => n));
-            var live = Live(app);
-            TestHost.OnMain(() => All<SfRadialMenu>(live.View).Single().Items[0].PerformTap());
-            var peaks = TestHost.OnMain(() => (ObservableCollection<SummaryDataPoint>)((SfChart)live.View
-                .FindViewById<LinearLayout>(Resource.Id.NormalizeLayout).GetChildAt(0)).Series[0].ItemsSource);
-            TestHost.WaitFor(() => peaks.Count >= 4, "four cycles are cut");
-            TestHost.WaitFor(() => !app.IsTaskRunning, "the stream ends");
             // The bursts of 10..40 mV each open a cycle that the next burst closes; 3 mV stays under the threshold.
-            Assert.Equal(new[] { 10.0, 20.0, 30.0, 40.0 }, TestHost.OnMain(() => peaks.Select(p => Math.Round(p.YValue, 3)).ToList()));
+            Assert.Equal(new[] { 10.0, 20.0, 30.0, 40.0 }, PlayAndReadCyclePeaks(app));
             Assert.Empty(AndroidHost.Errors);
+        }
+
+        [Fact]
+        public void CustomizedRecordingOnAFreshStartWritesRunWithConfigAndOpensItsSummary()
+        {
+            // No Customized folder yet: the start drops that folder's run counter from the settings.
+            var source = TestHost.NewSource();
+            source.TimeScale = 4;
+            source.AddSensor(Id(2), "0000D902", "14", "1.2.0")
+                .SetSamples(SimulatedInput.AnalogA, AppSteps.Bursts(300, 150, 0.010, 0.020, 0.030, 0.040, 0.050));
+            var app = AppSteps.LaunchWithSettings(source, "{\"IsCountdownEnabled\": false, \"IsShowSummary\": true, \"IsRenameEnable\": false}",
+                emptySummaryFolder: true);
+            AppSteps.SelectSensor(app, Id(2));
+            OpenArchive(app);
+            var config = BuildTemplate(app, Id(2), "Threshold", "EMG RMS", "5", 0);
+            TestHost.OnMain(() => config.View.FindViewById<Button>(Resource.Id.nextconfigStep).PerformClick());
+            TestHost.WaitFor(() => Live(app) != null, "the live screen opens");
+
+            // Recorded from the leading silence to the end of the stream.
+            var menu = AppSteps.LiveMenu(app);
+            AppSteps.Play(app, menu);
+            AppSteps.TapMenuItem(menu, AppSteps.RecordItem);
+            Assert.True(app.IsRecordRunning);
+            TestHost.WaitFor(() => AndroidHost.CurrentActivity is CustomizedCyclicSummaryActivity, "the customized summary opens");
+            AppSteps.AssertRecordingWithConfig(Path.Combine(TestHost.SummaryFolder, "Customized"), "Run1");
+            AppSteps.AssertCycleSummary(AndroidHost.CurrentActivity);
         }
 
         [Fact]
@@ -215,12 +189,12 @@ namespace TrignoAvantiAndroid.Tests
         {
             var source = TestHost.NewSource();
             source.AddSensor(Id(6), "0000D906", "14", "1.2.0");
-            var app = Launch(source, Id(6));
+            var app = AppSteps.LaunchAndSelect(source, Id(6));
             OpenArchive(app);
 
             var config = BuildTemplate(app, Id(6), "Impact Threshold", "Acc-X", "2", 1);
             var root = TestHost.OnMain(() => config.View);
-            var offered = TestHost.OnMain(() => All<Button>(root).Where(b => ((View)b.Parent).Id == Resource.Id.scrolllayout
+            var offered = TestHost.OnMain(() => AppSteps.AllViews<Button>(root).Where(b => ((View)b.Parent).Id == Resource.Id.scrolllayout
                 && b.Tag != null && !Guid.TryParse(b.Tag.ToString(), out _)).Select(b => b.Text).ToList());
             Assert.Equal(new[] { "Acc-X", "Acc-Y", "Acc-Z", "Gyro-X", "Gyro-Y", "Gyro-Z" }, offered);
             Func<int, string> text = id => TestHost.OnMain(() => root.FindViewById<TextView>(id).Text);
@@ -281,11 +255,11 @@ namespace TrignoAvantiAndroid.Tests
             }
             string walk = WriteConfig("Walk J10", Id(7), Id(8));
             string run = WriteConfig("Run J10", Id(7), Id(8));
-            var burst = Bursts(150, 150, 0.003, 0.010, 0.020, 0.030, 0.040, 0.050);
+            var burst = AppSteps.Bursts(150, 150, 0.003, 0.010, 0.020, 0.030, 0.040, 0.050);
             var source = TestHost.NewSource();
             source.AddSensor(Id(3), "0000D903", "14", "1.2.0").SetSamples(SimulatedInput.AnalogA, burst);
             source.AddSensor(Id(4), "0000D904", "14", "1.2.0").SetSamples(SimulatedInput.AnalogA, burst);
-            var app = Launch(source, Id(3), Id(4));
+            var app = AppSteps.LaunchAndSelect(source, Id(3), Id(4));
             var archive = OpenArchive(app);
 
             // Import: the Import button asks for a file; the picker answers with the file the user picked.
@@ -337,13 +311,7 @@ namespace TrignoAvantiAndroid.Tests
             Assert.True(TestHost.OnMain(() => next.Enabled));
             TestHost.OnMain(() => next.PerformClick());
             TestHost.WaitFor(() => Live(app) != null, "the live screen opens");
-            var live = Live(app);
-            TestHost.OnMain(() => All<SfRadialMenu>(live.View).Single().Items[0].PerformTap());
-            var peaks = TestHost.OnMain(() => (ObservableCollection<SummaryDataPoint>)((SfChart)live.View
-                .FindViewById<LinearLayout>(Resource.Id.NormalizeLayout).GetChildAt(0)).Series[0].ItemsSource);
-            TestHost.WaitFor(() => peaks.Count >= 4, "four cycles are cut");
-            TestHost.WaitFor(() => !app.IsTaskRunning, "the stream ends");
-            Assert.Equal(new[] { 10.0, 20.0, 30.0, 40.0 }, TestHost.OnMain(() => peaks.Select(p => Math.Round(p.YValue, 3)).ToList()));
+            Assert.Equal(new[] { 10.0, 20.0, 30.0, 40.0 }, PlayAndReadCyclePeaks(app));
             Assert.Empty(AndroidHost.Errors);
         }
 
@@ -352,13 +320,13 @@ namespace TrignoAvantiAndroid.Tests
         {
             var source = TestHost.NewSource();
             source.AddSensor(Id(5), "0000D905", "21", "1.2.0");
-            var app = Launch(source);
+            var app = AppSteps.LaunchAndSelect(source);
             var archive = OpenArchive(app);
             var add = TestHost.OnMain(() => archive.View.FindViewById<Button>(Resource.Id.AddButton));
 
             TestHost.OnMain(() => add.PerformClick());
             Assert.Equal(app.GetString(Resource.String.SelectSensorTip), AndroidHost.Toasts.Last());
-            app = Launch(source, Id(5));
+            app = AppSteps.LaunchAndSelect(source, Id(5));
             archive = OpenArchive(app);
             TestHost.OnMain(() => archive.View.FindViewById<Button>(Resource.Id.AddButton).PerformClick());
             Assert.Equal(app.GetString(Resource.String.IMUSensor_Package), AndroidHost.Toasts.Last());
@@ -369,6 +337,16 @@ namespace TrignoAvantiAndroid.Tests
         private static CustomizedDataFragment Live(FirstActivity app)
         {
             return TestHost.OnMain(() => app.SupportFragmentManager.FindFragmentById(Resource.Id.majorFragmentContainer) as CustomizedDataFragment);
+        }
+
+        // Plays the template's live screen until its stream ends; returns the peaks of the cycles cut.
+        private static List<double> PlayAndReadCyclePeaks(FirstActivity app)
+        {
+            var live = Live(app);
+            AppSteps.TapMenuItem(TestHost.OnMain(() => AppSteps.AllViews<SfRadialMenu>(live.View).Single()), AppSteps.PlayItem);
+            var peaks = TestHost.OnMain(() => (ObservableCollection<SummaryDataPoint>)((SfChart)live.View
+                .FindViewById<LinearLayout>(Resource.Id.NormalizeLayout).GetChildAt(0)).Series[0].ItemsSource);
+            return AppSteps.WaitForCyclePeaks(app, peaks, 4);
         }
     }
 }

@@ -25,6 +25,11 @@ namespace VelleRel.TrignoSummary
 
         private readonly int _NormSize;
         private readonly int _QueueSize;
+        /// <summary>
+        /// Display factor of the source values, e.g. 1000 for V to mV; not applied to values the
+        /// screen already gives as a share of the target.
+        /// </summary>
+        private readonly float _Gain;
         private readonly List<SummaryDataPoint> _Buffer = new List<SummaryDataPoint>();
         private int _CycleCount;
         private bool _IsOpen;
@@ -80,12 +85,6 @@ namespace VelleRel.TrignoSummary
         public float NormalMax { get; private set; }
 
         /// <summary>
-        /// Display factor of the source values, e.g. 1000 for V to mV; not applied to values the
-        /// screen already gives as a share of the target.
-        /// </summary>
-        public float Gain { get; private set; }
-
-        /// <summary>
         /// Colour as "#AARRGGBB".
         /// </summary>
         public string ModelColor { get; private set; }
@@ -117,7 +116,7 @@ namespace VelleRel.TrignoSummary
             _QueueSize = Math.Max(1, queueSize);
             NormalMin = normalMin;
             NormalMax = normalMax;
-            Gain = gain;
+            _Gain = gain;
             ModelColor = color;
             IsTarget = isTarget;
             Target = target;
@@ -144,7 +143,7 @@ namespace VelleRel.TrignoSummary
         {
             foreach (var point in source)
             {
-                var shown = new SummaryDataPoint(point.XValue, IsTarget ? point.YValue : point.YValue * Gain);
+                var shown = new SummaryDataPoint(point.XValue, IsTarget ? point.YValue : point.YValue * _Gain);
                 ObservableDataSeries.Add(shown);
                 ObservableDataSeries.Index++;
                 _Buffer.Add(shown);

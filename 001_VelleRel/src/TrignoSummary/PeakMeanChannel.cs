@@ -14,18 +14,13 @@ namespace VelleRel.TrignoSummary
     {
         private readonly Queue<double> _Window = new Queue<double>();
         private readonly int _WindowSize;
+        private readonly float _GainFactor;
         private double _Sum;
         private long _Count;
 
         public Guid ChannelID { get; private set; }
 
-        public Guid ParentID { get; private set; }
-
         public string ChannelName { get; private set; }
-
-        public double Frequency { get; private set; }
-
-        public float GainFactor { get; private set; }
 
         public double PeakValue { get; private set; }
 
@@ -44,10 +39,8 @@ namespace VelleRel.TrignoSummary
         public PeakMeanChannel(Guid channelID, Guid parentID, string channelName, double frequency, float gainFactor, int windowSeconds)
         {
             ChannelID = channelID;
-            ParentID = parentID;
             ChannelName = channelName;
-            Frequency = frequency;
-            GainFactor = gainFactor;
+            _GainFactor = gainFactor;
             _WindowSize = Math.Max(1, (int)Math.Round(frequency * windowSeconds));
             BarData = new ObservableCollection<PieDataPoint>
             {
@@ -65,7 +58,7 @@ namespace VelleRel.TrignoSummary
 
             foreach (var raw in data)
             {
-                double value = raw * GainFactor;
+                double value = raw * _GainFactor;
                 if (_Count == 0 || value > PeakValue)
                 {
                     PeakValue = value;

@@ -25,10 +25,6 @@ namespace VelleRel.TrignoSummary
 
         public ObservableCollection<PieDataPoint> _MeanValue;
 
-        public Guid ID { get; private set; }
-
-        public string ModelName { get; private set; }
-
         public float Min { get; private set; }
 
         public float Max { get; private set; }
@@ -43,8 +39,6 @@ namespace VelleRel.TrignoSummary
 
         public PeakMeanViewModel(Guid id, string modelName, float min, float max, int gain, bool isMVC)
         {
-            ID = id;
-            ModelName = modelName;
             _Gain = gain;
             _IsMVC = isMVC;
             SetMin(min);

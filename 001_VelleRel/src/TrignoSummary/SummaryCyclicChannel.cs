@@ -40,22 +40,6 @@ namespace VelleRel.TrignoSummary
 
         public List<OnCycleRange> _CycleRangeList;
 
-        public Guid ID { get; private set; }
-
-        /// <summary>
-        /// Index of the source channel in the recording.
-        /// </summary>
-        public int SourceID { get; private set; }
-
-        /// <summary>
-        /// Index of the reference (trigger) channel in the recording.
-        /// </summary>
-        public int RefID { get; private set; }
-
-        public double SourceFrequency { get; private set; }
-
-        public double RefFrequency { get; private set; }
-
         public string ModelName { get; private set; }
 
         public string AxisLabel { get; private set; }
@@ -105,16 +89,12 @@ namespace VelleRel.TrignoSummary
 
         /// <summary>
         /// min and max are the display range of the source after gain; normalMin and normalMax the
-        /// X range a cycle is laid out on.
+        /// X range a cycle is laid out on. The id, channel indices and rates are not kept: nothing
+        /// reads them back.
         /// </summary>
         protected SummaryCyclicChannel(Guid id, int sourceid, int refid, double sourcefreq, double reffreq,
                             string modelName, float min, float max, float normalMin, float normalMax, float gain, string axislabel)
         {
-            ID = id;
-            SourceID = sourceid;
-            RefID = refid;
-            SourceFrequency = sourcefreq;
-            RefFrequency = reffreq;
             ModelName = modelName;
             Min = min;
             Max = max;

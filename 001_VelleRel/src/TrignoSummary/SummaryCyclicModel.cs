@@ -21,34 +21,17 @@ namespace VelleRel.TrignoSummary
         private const float NormalMax = 100f;
         private const string TriggerText = "Trigger";
 
-        private string _FileName;
         private DateTime _StartDateTime;
         private DateTime _EndDateTime;
         private List<SummaryCyclicChannel> _ChannelModelList = new List<SummaryCyclicChannel>();
         private List<ShpfChannelParameter> _Parameters;
         private List<List<SummaryDataPoint>> _Data;
 
-        public string SessionName
-        {
-            get
-            {
-                return _FileName;
-            }
-        }
-
         public DateTime StartDateTime
         {
             get
             {
                 return _StartDateTime;
-            }
-        }
-
-        public DateTime EndDateTime
-        {
-            get
-            {
-                return _EndDateTime;
             }
         }
 
@@ -142,7 +125,6 @@ namespace VelleRel.TrignoSummary
         /// </summary>
         private void ReadFile(string filename)
         {
-            _FileName = filename.Substring(filename.LastIndexOf("/") + 1);
             using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
             {
                 ShpfFile shpfFile = new ShpfFile();

@@ -12,11 +12,11 @@ namespace VelleRel.TrignoTrigger
     /// DoubleMini marks RMS_1, RMS_2, Acc and Gyro; FSR and AnalogAdapter mark their four RMS
     /// channels, Acc and Gyro.
     /// A member given the name of another ("Rms = RMS") is another spelling the screens use for the
-    /// same channel: it carries that channel's Rms, Acc or Gyro marker but no Description and no
-    /// sensor-family marker, so lists and description look-ups see each channel once. Each spelling
-    /// sits next to its channel so the values stay in ascending order, and the channel itself sits
-    /// at the place where the runtime's search over those values lands, so ToString() (and with it
-    /// the Description look-up) gives the channel's own name. Add spellings with that in mind.
+    /// same channel. It carries no attributes, so lists see each channel once; look-ups by value
+    /// find the channel's own attributes. Each spelling sits next to its channel so the values stay
+    /// in ascending order, and the channel itself sits at the place where the runtime's search over
+    /// those values lands, so ToString() (and with it the Description and marker look-ups) gives the
+    /// channel's own name. Add spellings with that in mind.
     /// </summary>
     [Serializable]
     public enum TransformChannelTypes
@@ -27,15 +27,10 @@ namespace VelleRel.TrignoTrigger
         EMG = 0,
         EMG_RAW = EMG,
         OriginalEMG = EMG,
-        [Rms]
         Rms = RMS,
-        [Rms]
         EMGRMS = RMS,
-        [Rms]
         EMG_RMS = RMS,
-        [Rms]
         Magnitude = RMS,
-        [Rms]
         RmsAccAxis = RMS,
         /// <summary>
         /// The only member tagged with both Rms and Avanti.
@@ -66,9 +61,7 @@ namespace VelleRel.TrignoTrigger
         RMS_4,
         EMGRMSD = RMS_4,
         EMG_RMS4 = RMS_4,
-        [Acc]
         AccX = ACC_X,
-        [Acc]
         OriginalAccX = ACC_X,
         [Description("Acc-X")]
         [Acc]
@@ -78,13 +71,9 @@ namespace VelleRel.TrignoTrigger
         [FSR]
         [AnalogAdapter]
         ACC_X = RMS_4 + 1,
-        [Acc]
         XLinearAccel = ACC_X,
-        [Acc]
         ACC = ACC_X,
-        [Acc]
         AccY = ACC_Y,
-        [Acc]
         OriginalAccY = ACC_Y,
         [Description("Acc-Y")]
         [Acc]
@@ -94,13 +83,9 @@ namespace VelleRel.TrignoTrigger
         [FSR]
         [AnalogAdapter]
         ACC_Y = ACC_X + 1,
-        [Acc]
         YLinearAccel = ACC_Y,
-        [Acc]
         AccZ = ACC_Z,
-        [Acc]
         OriginalAccZ = ACC_Z,
-        [Acc]
         ZLinearAccel = ACC_Z,
         [Description("Acc-Z")]
         [Acc]
@@ -110,7 +95,6 @@ namespace VelleRel.TrignoTrigger
         [FSR]
         [AnalogAdapter]
         ACC_Z = ACC_Y + 1,
-        [Gyro]
         GyroX = Gyro_X,
         [Description("Gyro-X")]
         [Gyro]
@@ -120,9 +104,7 @@ namespace VelleRel.TrignoTrigger
         [FSR]
         [AnalogAdapter]
         Gyro_X = ACC_Z + 1,
-        [Gyro]
         XAngularVelocity = Gyro_X,
-        [Gyro]
         GYRO = Gyro_X,
         [Description("Gyro-Y")]
         [Gyro]
@@ -132,7 +114,6 @@ namespace VelleRel.TrignoTrigger
         [FSR]
         [AnalogAdapter]
         Gyro_Y,
-        [Gyro]
         GyroY = Gyro_Y,
         [Description("Gyro-Z")]
         [Gyro]
@@ -142,7 +123,6 @@ namespace VelleRel.TrignoTrigger
         [FSR]
         [AnalogAdapter]
         Gyro_Z,
-        [Gyro]
         GyroZ = Gyro_Z,
         MagX = Mag_X,
         [Description("Mag-X")]

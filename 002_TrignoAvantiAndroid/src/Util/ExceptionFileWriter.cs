@@ -9,7 +9,7 @@ namespace TrignoAvantiAndroid.Util
     /// </summary>
     public static class ExceptionFileWriter
     {
-        public static readonly string LOG_FILE_NAME = "exceptionlog.txt";
+        private static readonly string LOG_FILE_NAME = "exceptionlog.txt";
 
         public static void ToLogUnhandledException(Exception exception)
         {

@@ -22,26 +22,6 @@ namespace Android.Graphics
             mArgb = (a & 0xff) << 24 | (r & 0xff) << 16 | (g & 0xff) << 8 | (b & 0xff);
         }
 
-        public byte A
-        {
-            get { return (byte)(mArgb >> 24); }
-        }
-
-        public byte R
-        {
-            get { return (byte)(mArgb >> 16); }
-        }
-
-        public byte G
-        {
-            get { return (byte)(mArgb >> 8); }
-        }
-
-        public byte B
-        {
-            get { return (byte)mArgb; }
-        }
-
         public int ToArgb()
         {
             return mArgb;

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.App;
+using Android.OS;
 using Android.Views;
 
 namespace Android.Host
@@ -16,27 +17,31 @@ namespace Android.Host
 
         void HostAttach(Activity activity);
 
-        void HostCreate();
+        void OnCreate(Bundle savedInstanceState);
 
         View HostCreateView(LayoutInflater inflater, ViewGroup container);
 
-        void HostActivityCreated();
+        View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState);
+
+        void OnViewCreated(View view, Bundle savedInstanceState);
+
+        void OnActivityCreated(Bundle savedInstanceState);
 
         void HostStart();
 
-        void HostResume();
+        void OnResume();
 
-        void HostPause();
+        void OnPause();
 
         void HostStop();
 
         void HostDestroyView();
 
-        void HostDestroy();
+        void OnDestroy();
 
-        void HostDetach();
+        void OnDetach();
 
-        void HostHiddenChanged(bool hidden);
+        void OnHiddenChanged(bool hidden);
     }
 
     internal sealed class FragmentState
@@ -271,7 +276,7 @@ namespace Android.Host
             {
                 state.View.Visibility = hidden ? ViewStates.Gone : ViewStates.Visible;
             }
-            fragment.HostHiddenChanged(hidden);
+            fragment.OnHiddenChanged(hidden);
         }
 
         // Brings every added fragment to the activity's state.
@@ -298,6 +303,18 @@ namespace Android.Host
             }
         }
 
+        // A fragment's own view: made by its OnCreateView and kept before its OnViewCreated runs.
+        internal static View CreateView(IHostedFragment fragment, LayoutInflater inflater, ViewGroup container)
+        {
+            View view = fragment.OnCreateView(inflater, container, null);
+            if (view != null)
+            {
+                fragment.State.View = view;
+                fragment.OnViewCreated(view, null);
+            }
+            return view;
+        }
+
         private void MoveFragment(IHostedFragment fragment, int target)
         {
             FragmentState state = fragment.State;
@@ -309,7 +326,7 @@ namespace Android.Host
                         state.Activity = mHost.Activity;
                         state.Manager = this;
                         fragment.HostAttach(mHost.Activity);
-                        fragment.HostCreate();
+                        fragment.OnCreate(null);
                         break;
                     case Created:
                         ViewGroup container = state.Container;
@@ -334,13 +351,13 @@ namespace Android.Host
                                 view.Visibility = ViewStates.Gone;
                             }
                         }
-                        fragment.HostActivityCreated();
+                        fragment.OnActivityCreated(null);
                         break;
                     case ActivityCreated:
                         fragment.HostStart();
                         break;
                     case Started:
-                        fragment.HostResume();
+                        fragment.OnResume();
                         break;
                 }
                 state.Level++;
@@ -350,7 +367,7 @@ namespace Android.Host
                 switch (state.Level)
                 {
                     case Resumed:
-                        fragment.HostPause();
+                        fragment.OnPause();
                         break;
                     case Started:
                         fragment.HostStop();
@@ -364,8 +381,8 @@ namespace Android.Host
                         state.View = null;
                         break;
                     case Created:
-                        fragment.HostDestroy();
-                        fragment.HostDetach();
+                        fragment.OnDestroy();
+                        fragment.OnDetach();
                         state.Activity = null;
                         break;
                 }

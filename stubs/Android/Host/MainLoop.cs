@@ -95,14 +95,6 @@ namespace Android.Host
             }
         }
 
-        internal static bool Has(object owner, Func<object, bool> keyMatches)
-        {
-            lock (sGate)
-            {
-                return sQueue.Exists(w => ReferenceEquals(w.Owner, owner) && (keyMatches == null || keyMatches(w.Key)));
-            }
-        }
-
         internal static void Clear()
         {
             lock (sGate)

@@ -74,10 +74,6 @@ namespace Java.Lang
 
     public partial class Throwable : System.Exception
     {
-        public Throwable()
-        {
-        }
-
         public Throwable(string message) : base(message)
         {
         }
@@ -85,10 +81,6 @@ namespace Java.Lang
 
     public partial class Exception : Throwable
     {
-        public Exception()
-        {
-        }
-
         public Exception(string message) : base(message)
         {
         }

@@ -179,9 +179,5 @@ namespace Android.Support.V4.View
         public PagerTabStrip(Context context) : base(context)
         {
         }
-
-        public PagerTabStrip(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
     }
 }

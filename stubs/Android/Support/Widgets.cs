@@ -72,10 +72,6 @@ namespace Android.Support.V4.Widget
 
     public partial class SwipeRefreshLayout : ViewGroup
     {
-        public SwipeRefreshLayout(Context context) : base(context)
-        {
-        }
-
         public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -110,10 +106,6 @@ namespace Android.Support.V7.Widget
 {
     public partial class Toolbar : ViewGroup
     {
-        public Toolbar(Context context) : base(context)
-        {
-        }
-
         public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }

@@ -176,10 +176,6 @@ namespace Android.Widget
         private IExpandableListAdapter mExpandableAdapter;
         private readonly HashSet<int> mExpanded = new HashSet<int>();
 
-        public ExpandableListView(Context context) : base(context)
-        {
-        }
-
         public ExpandableListView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -259,10 +255,6 @@ namespace Android.Widget
         private int mSelected = -1;
         private int mReported = -1;
         private bool mReportQueued;
-
-        public Spinner(Context context) : base(context)
-        {
-        }
 
         public Spinner(Context context, IAttributeSet attrs) : base(context, attrs)
         {

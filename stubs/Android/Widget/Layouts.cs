@@ -119,10 +119,6 @@ namespace Android.Widget
 
         private readonly System.Collections.Generic.HashSet<int> mStretchable = new System.Collections.Generic.HashSet<int>();
 
-        public TableLayout(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
         public void SetColumnStretchable(int columnIndex, bool isStretchable)
         {
             if (isStretchable)
@@ -149,10 +145,6 @@ namespace Android.Widget
         {
         }
 
-        public TableRow(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
         public new partial class LayoutParams : LinearLayout.LayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height)
@@ -164,10 +156,6 @@ namespace Android.Widget
     public partial class ScrollView : FrameLayout
     {
         public ScrollView(Context context) : base(context)
-        {
-        }
-
-        public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
     }

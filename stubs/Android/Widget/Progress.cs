@@ -46,10 +46,6 @@ namespace Android.Widget
         {
         }
 
-        public SeekBar(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
         public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
 
         internal override void OnProgressChanged(int progress)

@@ -85,10 +85,6 @@ namespace Android.Widget
 
     public partial class CheckedTextView : TextView
     {
-        public CheckedTextView(Context context) : base(context)
-        {
-        }
-
         public CheckedTextView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -97,10 +93,6 @@ namespace Android.Widget
     public partial class CompoundButton : Button
     {
         private bool mChecked;
-
-        public CompoundButton(Context context) : base(context)
-        {
-        }
 
         public CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -143,10 +135,6 @@ namespace Android.Widget
 
     public partial class CheckBox : CompoundButton
     {
-        public CheckBox(Context context) : base(context)
-        {
-        }
-
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -154,10 +142,6 @@ namespace Android.Widget
 
     public partial class Switch : CompoundButton
     {
-        public Switch(Context context) : base(context)
-        {
-        }
-
         public Switch(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }

@@ -9,7 +9,6 @@ namespace DelsysAPI.DelsysDevices
     public enum SourceType
     {
         Trigno = 0,
-        BluetoothVersion = 1,
         BluetoothVersion2 = 2
     }
 

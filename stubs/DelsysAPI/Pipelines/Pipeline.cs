@@ -41,7 +41,6 @@ namespace DelsysAPI.Pipelines
             /// <summary>Collecting.</summary>
             Running = 2,
             RUNNING = Running,
-            running = Running,
             IsRunning = Running,
             Collecting = Running,
             DataStreaming = Running,

@@ -30,12 +30,6 @@ namespace DelsysAPI.Simulation
         /// <summary>The sensor as the SDK's scans report it (state, properties, configuration, channels).</summary>
         public SensorTrignoBt Component { get; private set; }
 
-        /// <summary>Properties the sensor reports (type code, serial number, firmware; the others may be set by the test).</summary>
-        public SensorTrignoBtProperties Properties
-        {
-            get { return Component.Properties; }
-        }
-
         /// <summary>Battery level from 0 to 1 that a battery query reports (default 1), or null for no answer.</summary>
         public float? BatteryLevel { get; set; }
 

@@ -7,12 +7,8 @@ namespace DelsysAPI.Utils
         G = 1,
         MicroTesla = 2,
         DegreesPerSecond = 3,
-        Degrees = 4,
         Quaternion = 5,
         QuaternionAccuracy = 6,
-        Orientation = 7,
-        OrientationAccuracy = 8,
-        Hertz = 9,
         Percentage = 10,
         Steps = 11
     }

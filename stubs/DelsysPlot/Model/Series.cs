@@ -50,24 +50,12 @@ namespace DelsysPlot.AndroidPlot.Model
 
         public void ReadData(DataPoint[] points)
         {
-            foreach (DataPoint point in points)
-            {
-                if (point != null)
-                {
-                    mPoints.Add(new FastDataPoint(point.X, point.Y));
-                }
-            }
+            SeriesPoints.AddAll(points, mPoints.Add);
         }
 
         public void ReadFastData(FastDataPoint[] points)
         {
-            foreach (FastDataPoint point in points)
-            {
-                if (point != null)
-                {
-                    mPoints.Add(point);
-                }
-            }
+            SeriesPoints.AddAll(points, mPoints.Add);
         }
 
         /// <summary>
@@ -132,24 +120,12 @@ namespace DelsysPlot.AndroidPlot.Model
 
         public void ReadData(DataPoint[] points)
         {
-            foreach (DataPoint point in points)
-            {
-                if (point != null)
-                {
-                    Add(new FastDataPoint(point.X, point.Y));
-                }
-            }
+            SeriesPoints.AddAll(points, Add);
         }
 
         public void ReadFastData(FastDataPoint[] points)
         {
-            foreach (FastDataPoint point in points)
-            {
-                if (point != null)
-                {
-                    Add(point);
-                }
-            }
+            SeriesPoints.AddAll(points, Add);
         }
 
         /// <summary>
@@ -159,6 +135,32 @@ namespace DelsysPlot.AndroidPlot.Model
         {
             Clear();
             Index = 0;
+        }
+    }
+
+    // What both series do with the points they read: each given point is kept, missing ones are skipped.
+    internal static class SeriesPoints
+    {
+        internal static void AddAll(DataPoint[] points, Action<FastDataPoint> add)
+        {
+            foreach (DataPoint point in points)
+            {
+                if (point != null)
+                {
+                    add(new FastDataPoint(point.X, point.Y));
+                }
+            }
+        }
+
+        internal static void AddAll(FastDataPoint[] points, Action<FastDataPoint> add)
+        {
+            foreach (FastDataPoint point in points)
+            {
+                if (point != null)
+                {
+                    add(point);
+                }
+            }
         }
     }
 

@@ -2,7 +2,6 @@
 // title and text style. Nothing is drawn.
 using Android.Content;
 using Android.Graphics;
-using Android.Util;
 using Android.Views;
 using Com.Syncfusion.Sfbusyindicator.Enums;
 
@@ -11,10 +10,6 @@ namespace Com.Syncfusion.Sfbusyindicator
     public partial class SfBusyIndicator : View
     {
         public SfBusyIndicator(Context context) : base(context)
-        {
-        }
-
-        public SfBusyIndicator(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
 

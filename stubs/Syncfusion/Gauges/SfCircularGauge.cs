@@ -3,7 +3,6 @@
 using System.Collections.ObjectModel;
 using Android.Content;
 using Android.Graphics;
-using Android.Util;
 using Android.Views;
 using Com.Syncfusion.Gauges.SfCircularGauge.Enums;
 
@@ -12,12 +11,6 @@ namespace Com.Syncfusion.Gauges.SfCircularGauge
     public partial class SfCircularGauge : View
     {
         public SfCircularGauge(Context context) : base(context)
-        {
-            CircularScales = new ObservableCollection<CircularScale>();
-            Headers = new ObservableCollection<Header>();
-        }
-
-        public SfCircularGauge(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             CircularScales = new ObservableCollection<CircularScale>();
             Headers = new ObservableCollection<Header>();

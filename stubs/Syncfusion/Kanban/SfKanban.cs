@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Reflection;
 using Android.Content;
-using Android.Util;
 using Android.Views;
 using Color = Android.Graphics.Color;
 
@@ -17,11 +16,6 @@ namespace Syncfusion.SfKanban.Android
     public partial class SfKanban : ViewGroup
     {
         public SfKanban(Context context) : base(context)
-        {
-            Columns = new ObservableCollection<KanbanColumn>();
-        }
-
-        public SfKanban(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             Columns = new ObservableCollection<KanbanColumn>();
         }
@@ -160,11 +154,6 @@ namespace Syncfusion.SfKanban.Android
     public partial class KanbanColumn : ViewGroup
     {
         public KanbanColumn(Context context) : base(context)
-        {
-            ErrorBarSettings = new KanbanErrorBarSettings();
-        }
-
-        public KanbanColumn(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             ErrorBarSettings = new KanbanErrorBarSettings();
         }

@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using Android.Content;
 using Android.Graphics;
-using Android.Util;
 using Android.Views;
 
 namespace Com.Syncfusion.SfPicker
@@ -19,11 +18,6 @@ namespace Com.Syncfusion.SfPicker
     public partial class SfPicker : View
     {
         public SfPicker(Context context) : base(context)
-        {
-            SelectedIndex = -1;
-        }
-
-        public SfPicker(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             SelectedIndex = -1;
         }

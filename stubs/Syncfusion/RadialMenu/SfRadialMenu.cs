@@ -3,7 +3,6 @@
 using System;
 using System.Collections.ObjectModel;
 using Android.Content;
-using Android.Util;
 using Android.Views;
 
 namespace Syncfusion.SfRadialMenu.Android
@@ -11,11 +10,6 @@ namespace Syncfusion.SfRadialMenu.Android
     public partial class SfRadialMenu : ViewGroup
     {
         public SfRadialMenu(Context context) : base(context)
-        {
-            Items = new ObservableCollection<SfRadialMenuItem>();
-        }
-
-        public SfRadialMenu(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             Items = new ObservableCollection<SfRadialMenuItem>();
         }
@@ -51,10 +45,6 @@ namespace Syncfusion.SfRadialMenu.Android
     public partial class SfRadialMenuItem : View
     {
         public SfRadialMenuItem(Context context) : base(context)
-        {
-        }
-
-        public SfRadialMenuItem(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
 

@@ -32,11 +32,6 @@ namespace Android.App
             get { return mState.Activity; }
         }
 
-        public View View
-        {
-            get { return mState.View; }
-        }
-
         public string Tag
         {
             get { return mState.Tag; }
@@ -129,11 +124,6 @@ namespace Android.App
             activity.OnAttachFragment(this);
         }
 
-        void IHostedFragment.HostCreate()
-        {
-            OnCreate(null);
-        }
-
         View IHostedFragment.HostCreateView(LayoutInflater inflater, ViewGroup container)
         {
             return HostCreateView(inflater, container);
@@ -141,18 +131,7 @@ namespace Android.App
 
         internal virtual View HostCreateView(LayoutInflater inflater, ViewGroup container)
         {
-            View view = OnCreateView(inflater, container, null);
-            if (view != null)
-            {
-                mState.View = view;
-                OnViewCreated(view, null);
-            }
-            return view;
-        }
-
-        void IHostedFragment.HostActivityCreated()
-        {
-            OnActivityCreated(null);
+            return FragmentCore.CreateView(this, inflater, container);
         }
 
         void IHostedFragment.HostStart()
@@ -163,16 +142,6 @@ namespace Android.App
         internal virtual void HostStart()
         {
             OnStart();
-        }
-
-        void IHostedFragment.HostResume()
-        {
-            OnResume();
-        }
-
-        void IHostedFragment.HostPause()
-        {
-            OnPause();
         }
 
         void IHostedFragment.HostStop()
@@ -193,21 +162,6 @@ namespace Android.App
         internal virtual void HostDestroyView()
         {
             OnDestroyView();
-        }
-
-        void IHostedFragment.HostDestroy()
-        {
-            OnDestroy();
-        }
-
-        void IHostedFragment.HostDetach()
-        {
-            OnDetach();
-        }
-
-        void IHostedFragment.HostHiddenChanged(bool hidden)
-        {
-            OnHiddenChanged(hidden);
         }
     }
 

@@ -53,19 +53,9 @@ namespace Android.Support.V4.App
             get { return mState.Manager == null ? null : Activity?.SupportFragmentManager; }
         }
 
-        public bool IsAdded
-        {
-            get { return mState.Added; }
-        }
-
         public bool IsHidden
         {
             get { return mState.Hidden; }
-        }
-
-        public bool IsVisible
-        {
-            get { return mState.Added && !mState.Hidden && mState.View != null && mState.Level >= FragmentCore.Started; }
         }
 
         public global::Android.Content.Res.Resources Resources
@@ -165,40 +155,14 @@ namespace Android.Support.V4.App
             (activity as FragmentActivity)?.OnAttachFragment(this);
         }
 
-        void IHostedFragment.HostCreate()
-        {
-            OnCreate(null);
-        }
-
         View IHostedFragment.HostCreateView(LayoutInflater inflater, ViewGroup container)
         {
-            View view = OnCreateView(inflater, container, null);
-            if (view != null)
-            {
-                mState.View = view;
-                OnViewCreated(view, null);
-            }
-            return view;
-        }
-
-        void IHostedFragment.HostActivityCreated()
-        {
-            OnActivityCreated(null);
+            return FragmentCore.CreateView(this, inflater, container);
         }
 
         void IHostedFragment.HostStart()
         {
             OnStart();
-        }
-
-        void IHostedFragment.HostResume()
-        {
-            OnResume();
-        }
-
-        void IHostedFragment.HostPause()
-        {
-            OnPause();
         }
 
         void IHostedFragment.HostStop()
@@ -209,21 +173,6 @@ namespace Android.Support.V4.App
         void IHostedFragment.HostDestroyView()
         {
             OnDestroyView();
-        }
-
-        void IHostedFragment.HostDestroy()
-        {
-            OnDestroy();
-        }
-
-        void IHostedFragment.HostDetach()
-        {
-            OnDetach();
-        }
-
-        void IHostedFragment.HostHiddenChanged(bool hidden)
-        {
-            OnHiddenChanged(hidden);
         }
     }
 
