@@ -42,13 +42,13 @@ namespace VelleRel.TrignoSummary
 
             for (var index = 0; index < reflist.Count; index++)
             {
-                // The first reference sample only seeds the sign; zero counts as off (-1), so a
-                // trigger that falls back to zero can rise again.
+                // While the reference stays at zero the sign stays unseeded and no edge can be
+                // found.
                 if (_Sign == 0)
-                    _Sign = reflist[index].YValue > 0 ? 1 : -1;
+                    _Sign = Math.Sign(reflist[index].YValue);
                 else
                 {
-                    var curSign = reflist[index].YValue > 0 ? 1 : -1;
+                    var curSign = Math.Sign(reflist[index].YValue);
                     // A rising edge is any change to a positive sign, including a change from
                     // zero.
                     if (_Sign != curSign && curSign > 0)

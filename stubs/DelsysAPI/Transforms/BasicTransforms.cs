@@ -28,8 +28,8 @@ namespace DelsysAPI.Transforms
     }
 
     /// <summary>
-    /// Trigger: output j is 1 while input j is above the threshold, else 0. Once on, it stays on for at least
-    /// minWindowInSec seconds (of input samples) even if the input drops back.
+    /// Trigger: output j is 1 while input j is above the threshold, else -1 (off is below zero). Once on, it stays on
+    /// for at least minWindowInSec seconds (of input samples) even if the input drops back.
     /// </summary>
     public partial class TransformOverThreshold : Transform
     {
@@ -78,7 +78,7 @@ namespace DelsysAPI.Transforms
                 {
                     mOnSamples[j]++;
                 }
-                outputs[j] = mOn[j] ? 1 : 0;
+                outputs[j] = mOn[j] ? 1 : -1;
             }
         }
     }
@@ -108,7 +108,7 @@ namespace DelsysAPI.Transforms
         }
     }
 
-    /// <summary>Impact trigger: output j is 1 while the impact of input j (see TransformImpactFilter) is above the threshold, else 0.</summary>
+    /// <summary>Impact trigger: output j is 1 while the impact of input j (see TransformImpactFilter) is above the threshold, else -1.</summary>
     public partial class TransformImpactOverThreshold : Transform
     {
         private readonly ImpactDetector mDetector;
@@ -130,7 +130,7 @@ namespace DelsysAPI.Transforms
         {
             for (int j = 0; j < outputs.Length; j++)
             {
-                outputs[j] = mDetector.Next(j, j < inputs.Length ? inputs[j] : 0) > mThreshold ? 1 : 0;
+                outputs[j] = mDetector.Next(j, j < inputs.Length ? inputs[j] : 0) > mThreshold ? 1 : -1;
             }
         }
     }
@@ -203,7 +203,7 @@ namespace DelsysAPI.Transforms
         }
     }
 
-    /// <summary>Inclination trigger: output i is 1 while the inclination of axis i (see TransformInclination) is above the threshold in degrees, else 0.</summary>
+    /// <summary>Inclination trigger: output i is 1 while the inclination of axis i (see TransformInclination) is above the threshold in degrees, else -1.</summary>
     public partial class TransformInclinationOverThreshold : Transform
     {
         private readonly InclinationMeter mMeter;
@@ -231,7 +231,7 @@ namespace DelsysAPI.Transforms
             mMeter.Next(inputs, outputs);
             for (int j = 0; j < outputs.Length; j++)
             {
-                outputs[j] = outputs[j] > mThreshold ? 1 : 0;
+                outputs[j] = outputs[j] > mThreshold ? 1 : -1;
             }
         }
     }
