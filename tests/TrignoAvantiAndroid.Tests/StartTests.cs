@@ -22,7 +22,16 @@ namespace TrignoAvantiAndroid.Tests
 
             var app = TestHost.Launch(source);
 
-            Assert.NotNull(TestHost.OnMain(() => app.FindViewById<Button>(Resource.Id.EmgSummaryBtn)));
+            // firstactivitylayout holds the views FirstActivity looks up, of the classes it casts them to.
+            TestHost.OnMain(() =>
+            {
+                Assert.NotNull(app.FindViewById<Button>(Resource.Id.EmgSummaryBtn));
+                Assert.NotNull(app.FindViewById<Button>(Resource.Id.CyclicBtn));
+                Assert.NotNull(app.FindViewById<Button>(Resource.Id.CustomziedBtn));
+                Assert.NotNull(app.FindViewById<Android.Support.V7.Widget.Toolbar>(Resource.Id.toolbar));
+                Assert.Equal("CustomDrawerLayout", app.FindViewById<Android.Views.View>(Resource.Id.drawerLayout).GetType().Name);
+                Assert.Equal("CustomPlottingLayout", app.FindViewById<Android.Views.View>(Resource.Id.plottingLayout).GetType().Name);
+            });
             // The live screens name this string by its number (values/public.xml keeps it there).
             Assert.Equal("Please stop the task first", app.GetString(2131296378));
             Assert.True(Directory.Exists(Path.Combine(TestHost.SummaryFolder, "EMG RMS")));
