@@ -54,7 +54,6 @@ namespace TrignoAvantiAndroid.Tests
         /// </summary>
         public static FirstActivity LaunchWithSettings(SimulatedDeviceSource source, string settingJson, bool emptySummaryFolder = false)
         {
-            TestHost.PrepareStorage();
             AndroidHost.Shutdown();
             Directory.CreateDirectory(AndroidHost.FilesDir);
             if (emptySummaryFolder && Directory.Exists(TestHost.SummaryFolder))

@@ -12,11 +12,6 @@ namespace TrignoAvantiAndroid.Tests
     /// </summary>
     public class StorageTests
     {
-        public StorageTests()
-        {
-            TestHost.PrepareStorage();
-        }
-
         [Fact]
         public void TemplatesAreSavedListedRenamedAndDeleted()
         {

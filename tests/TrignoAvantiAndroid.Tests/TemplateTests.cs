@@ -105,7 +105,6 @@ namespace TrignoAvantiAndroid.Tests
         [Fact]
         public void WizardBuildsTemplateSavedByNameAndNextRunsItLiveWithCycles()
         {
-            TestHost.PrepareStorage();
             ClearRows();
             var source = TestHost.NewSource();
             source.AddSensor(Id(1), "0000D901", "14", "1.2.0")
@@ -246,7 +245,6 @@ namespace TrignoAvantiAndroid.Tests
         [Fact]
         public void ArchiveImportsRenamesSharesDeletesAndOpensTemplateOnConnectedSensorsOfTheSameType()
         {
-            TestHost.PrepareStorage();
             ClearRows();
             string customized = Path.Combine(TestHost.SummaryFolder, "Customized");
             if (Directory.Exists(customized))

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using Android.App;
 using Android.Host;
 using Android.Widget;
@@ -18,20 +19,15 @@ namespace TrignoAvantiAndroid.Tests
     {
         public static readonly string Root = Path.Combine(Path.GetTempPath(), "trigno-tests-" + Guid.NewGuid().ToString("N"));
 
-        private static bool sPrepared;
-
-        public static void PrepareStorage()
+        // Runs when the test assembly loads, before any test: the app keeps the storage paths it first reads.
+        [ModuleInitializer]
+        internal static void PrepareStorage()
         {
-            if (sPrepared)
-            {
-                return;
-            }
             Directory.CreateDirectory(Root);
             Environment.SetEnvironmentVariable("ANDROID_STANDIN_ROOT", Root);
             AndroidHost.StorageRoot = Root;
             // The app's personal folder (the template database) is its files dir, as on the device.
             Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", AndroidHost.FilesDir);
-            sPrepared = true;
         }
 
         public static string SettingFile
@@ -58,7 +54,6 @@ namespace TrignoAvantiAndroid.Tests
         /// </summary>
         public static FirstActivity Launch(SimulatedDeviceSource source, bool keepSettings = false)
         {
-            PrepareStorage();
             AndroidHost.Shutdown();
             PipelineController.Instance.RemoveAllPipelines();
             if (!keepSettings && File.Exists(SettingFile))
