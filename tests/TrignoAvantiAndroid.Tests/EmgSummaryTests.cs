@@ -212,6 +212,15 @@ namespace TrignoAvantiAndroid.Tests
             double recorded = (double)channels[0].Values.Count / channels[0].Rate;
             Assert.InRange((navigator.Maximum.Time - navigator.Minimum.Time) / 1000.0, recorded - 1, recorded + 1);
 
+            // Saved as shown, without moving a thumb, the window is the range the navigator shows.
+            double shownFrom = (navigator.ViewRangeStart.Time - Date(start, 0).Time) / 1000.0;
+            double shownTo = (navigator.ViewRangeEnd.Time - Date(start, 0).Time) / 1000.0;
+            TestHost.OnMain(() => dialog.FindViewById<Button>(Resource.Id.SaveButton).PerformClick());
+            Assert.Empty(AndroidHost.Errors);
+            AssertSummaryOf(summary, channels, c => Window(c, shownFrom, shownTo));
+
+            dialog = OpenRangeViewer(menu);
+            navigator = TestHost.OnMain(() => dialog.FindViewById<SfDateTimeRangeNavigator>(Resource.Id.dateTimeRangeNavigator));
             // A window from 1.5 s to past the end (the end thumb dragged to the navigator's last instant) keeps the samples from 1.5 s on.
             TestHost.OnMain(() =>
             {

@@ -30,7 +30,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
         private Button _SaveButton;
         private Button _CancelButton;
         /// <summary>
-        /// Stay null until RangeChanged fires, so saving right away sends nulls.
+        /// The range to save: the navigator's whole view range until RangeChanged gives another.
         /// </summary>
         private Java.Util.Date _startdate;
         private Java.Util.Date _enddate;
@@ -94,7 +94,6 @@ namespace TrignoAvantiAndroid.TrignoLayout
 
         private void _SaveButton_Click(object sender, EventArgs e)
         {
-            // Either end may be null if the range was never changed.
             OnRangeViewerSaveEventArgs arg = new OnRangeViewerSaveEventArgs(_startdate, _enddate);
             OnSaveRangeViewer?.Invoke(this, arg);
 
@@ -111,8 +110,8 @@ namespace TrignoAvantiAndroid.TrignoLayout
             {
                 sfdtrv.Minimum = model.StartDateTime.ConvertToCalendar().Time;
                 sfdtrv.Maximum = model.EndDateTime.ConvertToCalendar().Time;
-                sfdtrv.ViewRangeStart = model.StartDateTime.ConvertToCalendar().Time;
-                sfdtrv.ViewRangeEnd = model.EndDateTime.ConvertToCalendar().Time;
+                sfdtrv.ViewRangeStart = _startdate = model.StartDateTime.ConvertToCalendar().Time;
+                sfdtrv.ViewRangeEnd = _enddate = model.EndDateTime.ConvertToCalendar().Time;
                 sfdtrv.TooltipFormat = "hh:mm:ss";
                 // Tooltips show on the thumbs, using the "hh:mm:ss" format set above.
                 sfdtrv.TooltipDisplayMode = TooltipDisplayMode.Thumb;
