@@ -55,31 +55,36 @@ namespace TrignoAvantiAndroid.Tests
         }
 
         [Fact]
-        public void RmsAccCutsTheSecondSensorsCyclesOnTheFirstSensorsTrigger()
+        public void RmsAccCutsTheSecondSensorsCyclesOnTheFirstSensorsTriggerAndRecordsEveryFrame()
         {
-            // The first sensor streams raw EMG at 1 kHz (15 ms frames): after 0.54 s, one 0.1 s pulse every 1.35 s. The
-            // first (3 mV) stays under the 4 mV CyclicThresholdAcc of the settings (it would cross the 2 mV RMS one); the
-            // next five cross it at 1.89 s, 3.24 s, ... The second streams RMS at 2 samples a 13.5 ms frame (200 samples a
-            // period): in each period 40 silent samples, then 100 at the burst level, then 60 silent.
-            var trigger = new List<double>(Enumerable.Repeat(0.0, 540));
+            // The first sensor streams raw EMG at 1 kHz (15 samples a 15 ms frame): after 0.6 s, one 0.1 s pulse every 1.5 s.
+            // The first (3 mV) stays under the 4 mV CyclicThresholdAcc of the settings (it would cross the 2 mV RMS one); the
+            // next five cross it at 2.1 s, 3.6 s, ... The second streams RMS at 2 samples a frame (200 samples a period): in
+            // each period 40 silent samples, then 100 at the burst level, then 60 silent.
+            var trigger = new List<double>(Enumerable.Repeat(0.0, 600));
             var bursts = new List<double>(Enumerable.Repeat(0.0, 80));
             double[] levels = { 0.060, 0.010, 0.020, 0.030, 0.040, 0.050 };
             for (int k = 0; k < levels.Length; k++)
             {
-                trigger.AddRange(Enumerable.Repeat(k == 0 ? 0.003 : 0.010, 100).Concat(Enumerable.Repeat(0.0, 1250)));
+                trigger.AddRange(Enumerable.Repeat(k == 0 ? 0.003 : 0.010, 100).Concat(Enumerable.Repeat(0.0, 1400)));
                 bursts.AddRange(Enumerable.Repeat(0.0, 40).Concat(Enumerable.Repeat(levels[k], 100)).Concat(Enumerable.Repeat(0.0, 60)));
             }
-            trigger.AddRange(Enumerable.Repeat(0.0, 540));
+            trigger.AddRange(Enumerable.Repeat(0.0, 600));
             bursts.AddRange(Enumerable.Repeat(0.0, 80));
             var source = TestHost.NewSource();
             source.AddSensor(new Guid("00000000-0000-0000-0000-0000000000e1"), "0000E001", "14", "1.2.0")
                 .SetSamples(SimulatedInput.AnalogA, trigger);
             source.AddSensor(new Guid("00000000-0000-0000-0000-0000000000e2"), "0000E002", "14", "1.2.0")
                 .SetSamples(SimulatedInput.AnalogA, bursts);
-            var app = AppSteps.LaunchWithSettings(source, "{\"CyclicThresholdAcc\": 0.004}");
+            var app = AppSteps.LaunchWithSettings(source, "{\"CyclicThresholdAcc\": 0.004, \"IsCountdownEnabled\": false, \"IsShowSummary\": false, "
+                + "\"IsRenameEnable\": false}", emptySummaryFolder: true);
             AppSteps.SelectAllSensors(app);
 
-            var peaks = PlayAndReadCyclePeaks(app, Resource.Id.rmsaccBtn);
+            // Play, and record until the stream ends.
+            var menu = AppSteps.OpenCyclicScreen(app, Resource.Id.rmsaccBtn);
+            AppSteps.Play(app, menu);
+            AppSteps.TapMenuItem(menu, AppSteps.RecordItem);
+            var peaks = AppSteps.WaitForCyclePeaks(app, Chart<ObservableCollection<SummaryDataPoint>>(app, Resource.Id.barLayout), 4);
 
             // The five pulses close four cycles of the second sensor, each holding one burst: its peak is the burst level,
             // and each starts with the silence before the burst (a cycle cut on the second sensor's own level would not).
@@ -89,6 +94,23 @@ namespace TrignoAvantiAndroid.Tests
             Assert.Equal(0.0, average[8].YValue, 3);
             Assert.Equal(25.0, average[40].YValue, 3);
             Assert.Equal(0.0, average[70].YValue, 3);
+
+            // The recording holds every sample streamed from its start to the stream's end, and both channels span the same time.
+            var file = Directory.GetFiles(Path.Combine(TestHost.SummaryFolder, "Cyclic"), "*.shpf").Single();
+            var recorded = AppSteps.ReadShpf(file, out var channels);
+            var spans = channels.Select((c, i) => recorded[i].Count / (double)c.PerChannelSampleRate).ToList();
+            Assert.All(spans, span => Assert.Equal(spans[0], span, 3));
+            var raw = recorded[channels.FindIndex(c => c.Name.EndsWith("EMG 1"))];
+            var rms = recorded[channels.FindIndex(c => c.Name.EndsWith("EMG RMS 2"))];
+            Assert.Equal(trigger.Skip(trigger.Count - raw.Count).Select(v => (float)v), raw);
+            // Where the streamed level has held for 20 samples, the streamed RMS is that level.
+            for (int i = 0, j = bursts.Count - rms.Count; i < rms.Count; i++, j++)
+            {
+                if (j >= 20 && bursts.Skip(j - 20).Take(21).Distinct().Count() == 1)
+                {
+                    Assert.Equal(bursts[j], rms[i], 5);
+                }
+            }
             Assert.Empty(AndroidHost.Errors);
         }
 

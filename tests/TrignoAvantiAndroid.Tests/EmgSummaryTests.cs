@@ -89,9 +89,9 @@ namespace TrignoAvantiAndroid.Tests
         {
             AppSteps.TapMenuItem(AppSteps.LiveMenu(app), AppSteps.RecordItem);
             TestHost.WaitFor(() => app.IsRecordRunning, "recording runs");
-            // Two RMS channels of 4-byte values at 148 samples a second: wait until the file holds that much data.
+            // Two RMS channels of 4-byte values at 133 samples a second: wait until the file holds that much data.
             var folder = new DirectoryInfo(Path.Combine(TestHost.SummaryFolder, RmsFolder));
-            TestHost.WaitFor(() => folder.GetFiles("*.shpf").OrderBy(f => f.LastWriteTimeUtc).Last().Length > dataSeconds * 2 * 148 * 4,
+            TestHost.WaitFor(() => folder.GetFiles("*.shpf").OrderBy(f => f.LastWriteTimeUtc).Last().Length > dataSeconds * 2 * 133 * 4,
                 "the recording holds " + dataSeconds + " s");
             AppSteps.TapMenuItem(AppSteps.LiveMenu(app), AppSteps.RecordItem);
             TestHost.WaitFor(() => AndroidHost.CurrentActivity is EMGSummaryActivity, "the summary is shown");

@@ -52,7 +52,7 @@ namespace DelsysAPI.Pipelines
             mTimeScale = timeScale > 0 ? timeScale : 1;
             Context = context;
             mSensorChannels = transforms.SelectMany(t => t.InputChannels).OfType<ChannelBt>().Distinct().ToList();
-            mFrame = mSensorChannels.Count > 0 ? mSensorChannels.Max(c => c.FrameInterval) : 0.0135;
+            mFrame = mSensorChannels.Count > 0 ? mSensorChannels.Max(c => c.FrameInterval) : 0.015;
             mBatchSeconds = Pipeline.FramesPerBatch * mFrame;
             foreach (ChannelBt channel in mSensorChannels)
             {

@@ -71,7 +71,7 @@ namespace DelsysAPI.Configurations.Component
         private double mGyroRange = 2000;
         private int mMagSamplesPerFrame;
         private int mOrientationSamplesPerFrame;
-        private int mFrameIntervalMicroseconds = 13500;
+        private int mFrameIntervalMicroseconds = 15000;
         private int mConnectionSupervisionTimeout = 5000;
         private int mGpio = 3;
         private string mSampleKey = string.Empty;

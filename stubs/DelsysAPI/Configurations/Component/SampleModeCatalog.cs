@@ -1,6 +1,7 @@
 // Part of the sensor SDK stand-in: the sample modes each sensor type (by type code) offers and the channel layout each
-// mode sets. Raw EMG at 1 kHz uses 15 ms frames; all other modes use 13.5 ms frames, where RMS, accelerometer and
-// gyroscope channels carry 2 samples a frame (about 148 Hz), raw EMG 26 (about 1926 Hz) and orientation 1.
+// mode sets. Every mode uses one 15 ms frame, so a batch holds the same number of frames of every channel: raw EMG at
+// 1 kHz carries 15 samples a frame, the 400 Hz modes 6; in the other modes RMS, accelerometer and gyroscope channels
+// carry 2 (about 133 Hz), raw EMG 29 (about 1933 Hz) and orientation 1.
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -9,8 +10,7 @@ namespace DelsysAPI.Configurations.Component
 {
     internal static class SampleModeCatalog
     {
-        private const int RmsFrame = 13500;
-        private const int RawFrame = 15000;
+        private const int Frame = 15000;
 
         private static readonly string[] SingleEmgModes =
         {
@@ -87,24 +87,24 @@ namespace DelsysAPI.Configurations.Component
 
             if (key == "Goni x2 (400Hz)")
             {
-                config.SetFrameInterval(RawFrame);
+                config.SetFrameInterval(Frame);
                 SetAnalog(config, 2, 6, BTCompConfig.Multiplex.ExtraSensor, BTCompConfig.OperationType.None);
                 return;
             }
             if (key == "Trigger Input (400Hz)")
             {
-                config.SetFrameInterval(RawFrame);
+                config.SetFrameInterval(Frame);
                 SetAnalog(config, 1, 6, BTCompConfig.Multiplex.ExtraSensor, BTCompConfig.OperationType.None);
                 return;
             }
             if (mode == "EMG, 1KHz" || key == "EMG (1000 Hz)")
             {
-                config.SetFrameInterval(RawFrame);
+                config.SetFrameInterval(Frame);
                 SetAnalog(config, 1, 15, BTCompConfig.Multiplex.EMG, BTCompConfig.OperationType.None);
                 return;
             }
 
-            config.SetFrameInterval(RmsFrame);
+            config.SetFrameInterval(Frame);
             int analogCount = 1;
             if (key.Contains("x4"))
             {
@@ -128,7 +128,7 @@ namespace DelsysAPI.Configurations.Component
             }
             else
             {
-                SetAnalog(config, analogCount, 26, BTCompConfig.Multiplex.EMG, BTCompConfig.OperationType.None);
+                SetAnalog(config, analogCount, 29, BTCompConfig.Multiplex.EMG, BTCompConfig.OperationType.None);
             }
 
             bool imu = key.Contains("IMU");
