@@ -36,11 +36,15 @@ namespace TrignoAvantiAndroid.Tests
         [Fact]
         public void RmsCutsCyclesAtTheSensorsOwnRmsThresholdAndAveragesThem()
         {
-            // 0.003 V stays under the 0.005 V threshold of the settings (it would cross the default 0.002 V).
+            // 0.003 V stays under the 0.005 V threshold of the settings (it would cross the default 0.002 V). The second
+            // sensor has an 8 mV target saved with its settings.
             var source = TestHost.NewSource();
             source.AddSensor(new Guid("00000000-0000-0000-0000-0000000000a1"), "0000A001", "14", "1.2.0")
                 .SetSamples(SimulatedInput.AnalogA, AppSteps.Bursts(150, 150, 0.003, 0.010, 0.020, 0.030, 0.040, 0.050));
-            var app = AppSteps.LaunchWithSettings(source, "{\"CyclicThresholdRMS\": 0.005}");
+            source.AddSensor(new Guid("00000000-0000-0000-0000-0000000000a2"), "0000A002", "14", "1.2.0")
+                .SetSamples(SimulatedInput.AnalogA, AppSteps.Bursts(150, 150, 0.003, 0.012, 0.016, 0.020, 0.024, 0.050));
+            var app = AppSteps.LaunchWithSettings(source, "{\"CyclicThresholdRMS\": 0.005, \"_SensorItemDictionary\": {\"00000000-0000-0000-0000-0000000000a2\": "
+                + "{\"TargetMVC1\": 8.0, \"IsTarget\": true, \"SensorMode\": \"EMG RMS\", \"SensorGPIO\": 3, \"MVCRatio\": 1.0}}}");
             AppSteps.SelectAllSensors(app);
 
             var peaks = PlayAndReadCyclePeaks(app, Resource.Id.rmsBtn);
@@ -51,6 +55,11 @@ namespace TrignoAvantiAndroid.Tests
             Assert.Equal(80, average.Count);
             Assert.Equal(25.0, average[20].YValue, 3);
             Assert.Equal(0.0, average[70].YValue, 3);
+
+            // Chosen in the screen's channel list, the second sensor's cycle peaks are its bursts' shares of the target.
+            TestHost.OnMain(() => app.FindViewById<Spinner>(Resource.Id.ModeSelectionSpinner).SetSelection(1));
+            var shares = Chart<ObservableCollection<SummaryDataPoint>>(app, Resource.Id.barLayout).Select(p => Math.Round(p.YValue, 3));
+            Assert.Equal(new[] { 1.5, 2.0, 2.5, 3.0 }, shares);
             Assert.Empty(AndroidHost.Errors);
         }
 

@@ -26,8 +26,8 @@ namespace VelleRel.TrignoSummary
         private readonly int _NormSize;
         private readonly int _QueueSize;
         /// <summary>
-        /// Display factor of the source values, e.g. 1000 for V to mV; not applied to values the
-        /// screen already gives as a share of the target.
+        /// Display factor of every source value, e.g. 1000 for V to mV; a screen gives a target
+        /// channel as volts over a target in mV, so the factor makes that the share of the target.
         /// </summary>
         private readonly float _Gain;
         private readonly List<SummaryDataPoint> _Buffer = new List<SummaryDataPoint>();
@@ -143,7 +143,7 @@ namespace VelleRel.TrignoSummary
         {
             foreach (var point in source)
             {
-                var shown = new SummaryDataPoint(point.XValue, IsTarget ? point.YValue : point.YValue * _Gain);
+                var shown = new SummaryDataPoint(point.XValue, point.YValue * _Gain);
                 ObservableDataSeries.Add(shown);
                 ObservableDataSeries.Index++;
                 _Buffer.Add(shown);
