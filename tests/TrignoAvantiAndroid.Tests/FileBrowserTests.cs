@@ -69,8 +69,8 @@ namespace TrignoAvantiAndroid.Tests
             RowMenu(browser, "EMG RMS", Resource.Id.FileMenuShare);
             Dialog packaging = TopDialog();
             TestHost.WaitFor(() => packaging.FindViewById<TextView>(Resource.Id.exportstatus_txt).Text == "Ready", "the zip is packaged");
-            var shared = CaptureConsole(() => packaging.FindViewById<Button>(Resource.Id.export_button).PerformClick());
-            Assert.Contains("Intent to another app", shared);
+            TestHost.OnMain(() => packaging.FindViewById<Button>(Resource.Id.export_button).PerformClick());
+            Assert.True(AndroidHost.AnswerRequest(Result.Ok, null));
             using (var archive = ZipFile.OpenRead(zip))
             {
                 Assert.Equal(new[] { "EMG RMS/walkA.shpf", "EMG RMS/walkA.xlsx", "EMG RMS/walkB2.shpf" }, archive.Entries.Select(e => e.FullName).OrderBy(n => n));
@@ -267,23 +267,6 @@ namespace TrignoAvantiAndroid.Tests
             var framework = dialog as Android.App.AlertDialog;
             return framework != null ? framework.GetButton((int)DialogButtonType.Positive)
                 : ((Android.Support.V7.App.AlertDialog)dialog).GetButton((int)DialogButtonType.Positive);
-        }
-
-        // What the app writes to the console while the action runs (the host logs intents to other apps there).
-        private static string CaptureConsole(Action action)
-        {
-            var old = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(output));
-            try
-            {
-                TestHost.OnMain(action);
-            }
-            finally
-            {
-                Console.SetOut(old);
-            }
-            return output.ToString();
         }
     }
 }

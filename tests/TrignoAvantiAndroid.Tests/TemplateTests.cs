@@ -260,18 +260,16 @@ namespace TrignoAvantiAndroid.Tests
             var app = AppSteps.LaunchAndSelect(source, Id(3), Id(4));
             var archive = OpenArchive(app);
 
-            // Import: the Import button asks for a file; the picker answers with the file the user picked.
+            // Import: the Import button asks another app for a file; the picker answers with the file the user picked, and
+            // the archive, back in front, lists it.
             foreach (string path in new[] { walk, run })
             {
                 TestHost.OnMain(() => archive.View.FindViewById<Button>(Resource.Id.ImportButton).PerformClick());
-                TestHost.OnMain(() => archive.OnActivityResult(6, Result.Ok, new Android.Content.Intent(null, Android.Net.Uri.Parse("file://" + path))));
+                Assert.True(AndroidHost.AnswerRequest(Result.Ok, new Android.Content.Intent(null, Android.Net.Uri.Parse("file://" + path))));
             }
             Assert.Equal(new[] { "Walk J10", "Run J10" }, Rows().Select(r => r.Name));
             Assert.DoesNotContain(41, Rows().Select(r => r.Id));
-            TestHost.OnMain(() => app.OnBackPressed());
-            TestHost.WaitFor(() => Archive(app) == null, "the archive closes");
-            archive = OpenArchive(app);
-            Assert.Equal(2, TestHost.OnMain(() => List(app).ChildCount));
+            Assert.Equal("Run J10", TestHost.OnMain(() => List(app).GetChildAt(1).FindViewById<TextView>(Resource.Id.ItemName).Text));
 
             // The second row's more menu: rename, share (a file named after it), delete.
             MoreMenu(app, 1, Resource.Id.more_rename);
@@ -284,8 +282,12 @@ namespace TrignoAvantiAndroid.Tests
             Assert.Equal(new[] { "Walk J10", "Jog J10" }, Rows().Select(r => r.Name));
             Assert.Equal("Jog J10", TestHost.OnMain(() => List(app).GetChildAt(1).FindViewById<TextView>(Resource.Id.ItemName).Text));
             MoreMenu(app, 1, Resource.Id.more_share);
-            var shared = JsonConvert.DeserializeObject<SummaryItemDB>(File.ReadAllText(Path.Combine(customized, "Jog J10.config")));
+            string sharedFile = Path.Combine(customized, "Jog J10.config");
+            var shared = JsonConvert.DeserializeObject<SummaryItemDB>(File.ReadAllText(sharedFile));
             Assert.Equal(Rows()[1].Content, shared.Content);
+            // Once the other app has taken it, the copy written for sharing is removed.
+            Assert.True(AndroidHost.AnswerRequest(Result.Ok, new Android.Content.Intent(null, Android.Net.Uri.Parse("file://" + sharedFile))));
+            Assert.False(File.Exists(sharedFile));
             MoreMenu(app, 1, Resource.Id.more_delete);
             Assert.Equal(new[] { "Walk J10" }, Rows().Select(r => r.Name));
             Assert.Equal(1, TestHost.OnMain(() => List(app).ChildCount));

@@ -1,6 +1,7 @@
 // Stand-in host machinery: the activity stack. Starting an activity creates it and runs OnCreate, OnStart,
 // OnResume on the main thread; the one left pauses and stops (NoHistory ones are destroyed). Finishing closes
-// an activity, gives its result to the caller and resumes the one below. Intents to other apps are logged.
+// an activity, gives its result to the caller and resumes the one below. Intents to other apps are logged; one sent
+// for a result is kept as the one pending request and pauses the asker until the host's answer resumes it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,9 @@ namespace Android.Host
     internal static class ActivityStack
     {
         private static readonly List<Activity> sStack = new List<Activity>();
+
+        // The answer the app waits for from another app (main thread only), or null.
+        private static Action<Result, Intent> sPending;
 
         internal static Activity Top
         {
@@ -54,10 +58,40 @@ namespace Android.Host
         {
             if (intent.Component == null)
             {
-                Console.WriteLine("Intent to another app (logged, not sent): " + intent);
+                Console.WriteLine("Intent to another app (" + (requestCode >= 0 ? "waits for its answer" : "logged, not sent") + "): " + intent);
+                if (requestCode >= 0)
+                {
+                    MainLoop.Post(() => Request(caller, requestCode, resultTarget), 0, null, null);
+                }
                 return;
             }
             MainLoop.Post(() => Launch(caller, intent, requestCode, resultTarget), 0, null, null);
+        }
+
+        // The other app comes to the front: the asker pauses until the answer is handed to it.
+        private static void Request(Activity caller, int requestCode, Action<int, Result, Intent> resultTarget)
+        {
+            if (caller != null && caller.mState == Activity.LifeState.Resumed)
+            {
+                caller.PerformPause();
+            }
+            sPending = (resultCode, data) =>
+            {
+                resultTarget?.Invoke(requestCode, resultCode, data);
+                if (caller != null && caller.mState == Activity.LifeState.Paused)
+                {
+                    caller.PerformResume();
+                }
+            };
+        }
+
+        // Hands the other app's answer to the asker (on the main thread); false when no request waits.
+        internal static bool Answer(Result resultCode, Intent data)
+        {
+            Action<Result, Intent> answer = sPending;
+            sPending = null;
+            answer?.Invoke(resultCode, data);
+            return answer != null;
         }
 
         private static void Launch(Activity caller, Intent intent, int requestCode, Action<int, Result, Intent> resultTarget)
@@ -142,6 +176,7 @@ namespace Android.Host
         // Finishes every activity, the top one first.
         internal static void FinishAll()
         {
+            sPending = null;
             foreach (Activity activity in All.AsEnumerable().Reverse())
             {
                 activity.mFinishing = true;

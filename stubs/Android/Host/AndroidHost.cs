@@ -114,6 +114,14 @@ namespace Android.Host
             }
         }
 
+        // The user answers the request the app sent to another app for a result (e.g. picks a file; backing out is
+        // Result.Canceled): the asker's OnActivityResult gets it on the main thread and the asking activity resumes.
+        // False when no request waits.
+        public static bool AnswerRequest(Result resultCode, Intent data)
+        {
+            return RunOnMain(() => ActivityStack.Answer(resultCode, data));
+        }
+
         // Runs the action on the main thread and waits for it; its exception is thrown here.
         public static void RunOnMain(Action action)
         {
