@@ -14,6 +14,7 @@ namespace VelleRel.TrignoSummary
     {
         private int _NormWindowSize;
         private int _Offset;
+        private bool _SignSeeded;
 
         /// <summary>
         /// normSize is the number of points each cycle is resampled to; a cycle that does not come
@@ -44,7 +45,7 @@ namespace VelleRel.TrignoSummary
             {
                 // While the reference stays at zero the sign stays unseeded and no edge can be
                 // found.
-                if (_Sign == 0)
+                if (_Sign == 0 && !_SignSeeded)
                     _Sign = Math.Sign(reflist[index].YValue);
                 else
                 {
@@ -77,6 +78,7 @@ namespace VelleRel.TrignoSummary
                     }
                     _Offset++;
                     _Sign = curSign;
+                    _SignSeeded = true;
                 }
             }
             DeviationData();
@@ -110,7 +112,7 @@ namespace VelleRel.TrignoSummary
                 {
                     // Index-by-index blending relies on every cycle having the first cycle's
                     // length, which the size check in ReadData ensures.
-                    _AverageData[iIndex] = new SummaryDataPoint(iIndex * miniSeq, (_AverageData[iIndex].YValue * _RepeatIndex + list[iIndex].YValue) / (_RepeatIndex + 1));
+                    _AverageData[iIndex] = new SummaryDataPoint(iIndex * miniSeq, (_AverageData[iIndex].YValue * (_RepeatIndex - 1) + list[iIndex].YValue) / _RepeatIndex);
                 }
             }
             // Each accepted cycle's own curve is kept alongside the average.
@@ -131,6 +133,7 @@ namespace VelleRel.TrignoSummary
             _Start = DateTime.MaxValue;
             _Stop = DateTime.MinValue;
             _Sign = 0;
+            _SignSeeded = false;
         }
     }
 }
