@@ -112,10 +112,20 @@ namespace TrignoAvantiAndroid.ConfigurationFragments
             // Since mActivity is going to be used in UpdateUI, it must be attached first.
             mActivity = (TopActivity)context;
 
-            // These handlers are never removed here, so the activity keeps this fragment alive
-            // after it detaches.
+            // These handlers are removed in OnDetach, so the activity does not keep this fragment
+            // alive after it detaches.
             mActivity.ScanComplete += MActivity_ScanComplete;
             mActivity.DrawerClose += MActivity_DrawerClose;
+        }
+
+        public override void OnDetach()
+        {
+            if (mActivity != null)
+            {
+                mActivity.ScanComplete -= MActivity_ScanComplete;
+                mActivity.DrawerClose -= MActivity_DrawerClose;
+            }
+            base.OnDetach();
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
