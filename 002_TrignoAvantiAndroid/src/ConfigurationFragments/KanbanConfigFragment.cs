@@ -278,10 +278,13 @@ namespace TrignoAvantiAndroid.ConfigurationFragments
                 if (!item.IsSelected)
                 {
                     selectionSuccess = await PipelineController.Instance.PipelineIds[0].TrignoBtManager.SelectComponentAsync(item.Sensor);
-                    // IsSelected mirrors the manager's result. On failure it stays false, but the
-                    // card remains drawn in the Selected column because the board is not rebuilt
-                    // here.
+                    // IsSelected mirrors the manager's result. On failure it stays false and the
+                    // board is rebuilt so the card returns to the column matching the sensor state.
                     item.IsSelected = selectionSuccess;
+                    if (!selectionSuccess)
+                    {
+                        UpdateUI();
+                    }
                 }
             }
             else if ((string)e.TargetCategory == "Available")
