@@ -349,8 +349,9 @@ namespace TrignoAvantiAndroid.ConfigurationFragments
             var currentSensor = pair.TrignoBtManager.Components.Where(x => x.State == SelectionState.Selected);
             int count = currentSensor.ToList().Count;
 
-            // The ids keep the order in which the manager lists its selected components.
+            // The ids are ordered by each sensor's SensorIndex, matching the sensor types below.
             List<Guid> triggerIds = currentSensor.
+                                OrderBy(x => TrignoGlobal.Singleton.Instance.SensorList.First(t => t.SensorID.Equals(x.Id)).SensorIndex).
                                 Select(t => t.Id).ToList();
 
             // Sensor types are sorted by each sensor's SensorIndex in the global SensorList, so
