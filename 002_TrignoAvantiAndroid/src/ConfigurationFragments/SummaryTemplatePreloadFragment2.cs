@@ -205,6 +205,7 @@ namespace TrignoAvantiAndroid.ConfigurationFragments
                     }
                 }
 
+                CheckedSensorList.RemoveAll(x => _SensorInfoSensorIDs.Contains(x.SensorID));
                 List<Guid> OldSensorIDList = _SensorInfoSensorIDs.Except(_CurrentSensorIDs).ToList();
                 // Missing sensors are replaced in order by the first unused selected sensor of the
                 // same type. The first one with no match stops the loop and leaves the state not
