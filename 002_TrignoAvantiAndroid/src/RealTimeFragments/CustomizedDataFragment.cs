@@ -724,6 +724,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                     throw new Exception("Not supported");
                 }
 
+                IsTarget = IsTarget && target1 > 1E-06;
                 CycleViewModel _RepeatViewModel = new OnSetCycleViewModel(Guid.NewGuid(), sourceChannel.ChannelGuid, sourceChannel1.ChannelGuid,
                     sourceChannel.Frequency, sourceChannel1.Frequency, sourceChannel.ChannelName,
                     80, (float)sourceChannel.MinValue, (float)sourceChannel.MaxValue, 5, 0, 1.0f, chengshu, string.Format("#{0:X}", _ColorSet[_colorPos].ToArgb()), IsTarget, (float)target1);
