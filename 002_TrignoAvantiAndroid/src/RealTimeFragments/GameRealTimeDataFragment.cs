@@ -187,6 +187,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
             localEndPoint = new IPEndPoint(lastIp, 60000);
 
             // Create a TCP/IP socket.  
+            listener?.Close();
             listener = new Socket(lastIp.AddressFamily,
                                     SocketType.Stream, ProtocolType.Tcp);
 
@@ -229,7 +230,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                     catch
                     {
                         // A failed Receive is turned into -1 so it falls through the bytesRecv > 0
-                        // check instead of ending the loop.
+                        // check and ends the loop.
                         bytesRecv = -1;
                     }
 
@@ -251,12 +252,17 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                             break;
                         }
 
-                        // Disconnect from the Unity host.
-                        handler.Shutdown(SocketShutdown.Both);
-                        handler.Close();
-
+                    }
+                    else
+                    {
+                        break;
                     }
                 };
+
+                // Disconnect from the Unity host.
+                handler.Shutdown(SocketShutdown.Both);
+                handler.Close();
+                handler = null;
 
                 #endregion
             }
