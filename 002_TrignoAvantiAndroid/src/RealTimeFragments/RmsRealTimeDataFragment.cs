@@ -212,9 +212,9 @@ namespace TrignoAvantiAndroid.RealTimeFragments
             int index = 0;
             foreach (PlotModel model in mPlotModelDictionary.Values)
             {
-                // The color index follows the model order, so the number of models must not exceed
-                // the palette size.
-                SfChart tmpSfChart = CreateChart(mActivity, model, X_Min, X_Max, _ColorSet[index]);
+                // The color index follows the model order and wraps around when there are more
+                // models than palette colors.
+                SfChart tmpSfChart = CreateChart(mActivity, model, X_Min, X_Max, _ColorSet[index % _ColorSet.Count]);
                 mPlotViewWrapperContainerLayout.AddView(tmpSfChart);
                 mRealTimeSfChartDict.Add(model.ID, tmpSfChart);
                 index++;
@@ -258,7 +258,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 channelNametv.Text = item.Value.ChannelName;
                 // Row colors use the same index order as the charts, so a channel's name matches
                 // its line color.
-                channelNametv.SetTextColor(_ColorSet[index]);
+                channelNametv.SetTextColor(_ColorSet[index % _ColorSet.Count]);
                 channelNametv.TextSize = 20;
                 channelNametv.SetPadding(10, 2, 2, 2);
 
@@ -266,7 +266,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 valuetv.LayoutParameters = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
                 valuetv.Text = tmpvalue;
 
-                valuetv.SetTextColor(_ColorSet[index]);
+                valuetv.SetTextColor(_ColorSet[index % _ColorSet.Count]);
                 valuetv.TextSize = 20;
                 valuetv.TextAlignment = TextAlignment.TextStart;
                 valuetv.Gravity = GravityFlags.Right;
@@ -316,7 +316,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 TextView channelNametv = new TextView(context);
                 channelNametv.LayoutParameters = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
                 channelNametv.Text = item.Value.ChannelName;
-                channelNametv.SetTextColor(_ColorSet[index]);
+                channelNametv.SetTextColor(_ColorSet[index % _ColorSet.Count]);
                 channelNametv.TextSize = 20;
                 channelNametv.SetPadding(10, 2, 2, 2);
 
@@ -324,7 +324,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 valuetv.LayoutParameters = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
                 valuetv.Text = tmpvalue;
 
-                valuetv.SetTextColor(_ColorSet[index]);
+                valuetv.SetTextColor(_ColorSet[index % _ColorSet.Count]);
                 valuetv.TextSize = 20;
                 valuetv.TextAlignment = TextAlignment.TextStart;
                 valuetv.Gravity = GravityFlags.Right;
@@ -385,7 +385,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 TextView channelNametv = new TextView(context);
                 channelNametv.LayoutParameters = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
                 channelNametv.Text = item.Value.ChannelName;
-                channelNametv.SetTextColor(_ColorSet[index]);
+                channelNametv.SetTextColor(_ColorSet[index % _ColorSet.Count]);
                 channelNametv.TextSize = 20;
                 channelNametv.SetPadding(10, 2, 2, 2);
 
@@ -393,7 +393,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 valuetv.LayoutParameters = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
                 valuetv.Text = tmpvalue;
 
-                valuetv.SetTextColor(_ColorSet[index]);
+                valuetv.SetTextColor(_ColorSet[index % _ColorSet.Count]);
                 valuetv.TextSize = 20;
                 valuetv.TextAlignment = TextAlignment.TextStart;
                 valuetv.Gravity = GravityFlags.Right;
@@ -959,7 +959,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 int index = 0;
                 foreach (PlotModel model in mPlotModelDictionary.Values)
                 {
-                    SfChart tmpSfChart = CreateChart(mActivity, model, X_Min, X_Max, _ColorSet[index]);
+                    SfChart tmpSfChart = CreateChart(mActivity, model, X_Min, X_Max, _ColorSet[index % _ColorSet.Count]);
                     mPlotViewWrapperContainerLayout.AddView(tmpSfChart);
                     mRealTimeSfChartDict.Add(model.ID, tmpSfChart);
 
