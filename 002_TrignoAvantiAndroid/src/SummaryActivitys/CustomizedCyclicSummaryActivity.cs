@@ -628,8 +628,11 @@ namespace TrignoAvantiAndroid.SummaryActivitys
         private void DateTimeAxis_LabelCreated(object sender, ChartAxis.LabelCreatedEventArgs e)
         {
             DateTime time;
-            DateTime.TryParse(e.AxisLabel.LabelContent.ToString(), out time);
-            var ts = time - _OffsetDateTime;
+            if (!DateTime.TryParse(e.AxisLabel.LabelContent.ToString(), out time))
+                return;
+            // The labels carry no AM/PM, so the difference is folded into one 12-hour cycle.
+            var halfDay = TimeSpan.FromHours(12).Ticks;
+            var ts = TimeSpan.FromTicks(((time - _OffsetDateTime).Ticks % halfDay + halfDay) % halfDay);
             e.AxisLabel.LabelContent = ts;
         }
 
