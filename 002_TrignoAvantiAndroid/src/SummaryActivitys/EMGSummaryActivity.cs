@@ -103,10 +103,12 @@ namespace TrignoAvantiAndroid.SummaryActivitys
                 Toast.MakeText(Android.App.Application.Context, "Selected data file not support", ToastLength.Short).Show();            
 
             // The title defaults to the file name without its folder or extension. A name with no
-            // "." makes LastIndexOf return -1 and Substring throws. The fallback text "Data not
+            // "." is kept whole. The fallback text "Data not
             // available" also has no dot.
             var fileName = _DataFile.Substring(_DataFile.LastIndexOf("/") + 1);
-            fileName = fileName.Substring(0, fileName.LastIndexOf("."));
+            var dotIndex = fileName.LastIndexOf(".");
+            if (dotIndex >= 0)
+                fileName = fileName.Substring(0, dotIndex);
             _TitleEditText.Text = fileName;
             _TitleEditText.TextChanged += _TitleEditText_TextChanged;
         }
