@@ -160,7 +160,7 @@ namespace TrignoAvantiAndroid.Tests
                     int timeColumn = 2 * c + 1;
                     Assert.Equal("X[s]", sheet.Cell(1, timeColumn).GetString());
                     Assert.Equal(channels[c].Name, sheet.Cell(1, timeColumn + 1).GetString());
-                    double step = Math.Round(1.0 / channels[c].PerChannelSampleRate, 4);
+                    double step = 1.0 / channels[c].PerChannelSampleRate;
                     Assert.True(recorded[c].Count > 50, "samples recorded: " + recorded[c].Count);
                     for (int k = 0; k < recorded[c].Count; k++)
                     {

@@ -549,7 +549,10 @@ namespace TrignoAvantiAndroid.TrignoActivity
             List<string> SERIES = new List<string>();
             List<string> Series_name = new List<string>();
 
-            FileStream inStream = new FileStream(shpfFileName, FileMode.Open, FileAccess.Read);
+            FileStream inStream = null;
+            try
+            {
+            inStream = new FileStream(shpfFileName, FileMode.Open, FileAccess.Read);
             ShpfFile shpfFile = new ShpfFile();
             shpfFile.LoadShpfFile(inStream);
             ShpfHeader shpfHeader = shpfFile.ReadHeader();
@@ -566,10 +569,9 @@ namespace TrignoAvantiAndroid.TrignoActivity
                 for (int i = 0; i < ChannelCount; i++)
                 {
                     sampleRateVal = parameterList[i].PerChannelSampleRate;
-                    // The stored value is a sample interval, 1 / rate, rounded to 4 places. At
-                    // 2000 Hz this is 0.0005 s. Rates above 20000 Hz round to 0, so every time
-                    // cell shows 0.
-                    sampleRate.Add(System.Math.Round(1 / sampleRateVal, 4));
+                    // The stored value is a sample interval, 1 / rate. At
+                    // 2000 Hz this is 0.0005 s.
+                    sampleRate.Add(1 / sampleRateVal);
                     SERIES.Add(parameterList[i].Name);
                     List<float> xxAxis = new List<float>();
                     xAxis.Add(xxAxis);
@@ -661,9 +663,16 @@ namespace TrignoAvantiAndroid.TrignoActivity
                     memoryStream.WriteTo(outStream);
             }
 
-            inStream.Close();
             _FileExportingDialog.FinishPackage();
-
+            }
+            catch (Exception ex)
+            {
+                System.Console.WriteLine(ex.Message);
+            }
+            finally
+            {
+                inStream?.Close();
+            }
         }
 
         /// <summary>
