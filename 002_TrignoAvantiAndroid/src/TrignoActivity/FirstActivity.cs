@@ -759,7 +759,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
             int numOutputChannels = 0;
             List<TrignoTriggerInfo> _TriggerInfoList = Singleton.Instance._SummaryTemplate._TriggerInfoList;
 
-            var triggers = _TriggerInfoList.Count;
+            var triggers = 0;
             for (int h = 0; h < mPipeline.TrignoBtManager.Components.Count; h++)
             {
                 if (mPipeline.TrignoBtManager.Components[h].State == DelsysAPI.Utils.SelectionState.Selected)
@@ -770,6 +770,8 @@ namespace TrignoAvantiAndroid.TrignoActivity
                     if (someconfig.IsComponentAvailable())
                     {
                         numOutputChannels += mPipeline.TrignoBtManager.Components[h].BtChannels.Count;
+                        triggers += _TriggerInfoList.Where(x => x.TriggerSensorID.Equals(component.Id)).Sum(x =>
+                            x.TriggerType == TrignoTriggerType.Inclination || x.TriggerType == TrignoTriggerType.InclinationOverTheShold ? 3 : 1);
                     }
                 }
             }
@@ -1522,7 +1524,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                 int framecount = 2;
                 lock (DataTransmitLock)
                 {
-                    for (int t = 0; t < framecount; t++)
+                    for (int t = 0; t < framecount && IsRecordRunning; t++)
                     {
                         //write t-th frame
                         List<float> WriteList = new List<float>();
@@ -1979,11 +1981,14 @@ namespace TrignoAvantiAndroid.TrignoActivity
 
         public override void StopRecord()
         {
-            IsRecordRunning = false;
+            lock (DataTransmitLock)
+            {
+                IsRecordRunning = false;
 
-            mShpfFile.FinishWrite();
+                mShpfFile.FinishWrite();
 
-            mFileStream.Close();
+                mFileStream.Close();
+            }
 
             if (Singleton.Instance.AppSetting.IsRenameEnable)
             {
