@@ -24,6 +24,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
             // this activity being attached.
             var uri = Android.Net.Uri.Parse(context.GetString(Resource.String.OnClickeSensorWorkaroundURi));
             Intent defaultBrowser = new Intent(Intent.ActionView, uri);
+            defaultBrowser.AddFlags(ActivityFlags.NewTask);
             Application.Context.StartActivity(defaultBrowser);
         }
     }
