@@ -1155,7 +1155,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                 {
                     Console.WriteLine("Collection Data Ready");
 
-                    for (int j = 0; j < numOfAssignedLoop; j++)
+                    for (int j = 0; IsRecordRunning && j < numOfAssignedLoop; j++)
                     {
                         List<float> data = new List<float>();
 
@@ -2104,14 +2104,17 @@ namespace TrignoAvantiAndroid.TrignoActivity
 
         public override void StopRecord()
         {
-            // The flag is cleared before the file is finished. Data callbacks check it outside the
-            // lock, so one that already passed the check can still be writing.
-            IsRecordRunning = false;
+            // The flag is cleared and the file finished under the same lock that data callbacks
+            // hold while writing, and they check the flag again inside it.
+            lock (DataTransmitLock)
+            {
+                IsRecordRunning = false;
 
-            // FinishWrite runs before the stream closes so the file's final content is flushed
-            // into an open stream.
-            mShpfFile.FinishWrite();
-            mFileStream.Close();
+                // FinishWrite runs before the stream closes so the file's final content is flushed
+                // into an open stream.
+                mShpfFile.FinishWrite();
+                mFileStream.Close();
+            }
             // With rename enabled, the save toast comes from the rename dialog instead of here.
             if(Singleton.Instance.AppSetting.IsRenameEnable)
                 RenameDialog(this, _CurrentFilePath);
