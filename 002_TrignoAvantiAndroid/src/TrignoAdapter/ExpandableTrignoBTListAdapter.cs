@@ -44,9 +44,8 @@ namespace TrignoAvantiAndroid.TrignoAdapter
         /// </summary>
         List<SensorItem> mGroupItem = new List<SensorItem>();
         /// <summary>
-        /// Group views in the order they were first inflated; handlers index this list by group
-        /// position, which only matches while each position inflates its view exactly once, in
-        /// order.
+        /// Group views stored at the group position they were last bound to; handlers index this
+        /// list by group position.
         /// </summary>
         List<View> mGroupViews = new List<View>();
         ITrignoBtManager mComponentManager;
@@ -121,17 +120,17 @@ namespace TrignoAvantiAndroid.TrignoAdapter
         }
 
         /// <summary>
-        /// One view type per group, so convertView is only ever a view built for the same position;
-        /// GetGroupView relies on this when it skips rebinding recycled views.
+        /// One view type for all groups, so convertView may be a view built for any position;
+        /// GetGroupView rebinds every view it returns.
         /// </summary>
         public override int GroupTypeCount
         {
-            get { return GroupCount; }
+            get { return 1; }
         }
 
         public override int GetGroupType(int groupPosition)
         {
-            return groupPosition;
+            return 0;
         }
         
         public override View GetChildView(int groupPosition, int childPosition, bool isLastChild, View convertView, ViewGroup parent)
@@ -409,8 +408,8 @@ namespace TrignoAvantiAndroid.TrignoAdapter
         #region --group view override method
         
         /// <summary>
-        /// A view is built and bound only when convertView is null; a recycled view is returned as
-        /// it is.
+        /// A view is built only when convertView is null; every returned view is bound to the
+        /// sensor at groupPosition.
         /// </summary>
         public override View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent)
         {
@@ -427,6 +426,7 @@ namespace TrignoAvantiAndroid.TrignoAdapter
                 //Extract expandable list view's group view's object controls from xml 
                 Log.Info(PositionTag, "holder is null, groupPosition is " + groupPosition);
                 view = mMainActivty.LayoutInflater.Inflate(Resource.Layout.EtrignoBTSensorItemLayout, null);
+            }
                 
 
                 #region --set sensor logo by sensortype
@@ -470,13 +470,19 @@ namespace TrignoAvantiAndroid.TrignoAdapter
 
                 #region --set other controls' click event listener to expand or collapse its child view
                 LinearLayout mLinearLayout = view.FindViewById<LinearLayout>(Resource.Id.ExpandArea);
-                mLinearLayout.Click+= ExpandArea_Click;
+                if (convertView == null)
+                {
+                    mLinearLayout.Click+= ExpandArea_Click;
+                }
                 // The tag holds the group position that the click handlers use to index
                 // mGroupViews and SensorList.
                 mLinearLayout.Tag = groupPosition;
 
                 ImageView IsSelectImageView  = view.FindViewById<ImageView>(Resource.Id.IsSelctSensorImageView);
-                IsSelectImageView.Click += CheckArea_Click ;
+                if (convertView == null)
+                {
+                    IsSelectImageView.Click += CheckArea_Click ;
+                }
                 IsSelectImageView.Tag = groupPosition;
                 #endregion
 
@@ -505,8 +511,11 @@ namespace TrignoAvantiAndroid.TrignoAdapter
                     view.FindViewById<ImageView>(Resource.Id.IsSelctSensorImageView).SetImageResource(Resource.Drawable.Unchecked);
                 }
                 #endregion
+            while (mGroupViews.Count <= groupPosition)
+            {
                 mGroupViews.Add(view);
             }
+            mGroupViews[groupPosition] = view;
             
             return view;
         }
