@@ -85,7 +85,11 @@ namespace TrignoAvantiAndroid.TrignoAdapter
                 ImageView  mImageView = view.FindViewById<ImageView>(Resource.Id.SensorImageView);
                 mImageView.Tag = position;
                 mImageView.Click += SensorImageView_Click;
-                mViewList.Add(view);
+                while (mViewList.Count <= position)
+                {
+                    mViewList.Add(null);
+                }
+                mViewList[position] = view;
             }
             return view;
 
