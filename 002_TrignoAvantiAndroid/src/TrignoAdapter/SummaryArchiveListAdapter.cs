@@ -80,8 +80,8 @@ namespace TrignoAvantiAndroid.TrignoAdapter
                     row.FindViewById<ImageView>(Resource.Id.MoreButton));
 
 
-                // The tag and click handler are set only when a row is first created; a recycled
-                // row keeps the Id of the item it was first built for.
+                // The tag and click handler are set when a row is first created; a recycled
+                // row gets its tag updated to the Id of the item it now shows.
                 viewHolder.MoreBtn.Tag = fileItem.Id;
                 // Removing before adding keeps exactly one subscription of MoreBtn_Click on this
                 // button.
@@ -94,6 +94,7 @@ namespace TrignoAvantiAndroid.TrignoAdapter
                 // reuse view
                 row = convertView;
                 viewHolder = (SummaryListViewHolder)row.Tag;
+                viewHolder.MoreBtn.Tag = fileItem.Id;
 
             }
             // The description slot is always left blank here, and the date comes from the parsed
