@@ -38,11 +38,11 @@ namespace TrignoAvantiAndroid.TrignoAdapter
         public override long GetItemId(int position) => position;
 
         /// <summary>
-        /// Each position reports its own view type, so the list never hands a row built for one
-        /// item to another item's position.
+        /// All positions share one view type; GetView inflates a fresh row on every call, so a
+        /// row built for one item is never reused for another item's position.
         /// </summary>
-        public override int ViewTypeCount => this.Count;
-        public override int GetItemViewType(int position) => position;
+        public override int ViewTypeCount => 1;
+        public override int GetItemViewType(int position) => 0;
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
