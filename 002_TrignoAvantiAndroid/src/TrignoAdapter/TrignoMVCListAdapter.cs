@@ -64,7 +64,7 @@ namespace TrignoAvantiAndroid.TrignoAdapter
         /// </summary>
         public override int ViewTypeCount
         {
-            get { return Count; }
+            get { return Math.Max(1, Count); }
         }
 
         public override int GetItemViewType(int position)
@@ -129,7 +129,10 @@ namespace TrignoAvantiAndroid.TrignoAdapter
                     sensorNameFlipButton.SetImageResource(Resource.Drawable.ic_arrow_drop_up);
                 }
 
-                mViewList.Add(tempView);
+                if (position < mViewList.Count)
+                    mViewList[position] = tempView;
+                else
+                    mViewList.Add(tempView);
             }
             return tempView;
         }
@@ -206,9 +209,16 @@ namespace TrignoAvantiAndroid.TrignoAdapter
             }
 
             // Only the chosen sensor is left selected before the dialog opens. If a select or
-            // deselect call fails, this throws from an async void handler and the dialog never
-            // opens.
-            await DeselectOtherComponents(tempIndex);
+            // deselect call fails, the sensors are relinked and the dialog does not open.
+            try
+            {
+                await DeselectOtherComponents(tempIndex);
+            }
+            catch (Exception)
+            {
+                this.mActivity.RelinkSensor();
+                return;
+            }
             Android.App.FragmentManager fm = this.mActivity.FragmentManager;
             Android.App.FragmentTransaction ft = fm.BeginTransaction();
             TrignoLayout.TrignoBTMVCDialog TDF = new TrignoLayout.TrignoBTMVCDialog(this.mActivity, TrignoGlobal.Singleton.Instance.SensorList[tempIndex].Sensor, TrignoGlobal.Singleton.Instance.SensorList[tempIndex], mComponentManager, tempIndex);
@@ -272,6 +282,10 @@ namespace TrignoAvantiAndroid.TrignoAdapter
         /// </summary>
         private async Task DeselectOtherComponents(int index)
         {
+            // Every sensor's state is kept first, so a relink after a failure restores the sensors
+            // that the walk did not reach as well.
+            foreach (SensorItem sensorItem in TrignoGlobal.Singleton.Instance.SensorList)
+                sensorItem.IsPreviousSelected = sensorItem.IsSelected;
             for (int i = 0; i < TrignoGlobal.Singleton.Instance.SensorList.Count; i++)
             {
                 if (i == index)
