@@ -122,8 +122,10 @@ namespace TrignoAvantiAndroid.TrignoFileBrowser
             {   
                 var fileInfo = new FileInfo(fileSystemEntry.FullName);
                 // Splits on every dot, so "a.b.pdf" gives index 1 "b" and is shown as a plain
-                // file. A name with no dot leaves only index 0, so reading index 1 throws.
+                // file. A name with no dot gets an empty index 1 and is shown as a plain file.
                 string[] file_extension = fileSystemEntry.Name.Split(new char[] { '.' });    // 得到檔案包含的副檔名
+                if (file_extension.Length < 2)
+                    file_extension = new string[] { fileSystemEntry.Name, string.Empty };
                 // Matching is case-sensitive, so "PDF" falls through to the generic file icon.
                 if ( file_extension[1].Equals("pdf") )
                 {
