@@ -67,6 +67,17 @@ namespace TrignoAvantiAndroid.TrignoFragment {
             this.timer.Start();
         }
 
+        public override void OnStop() {
+            this.timer.Stop();
+            base.OnStop();
+        }
+
+        public override void OnDestroyView() {
+            this.timer.Elapsed -= Timer_Elapsed;
+            this.timer.Dispose();
+            base.OnDestroyView();
+        }
+
         /// <summary>
         /// Example with CountDownSeconds 5: the ticks show 4, 3, 2, 1, 0, and the fifth tick stops
         /// the timer. CountDownSeconds must be at least 1; with 0 the equality never holds and the
