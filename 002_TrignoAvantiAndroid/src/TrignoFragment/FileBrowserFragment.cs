@@ -913,10 +913,8 @@ namespace TrignoAvantiAndroid.TrignoFragment
                 for (int i = 0; i < channelCount; i++)
                 {
                     persamplerate = channellist[i].PerChannelSampleRate;
-                    // Time step between samples, rounded to 4 decimals. For example, 1000 Hz gives
-                    // 0.001 s. Rates above 20000 Hz round the step to 0, so every time value in
-                    // that column becomes 0.
-                    samplelist.Add(Math.Round(1 / persamplerate, 4));
+                    // Time step between samples. For example, 1000 Hz gives 0.001 s.
+                    samplelist.Add(1 / persamplerate);
                     titlelist.Add(channellist[i].Name);
                     var channelwidth = channellist[i].ChannelWidth;
                     List<float> perchannellist = new List<float>();
@@ -1050,7 +1048,11 @@ namespace TrignoAvantiAndroid.TrignoFragment
             var datalist = new List<List<float>>();
             var titlelist = new List<string>();
             var outputlist = new List<string>();
-            FileStream stream = new FileStream(shpfFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+            FileStream stream = null;
+            FileStream final = null;
+            try
+            {
+            stream = new FileStream(shpfFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
             ShpfFile shpflist = new ShpfFile();
             shpflist.LoadShpfFile(stream);
             var header = shpflist.ReadHeader();
@@ -1063,10 +1065,8 @@ namespace TrignoAvantiAndroid.TrignoFragment
                 for (int i = 0; i < channelCount; i++)
                 {
                     persamplerate = channellist[i].PerChannelSampleRate;
-                    // Time step between samples, rounded to 4 decimals. For example, 1000 Hz gives
-                    // 0.001 s. Rates above 20000 Hz round the step to 0, so every time value in
-                    // that column becomes 0.
-                    samplelist.Add(Math.Round(1 / persamplerate, 4));
+                    // Time step between samples. For example, 1000 Hz gives 0.001 s.
+                    samplelist.Add(1 / persamplerate);
                     titlelist.Add(channellist[i].Name);
                     var channelwidth = channellist[i].ChannelWidth;
                     List<float> perchannellist = new List<float>();
@@ -1141,7 +1141,6 @@ namespace TrignoAvantiAndroid.TrignoFragment
             app.Dispose();
             // Rewinds the in-memory workbook so WriteTo copies it from the first byte.
             stream1.Position = 0;
-            FileStream final;
             // A name that already ends in a spreadsheet extension is used as given. Any other name
             // gets ".xlsx" appended.
             if (outputname.EndsWith(".csv") || outputname.EndsWith(".xls") || outputname.EndsWith(".xlsx"))
@@ -1155,6 +1154,16 @@ namespace TrignoAvantiAndroid.TrignoFragment
             // Signals the exporting dialog from this worker thread once the file is fully written
             // and closed.
             _FileExportingDialog.FinishPackage();
+            }
+            catch (Exception ex)
+            {
+                System.Console.WriteLine(ex.Message);
+            }
+            finally
+            {
+                final?.Close();
+                stream?.Close();
+            }
         }
 
         private void _FileExportingDialog_OnFileExportingCancel(object sender, OnFileExportingCancelEventArgs e)
@@ -1693,6 +1702,7 @@ namespace TrignoAvantiAndroid.TrignoFragment
             // Clear Uris
             _Uris.Clear();
             _Uris = new Dictionary<string, IParcelable>();
+            currentFileFilter = currentFileFilter ?? TrignoGlobal.Singleton.Instance.CurrentFileFilter;
 
             try
             {
