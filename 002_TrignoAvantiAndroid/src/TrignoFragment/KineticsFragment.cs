@@ -247,6 +247,7 @@ namespace TrignoAvantiAndroid.TrignoFragment
             // The count covers all components, selected or not.
             mConfig.NumberOfSensors = PipelineController.Instance.PipelineIds[0].TrignoBtManager.Components.Count;
 
+            bool accAndGyroFound = false;
             foreach (var somecomp in PipelineController.Instance.PipelineIds[0].TrignoBtManager.Components.Where(x => x.State == DelsysAPI.Utils.SelectionState.Selected))
             {
                 // FirstOrDefault returns null for a component missing from SensorList, and the
@@ -261,15 +262,15 @@ namespace TrignoAvantiAndroid.TrignoFragment
                 {
                     return null;
                 }
-                // The first selected sensor with both accelerometer and gyroscope enabled ends the
-                // scan and returns the config. A sensor lacking either one is skipped, and null
-                // comes back only when no sensor qualifies.
+                // Every selected sensor is configured, and the config is returned if at least one
+                // has both accelerometer and gyroscope enabled. A sensor lacking either one is
+                // skipped, and null comes back only when no sensor qualifies.
                 if (somecomp.Configuration.IsAccEnabled & somecomp.Configuration.IsGyroEnabled)
                 {
-                    return mConfig;
+                    accAndGyroFound = true;
                 }
             }
-            return null;
+            return accAndGyroFound ? mConfig : null;
         }
 
         protected override void StartPlot()
@@ -496,14 +497,15 @@ namespace TrignoAvantiAndroid.TrignoFragment
                     mDataLineDictionary[guid].ReadData(tempdata);
 
                     // Once a queue holds at least 100 values, the estimate is recomputed and the 5
-                    // oldest are dropped. The window therefore slides 5 samples at a time and
+                    // oldest are dropped, or more until fewer than 100 remain. The window therefore
+                    // slides at least 5 samples at a time and
                     // settles between 95 and about 100 values, plus however many one packet adds.
                     if (_DataQueueDictionary[guid].Count >= 100)
                     {
                         double mRMS = RMSGenerator.Calculate_MVC(_DataQueueDictionary[guid].ToArray());
                         Console.WriteLine("MVC:{0}", mRMS);
                         mDataLineDictionary[guid].RMS = mRMS;
-                        for (int k = 0; k < 5; k++)
+                        for (int k = 0; k < 5 || _DataQueueDictionary[guid].Count >= 100; k++)
                         {
                             Double temp_d;
                             _DataQueueDictionary[guid].TryDequeue(out temp_d);
