@@ -453,13 +453,15 @@ namespace TrignoAvantiAndroid.TrignoFragment
                     await Task.Delay(5000);
                 }
 
-                // When the scan returns false, only a toast is shown. The scanning flag and the
-                // disabled button stay as they are until ComponentScanComplete or the activity's
-                // ScanComplete resets them.
+                // When the scan returns false, a toast is shown and the scanning flag, the refresh
+                // indicator and the button are reset, since no completion event will follow.
                 bool b = await PipelineController.Instance.PipelineIds[0].Scan();
 
                 if (!b)
                 {
+                    _IsScaning = false;
+                    mSwipeRefreshLayout.Refreshing = false;
+                    EnableScanButton(true);
                     Toast.MakeText(Application.Context, "You sure you want to do this?", ToastLength.Long).Show();
                 }
 
