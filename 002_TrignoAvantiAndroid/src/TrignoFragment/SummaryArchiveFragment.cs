@@ -414,7 +414,7 @@ namespace TrignoAvantiAndroid.TrignoFragment
             }
             else if(requestCode == SEND_REQUEST_CODE)
             {
-                if(resultCode == Result.Ok)
+                if(resultCode == Result.Ok && data?.Data?.Path != null)
                 {
                     // A successful share returns a URI whose last path segment is taken as the
                     // file name. For a path ending in "/Walk.config", the file "Walk.config" is
