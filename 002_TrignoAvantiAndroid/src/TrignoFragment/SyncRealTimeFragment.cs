@@ -182,7 +182,7 @@ namespace TrignoAvantiAndroid.TrignoFragment
                 SfChart chart = CreateChart(mActivity, pm, X_Min, X_Max, ChartType.NotContinuousLog);
                 this.mPlotViewWrapperContainerLayout.AddView(chart);
 
-                mRealTimeSfChartDictionary.Add(pm.SensorID, chart);
+                mRealTimeSfChartDictionary[pm.SensorID] = chart;
             }
 
             _AverageLayout.RemoveAllViews();
@@ -800,7 +800,7 @@ namespace TrignoAvantiAndroid.TrignoFragment
 
                     // Keyed by SensorID, not model ID, because Rvm_DataMarkerStop looks real-time
                     // charts up by the sensor ID in its event args.
-                    mRealTimeSfChartDictionary.Add(pm.SensorID, chart);
+                    mRealTimeSfChartDictionary[pm.SensorID] = chart;
                 }
 
             }
