@@ -14,7 +14,7 @@ namespace TrignoAvantiAndroid.TrignoGraphics
         public float x;
         public float y;
 
-        public SerialiazblePointF(float x, float y)
+        public SerialiazblePointF(float x, float y) : base(x, y)
         {
             this.x = x;
             this.y = y;
