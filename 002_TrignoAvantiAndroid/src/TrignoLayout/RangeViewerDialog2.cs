@@ -305,8 +305,14 @@ namespace TrignoAvantiAndroid.TrignoLayout
         private void DateTimeAxis_LabelCreated(object sender, ChartAxis.LabelCreatedEventArgs e)
         {
             DateTime dt;
-            DateTime.TryParse(e.AxisLabel.LabelContent.ToString(), out dt);
+            bool parsed = DateTime.TryParse(e.AxisLabel.LabelContent.ToString(), out dt);
             TimeSpan span = dt - _OffsetDateTime;
+            if (parsed)
+            {
+                // Labels use a 12-hour clock, so keep the elapsed time within one 12-hour cycle.
+                long halfDay = TimeSpan.FromHours(12).Ticks;
+                span = TimeSpan.FromTicks(((span.Ticks % halfDay) + halfDay) % halfDay);
+            }
 
             e.AxisLabel.LabelContent = span;
         }
