@@ -259,10 +259,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
                         {
                             if ((long)(t - t1) >= 0)
                             {
-                                // The || short-circuit means that once one block completes, Append
-                                // is no longer called for the remaining samples of this call, so
-                                // those samples are dropped. mCurrentTime still advances to t2.
-                                retval = retval || Append(values[(long)(t - t1)], Fs);
+                                // Append is evaluated before the ||, so every sample of this call
+                                // is appended even after a block has completed. mCurrentTime
+                                // advances to t2.
+                                retval = Append(values[(long)(t - t1)], Fs) || retval;
                             }
                         }
 
