@@ -40,9 +40,18 @@ namespace TrignoAvantiAndroid.TrignoLayout
         private Spinner _ChannelSpinner;
         private CheckBox _CheckBox;
 
+        private Action _RestoreTriggerInfo;
+
         public TriggerAdvanceDialog(Activity context, Android.Support.V4.App.Fragment fragment, TrignoTriggerInfo ti)
         {
             _TriggerInfo = ti;
+            var origThreshold = ti.Threshold;
+            var origChannelType = ti.TriggerChannelType;
+            _RestoreTriggerInfo = () =>
+            {
+                ti.Threshold = origThreshold;
+                ti.TriggerChannelType = origChannelType;
+            };
             _Activity = context;
             mFragment = fragment;
             PACKAGE_NAME = _Activity.PackageName;
@@ -98,8 +107,8 @@ namespace TrignoAvantiAndroid.TrignoLayout
                     else
                     {
                         txt.SetTextColor(Color.Black);
-                        // The scale depends on the channel type when the text changes, so changing
-                        // the channel afterwards does not rescale a stored threshold.
+                        // The scale depends on the current channel type; changing the channel
+                        // re-applies the typed text with the new scale.
                         if (_TriggerInfo.TriggerChannelType == TransformChannelTypes.Rms)
                         {
                             _TriggerInfo.Threshold = (float)val / 1000;
@@ -122,14 +131,15 @@ namespace TrignoAvantiAndroid.TrignoLayout
 
         private void _CancelBtn_Click(object sender, EventArgs e)
         {
+            _RestoreTriggerInfo?.Invoke();
             this.Dismiss();
 
         }
 
         private void _SaveBtn_Click(object sender, EventArgs e)
         {
-            // The same TrignoTriggerInfo the caller passed in is edited in place, so changes reach
-            // it even on Cancel.
+            // The same TrignoTriggerInfo the caller passed in is edited in place; Cancel restores
+            // its original threshold and channel.
             OnSaveTriggerInfo?.Invoke(this, new TriggerInfoEventArgs(_TriggerInfo));
             this.Dismiss();
 
@@ -156,6 +166,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
             }
 
             _TriggerInfo.TriggerChannelType = channel;
+            _ThresoldTxt_TextChanged(_ThresoldTxt, null);
 
         }
 
