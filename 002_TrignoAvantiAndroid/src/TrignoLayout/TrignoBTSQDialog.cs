@@ -223,10 +223,11 @@ namespace TrignoAvantiAndroid.TrignoLayout
         /// Each resume reconfigures the sensor, rebuilds the plot and gauges, and marks the next
         /// Start as a first run so this setup is not done twice.
         /// </summary>
-        public override void OnResume()
+        public override async void OnResume()
         {
             base.OnResume();
 
+            await DisarmIfRunning();
             LockSensor();
 
             GeneratePlotModel(ChartType.LineChart);
@@ -258,13 +259,12 @@ namespace TrignoAvantiAndroid.TrignoLayout
         {
             if (mStartFlag)
             {
+                mLockFlag = true;
                 await mActivity.StopTask();
 
               
-                // The flag is set after StopTask has been awaited. A TaskComplete raised before
-                // this point clears nothing and releases nothing, and the wait below then depends
-                // on a later TaskComplete.
-                mLockFlag = true;
+                // The flag is set before StopTask is awaited, so a TaskComplete raised during the
+                // stop releases the semaphore for the wait below.
 
                 await mSignal.WaitAsync();
 
@@ -292,12 +292,21 @@ namespace TrignoAvantiAndroid.TrignoLayout
             mActivity.StopTask();
         }
 
+        private async System.Threading.Tasks.Task DisarmIfRunning()
+        {
+            if (PipelineController.Instance.PipelineIds[0].CurrentState == Pipeline.ProcessState.running_datasource
+                || PipelineController.Instance.PipelineIds[0].CurrentState == Pipeline.ProcessState.running_Maintained)
+            {
+                await PipelineController.Instance.PipelineIds[0].DisarmPipeline();
+            }
+        }
+
         /// <summary>
         /// On the first run, OnResume has already configured the sensor and built the plot, so only
         /// the task is started. Later runs configure and rebuild everything again so the plot
         /// restarts from zero.
         /// </summary>
-        private void Start()
+        private async void Start()
         {
             if (IsFirstRun)
             {
@@ -306,6 +315,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
             }
             else
             {
+                await DisarmIfRunning();
                 LockSensor();
 
                 GeneratePlotModel(ChartType.LineChart);
@@ -675,8 +685,8 @@ namespace TrignoAvantiAndroid.TrignoLayout
                 || PipelineController.Instance.PipelineIds[0].CurrentState == Pipeline.ProcessState.running_Maintained)
             {
 
-                // This disarm call is not awaited, so the configurations below are applied without
-                // waiting for it to finish.
+                // OnResume and Start wait for the disarm before this runs, so this branch finds the
+                // pipeline stopped.
                 PipelineController.Instance.PipelineIds[0].DisarmPipeline();
             }
 
