@@ -185,6 +185,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
             mSQCButton = view.FindViewById<ImageButton>(Resource.Id.SensorSetting_liveSQCImg);
 
             mIdentifyButton = view.FindViewById<ImageButton>(Resource.Id.SensorSetting_identifyImg);
+            mIdentifyButton.Tag = mIndex;
 
             mEditnameButton = view.FindViewById<ImageButton>(Resource.Id.SensorSetting_editSensorNameBtn);
 
@@ -444,6 +445,11 @@ namespace TrignoAvantiAndroid.TrignoLayout
         /// </summary>
         private void AssembleModeKey(string mode, string acc, string gyro)
         {
+            if (string.Equals(mode, "EMG", StringComparison.OrdinalIgnoreCase))
+            {
+                mode += ", 1KHz";
+            }
+
             if (gyro == null && acc != null)
             {
                 mModeKey = mode + ",ACC:" + acc;
