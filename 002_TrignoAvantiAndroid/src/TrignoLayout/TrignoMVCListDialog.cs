@@ -34,6 +34,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
 
         public event EventHandler<OnMVCListCloseEventArgs> OnMVCListClose;
 
+        public TrignoMVCListDialog()
+        {
+        }
+
         /// <summary>
         /// Package name is kept in a static field, so the last dialog constructed sets it for every
         /// instance.
@@ -48,6 +52,13 @@ namespace TrignoAvantiAndroid.TrignoLayout
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
+
+            // Recreated by the system without its activity and fragment references; close it.
+            if (mMainActivity == null)
+            {
+                Dismiss();
+                return null;
+            }
 
             View view = inflater.Inflate(Resource.Layout.m_dlglayout_trigno_mvclist, container, false);
 
