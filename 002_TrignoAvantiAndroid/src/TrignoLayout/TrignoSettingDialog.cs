@@ -80,9 +80,11 @@ namespace TrignoAvantiAndroid.TrignoLayout
         PointF _Location;
         string _MuscleName;
         /// <summary>
-        /// Starts at 0, so a save with no body-map touch still writes tag 0 to the item.
+        /// Starts at 0; written to the item only when a placement was picked in this dialog.
         /// </summary>
         int _BodyTag;
+        float? _Threshold;
+        string _AliasName;
         public Spinner AccSpinner;
 
         public event EventHandler<OnSensorBodymapSettingSaveEventArgs> OnSaveSetting;
@@ -144,6 +146,11 @@ namespace TrignoAvantiAndroid.TrignoLayout
             ArrayAdapter<string> adapterAcc = new ArrayAdapter<string>(this.mMainActivity, Android.Resource.Layout.SimpleSpinnerItem, enumItems);
             adapterAcc.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
             AccSpinner.Adapter = adapterAcc;
+            int accIndex = enumItems.FindIndex(s => s.GetEnumValueFromDescription<TrignoAccChannels>().Equals(mSensorItem.AccTriggerChannel));
+            if (accIndex >= 0)
+            {
+                AccSpinner.SetSelection(accIndex);
+            }
             AccSpinner.ItemSelected += AccSpinner_ItemSelected;
 
             mSaveSettingButton = view.FindViewById<Button>(Resource.Id.btn_addSensor);
@@ -172,6 +179,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
 
             mTitleTextView = view.FindViewById<EditText>(Resource.Id.txt_sensortitle);
             mTitleTextView.Text = string.IsNullOrEmpty(mSensorItem.AliasName) ? mSensorItem.SensorName : mSensorItem.AliasName;
+            _AliasName = mSensorItem.AliasName;
             mTitleTextView.TextChanged += MTitleTextView_TextChanged;
 
             mThresholdText = view.FindViewById<EditText>(Resource.Id.txtthreshold);
@@ -232,7 +240,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
                 {
                     view.SetTextColor(Color.Black);
                     // Converts millivolts back to volts; 50 becomes 0.05.
-                    mSensorItem.Threshold = (float)value / 1000;
+                    _Threshold = (float)value / 1000;
                 } 
             }catch(Exception ex)
             {
@@ -265,10 +273,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
             // Blank or whitespace names clear the alias, so the sensor name is shown instead.
             if (string.IsNullOrEmpty(e.Text.ToString()) || string.IsNullOrWhiteSpace(e.Text.ToString()))
             {
-                mSensorItem.AliasName = null;
+                _AliasName = null;
                 return;
             }
-            mSensorItem.AliasName = e.Text.ToString();
+            _AliasName = e.Text.ToString();
         }
 
         private void AssembleModeKey(string mode, string acc, string gyro)
@@ -605,10 +613,16 @@ namespace TrignoAvantiAndroid.TrignoLayout
                 mSensorItem.MuscleName = _MuscleName;
             }
 
-            if(_BodyTag >= 0)
+            if(_Matrix != null)
             {
                 mSensorItem.BodymapTag = _BodyTag;
             }
+
+            if (_Threshold.HasValue)
+            {
+                mSensorItem.Threshold = _Threshold.Value;
+            }
+            mSensorItem.AliasName = _AliasName;
 
             var accString = (string)AccSpinner.SelectedItem;
             var channel = accString.GetEnumValueFromDescription<TrignoAccChannels>();
