@@ -16,9 +16,10 @@ namespace TrignoAvantiAndroid.Util
 
         public ICharSequence FilterFormatted(ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend)
         {
-            // The pattern is tested against the text already in the field, not the typed source.
-            // An empty result rejects the typed characters; null keeps them.
-            if (Regex.IsMatch(dest.ToString(), regex))
+            // The pattern is tested against the text as it would be after the edit. An empty
+            // result rejects the typed characters; null keeps them.
+            string result = dest.ToString().Substring(0, dstart) + source.ToString().Substring(start, end - start) + dest.ToString().Substring(dend);
+            if (!Regex.IsMatch(result, "^(?:" + regex + ")$"))
             {
                 return new String(string.Empty);
             }
