@@ -186,7 +186,7 @@ namespace TrignoAvantiAndroid.Util
             {
                 di.CanWriteRemovableExternalStorage = await di.IsWriteable(removableStoragePath);
 
-                var storageInfo = di.GetStorageInformation(Android.OS.Environment.GetExternalStoragePublicDirectory("").ToString());
+                var storageInfo = di.GetStorageInformation(removableStoragePath);
                 di.TotalRemovableExternalStorage = storageInfo.TotalSpace;
                 di.FreeRemovableExternalStorage = storageInfo.FreeSpace;
                 di.AvailableRemovableExternalStorage = storageInfo.AvailableSpace;
