@@ -113,10 +113,9 @@ namespace TrignoAvantiAndroid.Util
         //Convert date time to java native date
         public static Java.Util.Date DateTimeToNativeDate(DateTime date)
         {
-            // The local wall-clock time is measured against the UTC epoch, so the resulting
-            // milliseconds are shifted by the local offset rather than being true epoch
-            // milliseconds; for a Utc input, ToLocalTime applies that offset first.
-            long milliseconds = (long)(date.ToLocalTime().Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds);
+            // The time is converted to UTC and measured against the UTC epoch, giving true epoch
+            // milliseconds.
+            long milliseconds = (long)(date.ToUniversalTime().Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds);
             var myDate = new Java.Util.Date(milliseconds);
             return myDate;
         }
@@ -124,8 +123,7 @@ namespace TrignoAvantiAndroid.Util
         public static DateTime NativeDateToDateTime(Java.Util.Date date)
         {
             long milliseconds = date.Time;
-            // The result is in UTC and does not reverse the local shift applied in
-            // DateTimeToNativeDate.
+            // The result is in UTC.
             DateTime myDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).Add(TimeSpan.FromMilliseconds(milliseconds));
 
             return myDateTime;
