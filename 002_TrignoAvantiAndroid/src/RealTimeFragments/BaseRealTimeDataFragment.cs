@@ -83,7 +83,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
         private SfRadialMenu _RadialMenu;
 
         /// <summary>
-        /// The handlers subscribe here and nothing shown unsubscribes them, so the activity keeps
+        /// The handlers subscribe here and are removed in OnDetach, so the activity does not keep
         /// this fragment reachable after detach.
         /// </summary>
         public override void OnAttach(Context context)
@@ -95,6 +95,20 @@ namespace TrignoAvantiAndroid.RealTimeFragments
             mActivity.DrawerClose += MActivity_DrawerClose;
             mActivity.RecordDataStart += MActivity_RecordDataStart;
             mActivity.RecordDataStop += MActivity_RecordDataStop;
+        }
+
+        public override void OnDetach()
+        {
+            if (mActivity != null)
+            {
+                mActivity.TaskStart -= MActivity_TaskStart;
+                mActivity.TaskComplete -= MActivity_TaskComplete;
+                mActivity.ScanComplete -= MActivity_ScanComplete;
+                mActivity.DrawerClose -= MActivity_DrawerClose;
+                mActivity.RecordDataStart -= MActivity_RecordDataStart;
+                mActivity.RecordDataStop -= MActivity_RecordDataStop;
+            }
+            base.OnDetach();
         }
 
         /// <summary>

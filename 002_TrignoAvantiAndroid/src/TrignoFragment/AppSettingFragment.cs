@@ -99,12 +99,23 @@ namespace TrignoAvantiAndroid.TrignoFragment
             // PACKAGE_NAME is static and is overwritten by each attached instance.
             PACKAGE_NAME = mActivity.PackageName;
 
-            // These handlers are added on every attach and never removed here, so the activity
-            // keeps a reference to this fragment.
+            // These handlers are added on every attach and removed in OnDetach, so the activity
+            // does not keep a reference to this fragment.
             mActivity.TaskStart += MActivity_TaskStart;
             mActivity.TaskComplete += MActivity_TaskComplete;
             mActivity.ScanComplete += MActivity_ScanComplete;
 
+        }
+
+        public override void OnDetach()
+        {
+            if (mActivity != null)
+            {
+                mActivity.TaskStart -= MActivity_TaskStart;
+                mActivity.TaskComplete -= MActivity_TaskComplete;
+                mActivity.ScanComplete -= MActivity_ScanComplete;
+            }
+            base.OnDetach();
         }
 
         private void MActivity_ScanComplete(object sender, OnSensorScanCompleteEventArgs e) { }

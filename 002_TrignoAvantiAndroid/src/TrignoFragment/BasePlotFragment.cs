@@ -101,8 +101,8 @@ namespace TrignoAvantiAndroid.TrignoFragment
         {
             base.OnAttach(context);
 
-            // These handlers are attached every time the fragment attaches, and no matching detach
-            // is shown. Re-attaching would therefore add the handlers again.
+            // These handlers are attached every time the fragment attaches and removed in OnDetach,
+            // so re-attaching does not add them twice.
             mActivity.TaskStart += MActivity_TaskStart;
 
             mActivity.TaskComplete += MActivity_TaskComplete;
@@ -114,6 +114,20 @@ namespace TrignoAvantiAndroid.TrignoFragment
             mActivity.RecordDataStart += MActivity_RecordDataStart;
 
             mActivity.RecordDataStop += MActivity_RecordDataStop;
+        }
+
+        public override void OnDetach()
+        {
+            if (mActivity != null)
+            {
+                mActivity.TaskStart -= MActivity_TaskStart;
+                mActivity.TaskComplete -= MActivity_TaskComplete;
+                mActivity.ScanComplete -= MActivity_ScanComplete;
+                mActivity.DrawerClose -= MActivity_DrawerClose;
+                mActivity.RecordDataStart -= MActivity_RecordDataStart;
+                mActivity.RecordDataStop -= MActivity_RecordDataStop;
+            }
+            base.OnDetach();
         }
 
         /// <summary>

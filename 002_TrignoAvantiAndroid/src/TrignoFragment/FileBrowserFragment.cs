@@ -108,6 +108,17 @@ namespace TrignoAvantiAndroid.TrignoFragment
             density = Context.Resources.DisplayMetrics.Density;
         }
 
+        public override void OnDetach()
+        {
+            if (mActivity != null)
+            {
+                mActivity.TaskStart -= MActivity_TaskStart;
+                mActivity.TaskComplete -= MActivity_TaskComplete;
+                mActivity.ScanComplete -= MActivity_ScanComplete;
+            }
+            base.OnDetach();
+        }
+
         private void MActivity_ScanComplete(object sender, OnSensorScanCompleteEventArgs e)
         {
 

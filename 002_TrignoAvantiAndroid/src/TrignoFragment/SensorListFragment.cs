@@ -331,6 +331,16 @@ namespace TrignoAvantiAndroid.TrignoFragment
 
         }
 
+        public override void OnDetach()
+        {
+            if (mActivity != null)
+            {
+                mActivity.StartScan -= MActivity_StartScan;
+                mActivity.ScanComplete -= MActivity_ScanComplete;
+            }
+            base.OnDetach();
+        }
+
         public override void OnHiddenChanged(bool hidden)
         {
             base.OnHiddenChanged(hidden);

@@ -81,6 +81,17 @@ namespace TrignoAvantiAndroid.TrignoFragment
             mActivity.ScanComplete += MActivity_ScanComplete;
             density = Context.Resources.DisplayMetrics.Density;
         }
+
+        public override void OnDetach()
+        {
+            if (mActivity != null)
+            {
+                mActivity.TaskStart -= MActivity_TaskStart;
+                mActivity.TaskComplete -= MActivity_TaskComplete;
+                mActivity.ScanComplete -= MActivity_ScanComplete;
+            }
+            base.OnDetach();
+        }
         public override View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Bundle savedInstanceState)
         { 
             var view = inflater.Inflate(Resource.Layout.SummaryArchive, container, false); 
