@@ -98,9 +98,11 @@ namespace TrignoAvantiAndroid.SummaryActivitys
 
 
             // The title is the text after the last '/' and before the last '.'. For "dir/run1.ext"
-            // this gives "run1". A name with no '.' makes Substring throw.
+            // this gives "run1". A name with no '.' is kept whole.
             var filename = _DataFile.Substring(_DataFile.LastIndexOf("/") + 1);
-            filename = filename.Substring(0, filename.LastIndexOf("."));
+            var dotIndex = filename.LastIndexOf(".");
+            if (dotIndex >= 0)
+                filename = filename.Substring(0, dotIndex);
 
             _TitleEditText.Text = filename;
             _TitleEditText.TextChanged += _TitleEditText_TextChanged;

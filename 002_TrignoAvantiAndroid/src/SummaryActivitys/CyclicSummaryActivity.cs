@@ -87,8 +87,11 @@ namespace TrignoAvantiAndroid.SummaryActivitys
             // Keeps only the file name. LastIndexOf returns -1 when there is no slash, so the +1
             // then starts from 0.
             var filenameOnly = _DataFile.Substring(_DataFile.LastIndexOf("/") + 1);
-            // Removes the extension, for example "run.shpf" becomes "run".
-            filenameOnly = filenameOnly.Substring(0, filenameOnly.LastIndexOf("."));
+            // Removes the extension, for example "run.shpf" becomes "run". A name with no "." is
+            // kept whole.
+            var dotIndex = filenameOnly.LastIndexOf(".");
+            if (dotIndex >= 0)
+                filenameOnly = filenameOnly.Substring(0, dotIndex);
             _TitleEditText.Text = filenameOnly;
 
             _TitleEditText.TextChanged += _TitleEditText_TextChanged;
