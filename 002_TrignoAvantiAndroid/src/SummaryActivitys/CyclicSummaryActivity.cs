@@ -535,8 +535,14 @@ namespace TrignoAvantiAndroid.SummaryActivitys
         private void DateTimeAxis_LabelCreated(object sender, ChartAxis.LabelCreatedEventArgs e)
         {
             DateTime datetime;
-            DateTime.TryParse(e.AxisLabel.LabelContent.ToString(), out datetime);
+            bool parsed = DateTime.TryParse(e.AxisLabel.LabelContent.ToString(), out datetime);
             TimeSpan timeSpan = datetime - _OffsetDateTime;
+            if (parsed)
+            {
+                // Labels use a 12-hour clock, so keep the elapsed time within one 12-hour cycle.
+                long halfDay = TimeSpan.FromHours(12).Ticks;
+                timeSpan = TimeSpan.FromTicks(((timeSpan.Ticks % halfDay) + halfDay) % halfDay);
+            }
             e.AxisLabel.LabelContent = timeSpan;
         }
 

@@ -583,10 +583,16 @@ namespace TrignoAvantiAndroid.SummaryActivitys
         private void DateTimeAxis_LabelCreated(object sender, ChartAxis.LabelCreatedEventArgs e)
         {
             DateTime lableValue;
-            DateTime.TryParse(e.AxisLabel.LabelContent.ToString(), out lableValue);
+            bool parsed = DateTime.TryParse(e.AxisLabel.LabelContent.ToString(), out lableValue);
             // Example: label "03:21:35" minus offset 03:20:05 gives 00:01:30. Both sides carry
             // today's date, so only the time of day matters.
             var value = lableValue - _OffsetDateTime;
+            if (parsed)
+            {
+                // Labels use a 12-hour clock, so keep the elapsed time within one 12-hour cycle.
+                long halfDay = TimeSpan.FromHours(12).Ticks;
+                value = TimeSpan.FromTicks(((value.Ticks % halfDay) + halfDay) % halfDay);
+            }
             e.AxisLabel.LabelContent = value;       
         }
 

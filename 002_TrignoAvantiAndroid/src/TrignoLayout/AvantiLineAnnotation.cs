@@ -61,16 +61,28 @@ namespace TrignoAvantiAndroid.TrignoLayout
         protected override void DrawLeftTooltip(Canvas canvas, string text, float posX, float posY)
         {
             DateTime current;
-            DateTime.TryParse(text, out current);
+            bool parsed = DateTime.TryParse(text, out current);
             TimeSpan ts = current - _OffsetDateTime;
+            if (parsed)
+            {
+                // Tooltips use a 12-hour clock, so keep the elapsed time within one 12-hour cycle.
+                long halfDay = TimeSpan.FromHours(12).Ticks;
+                ts = TimeSpan.FromTicks(((ts.Ticks % halfDay) + halfDay) % halfDay);
+            }
             var formatted = ts.ToString();
             base.DrawLeftTooltip(canvas, formatted, posX, posY);
         }
         protected override void DrawRightTooltip(Canvas canvas, string text, float posX, float posY)
         {
             DateTime current;
-            DateTime.TryParse(text, out current);
+            bool parsed = DateTime.TryParse(text, out current);
             TimeSpan ts = current - _OffsetDateTime;
+            if (parsed)
+            {
+                // Tooltips use a 12-hour clock, so keep the elapsed time within one 12-hour cycle.
+                long halfDay = TimeSpan.FromHours(12).Ticks;
+                ts = TimeSpan.FromTicks(((ts.Ticks % halfDay) + halfDay) % halfDay);
+            }
             var formatted = ts.ToString();
             base.DrawRightTooltip(canvas, formatted, posX, posY);
         }
