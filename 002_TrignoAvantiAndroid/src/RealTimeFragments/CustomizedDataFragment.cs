@@ -238,7 +238,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
             foreach (CycleViewModel rvm in mRepeatViewModelList)
             {
 
-                SfChart syncfusionChart = CreateRealTimeChart(mActivity, rvm, X_Min, X_Max, _ColorSet[index]);
+                SfChart syncfusionChart = CreateRealTimeChart(mActivity, rvm, X_Min, X_Max, _ColorSet[index % _ColorSet.Count]);
                 _RealtimeChartDict.Add(rvm.ID, syncfusionChart);
                 mPlotViewWrapperContainerLayout.AddView(syncfusionChart);
                 index++;
@@ -727,7 +727,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 IsTarget = IsTarget && target1 > 1E-06;
                 CycleViewModel _RepeatViewModel = new OnSetCycleViewModel(Guid.NewGuid(), sourceChannel.ChannelGuid, sourceChannel1.ChannelGuid,
                     sourceChannel.Frequency, sourceChannel1.Frequency, sourceChannel.ChannelName,
-                    80, (float)sourceChannel.MinValue, (float)sourceChannel.MaxValue, 5, 0, 1.0f, chengshu, string.Format("#{0:X}", _ColorSet[_colorPos].ToArgb()), IsTarget, (float)target1);
+                    80, (float)sourceChannel.MinValue, (float)sourceChannel.MaxValue, 5, 0, 1.0f, chengshu, string.Format("#{0:X}", _ColorSet[_colorPos % _ColorSet.Count].ToArgb()), IsTarget, (float)target1);
 
                if(sourceChannel.TransformChannelType == TransformChannelTypes.EMG_RMS || sourceChannel.TransformChannelType == TransformChannelTypes.EMG_RMS1 || sourceChannel.TransformChannelType == TransformChannelTypes.EMG_RMS2||sourceChannel.TransformChannelType == TransformChannelTypes.EMG_RMS3||sourceChannel.TransformChannelType == TransformChannelTypes.EMG_RMS4)
                 {

@@ -207,7 +207,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
             mPlotViewWrapperContainerLayout.RemoveAllViews();
             foreach (var vm in mRepeatViewModelList)
             {
-                var realTimeChart = CreateRealTimeChart(mActivity, vm, X_Min, X_Max, _ColorSet[j]);
+                var realTimeChart = CreateRealTimeChart(mActivity, vm, X_Min, X_Max, _ColorSet[j % _ColorSet.Count]);
                 _RealtimeChartDict.Add(vm.ID, realTimeChart);
                 mPlotViewWrapperContainerLayout.AddView(realTimeChart);
                 j++;
@@ -435,7 +435,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 for (int i = 0; i < rmsChannelGroup.Count; i++)
                 {
                     var channel = channelGroup[i];
-                    OnOffCycleViewModel tmpModel = new OnOffCycleViewModel(Guid.NewGuid(), rmsChannelGroup[i].ChannelGuid, channel.ChannelGuid, rmsChannelGroup[i].Frequency, channel.Frequency, rmsChannelGroup[i].ChannelName, (float)rmsChannelGroup[i].MinValue,(float) rmsChannelGroup[i].MaxValue, 5, 0, 1, 1000, string.Format("#{0:X}", _ColorSet[j].ToArgb()), false, 0f);
+                    OnOffCycleViewModel tmpModel = new OnOffCycleViewModel(Guid.NewGuid(), rmsChannelGroup[i].ChannelGuid, channel.ChannelGuid, rmsChannelGroup[i].Frequency, channel.Frequency, rmsChannelGroup[i].ChannelName, (float)rmsChannelGroup[i].MinValue,(float) rmsChannelGroup[i].MaxValue, 5, 0, 1, 1000, string.Format("#{0:X}", _ColorSet[j % _ColorSet.Count].ToArgb()), false, 0f);
                     tmpModel.DataMarkerStop -= Rvm_DataMarkerStop;
                     tmpModel.DataMarkerStop += Rvm_DataMarkerStop;
                     tmpModel.DataMarkerStart -= Rvm_DataMarkerStart;

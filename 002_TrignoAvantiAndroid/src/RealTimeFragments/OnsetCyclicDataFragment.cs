@@ -225,7 +225,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
             mPlotViewWrapperContainerLayout.RemoveAllViews();
             foreach (CycleViewModel rvm in mRepeatViewModelList)
             {
-                SfChart chart = CreateRealTimeChart(mActivity, rvm, X_Min, X_Max, _ColorSet[index]);
+                SfChart chart = CreateRealTimeChart(mActivity, rvm, X_Min, X_Max, _ColorSet[index % _ColorSet.Count]);
 
                 _RealtimeChartDict.Add(rvm.ID, chart);
                 mPlotViewWrapperContainerLayout.AddView(chart);
@@ -536,9 +536,9 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 bool istarget = sourceChannel.Type == TrignoChannelTypes.RMS && item.IsTarget && item.TargetMVC1 > 0.000001;
                 float target = (float)item.TargetMVC1;
 
-                // The colour index counts triggers, so _ColorSet must hold at least as many
-                // colours as there are triggers or the lookup throws.
-                CycleViewModel rvm = new OnSetCycleViewModel(Guid.NewGuid(), sourceChannel.ChannelGuid, refChannel.ChannelGuid, sourceChannel.Frequency, refChannel.Frequency, sourceChannel.ChannelName, 80, (float)sourceChannel.MinValue, (float)sourceChannel.MaxValue, 5, 0f, 1f, gain, String.Format("#{0:X}", _ColorSet[index].ToArgb()),istarget, target);
+                // The colour index counts triggers and wraps around when there are more triggers
+                // than palette colours.
+                CycleViewModel rvm = new OnSetCycleViewModel(Guid.NewGuid(), sourceChannel.ChannelGuid, refChannel.ChannelGuid, sourceChannel.Frequency, refChannel.Frequency, sourceChannel.ChannelName, 80, (float)sourceChannel.MinValue, (float)sourceChannel.MaxValue, 5, 0f, 1f, gain, String.Format("#{0:X}", _ColorSet[index % _ColorSet.Count].ToArgb()),istarget, target);
 
 
                 if (sourceChannel.TransformChannelType == TransformChannelTypes.Rms)

@@ -517,7 +517,7 @@ namespace TrignoAvantiAndroid.SummaryActivitys
                 series1.LegendIcon = ChartLegendIcon.Pentagon;
                 // Colours are picked by channel index, so the number of channels must not exceed
                 // the palette size.
-                series1.Color = _ColorSet[i];
+                series1.Color = _ColorSet[i % _ColorSet.Count];
                 series1.StrokeWidth = 1f;
                 series1.TooltipEnabled = true;
                 lineChart.Series.Add(series1);
@@ -613,7 +613,7 @@ namespace TrignoAvantiAndroid.SummaryActivitys
                 series1.XBindingPath = "XValue";
                 series1.YBindingPath = "YValue";
                 series1.LegendIcon = ChartLegendIcon.Pentagon;
-                series1.Color = _ColorSet[i];
+                series1.Color = _ColorSet[i % _ColorSet.Count];
                 series1.StrokeWidth = 3f;
                 series1.TooltipEnabled = true;
                 lineChart.Series.Add(series1);

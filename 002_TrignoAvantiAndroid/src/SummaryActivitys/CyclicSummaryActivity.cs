@@ -436,7 +436,7 @@ namespace TrignoAvantiAndroid.SummaryActivitys
 
                 // There is one palette colour per channel index, so the channel count must not
                 // exceed the number of colours in the default palette.
-                fastLineSeries1.Color = _ColorSet[index];
+                fastLineSeries1.Color = _ColorSet[index % _ColorSet.Count];
                 fastLineSeries1.StrokeWidth = 1;
                 fastLineSeries1.TooltipEnabled = true;
                 chart.Series.Add(fastLineSeries1);
@@ -514,7 +514,7 @@ namespace TrignoAvantiAndroid.SummaryActivitys
                 fastLineSeries1.XBindingPath = "XValue";
                 fastLineSeries1.YBindingPath = "YValue";
                 fastLineSeries1.LegendIcon = ChartLegendIcon.SeriesType;
-                fastLineSeries1.Color = _ColorSet[index];
+                fastLineSeries1.Color = _ColorSet[index % _ColorSet.Count];
                 fastLineSeries1.StrokeWidth = 3;
                 fastLineSeries1.TooltipEnabled = true;
                 chart.Series.Add(fastLineSeries1);
