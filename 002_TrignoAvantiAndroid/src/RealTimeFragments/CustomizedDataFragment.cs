@@ -670,11 +670,11 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 TrignoChannel sourceChannel = res.FirstOrDefault().Value;
                 TrignoChannel sourceChannel1 = res1.FirstOrDefault().Value;
 
-                float chengshu = 1f;
+                float gain = 1f;
                 if (sourceChannel.Type == TrignoChannelTypes.EMG || sourceChannel.Type == TrignoChannelTypes.RMS)
                 {
 
-                    chengshu = 1000f;
+                    gain = 1000f;
 
                 }
                 TrignoSensor.SensorItem tmp = TrignoGlobal.Singleton.Instance.SensorList.First(t => t.SensorID.Equals(sourceChannel.ParentGuid));
@@ -727,7 +727,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 IsTarget = IsTarget && target1 > 1E-06;
                 CycleViewModel _RepeatViewModel = new OnSetCycleViewModel(Guid.NewGuid(), sourceChannel.ChannelGuid, sourceChannel1.ChannelGuid,
                     sourceChannel.Frequency, sourceChannel1.Frequency, sourceChannel.ChannelName,
-                    80, (float)sourceChannel.MinValue, (float)sourceChannel.MaxValue, 5, 0, 1.0f, chengshu, string.Format("#{0:X}", _ColorSet[_colorPos % _ColorSet.Count].ToArgb()), IsTarget, (float)target1);
+                    80, (float)sourceChannel.MinValue, (float)sourceChannel.MaxValue, 5, 0, 1.0f, gain, string.Format("#{0:X}", _ColorSet[_colorPos % _ColorSet.Count].ToArgb()), IsTarget, (float)target1);
 
                if(sourceChannel.TransformChannelType == TransformChannelTypes.EMG_RMS || sourceChannel.TransformChannelType == TransformChannelTypes.EMG_RMS1 || sourceChannel.TransformChannelType == TransformChannelTypes.EMG_RMS2||sourceChannel.TransformChannelType == TransformChannelTypes.EMG_RMS3||sourceChannel.TransformChannelType == TransformChannelTypes.EMG_RMS4)
                 {
