@@ -35,7 +35,7 @@ namespace VelleRel.TrignoSummary
             // Gain is written into the caller's point objects, not into copies. X values must be
             // DateTimes or the cast throws.
             _DataList = sourcelist.Where(t => ((DateTime)t.XValue >= startdate && (DateTime)t.XValue <= enddate))
-                .Select(foo => { foo.YValue = foo.YValue * _Gain; return foo; }).ToList();
+                .Select(point => { point.YValue = point.YValue * _Gain; return point; }).ToList();
             _DownSampleList = FileUtils.DownSampleList(_DataList, 1000);
             // The buffer grows until Reset, so a cycle's window is searched over everything read
             // so far.

@@ -649,31 +649,31 @@ namespace TrignoAvantiAndroid.ConfigurationFragments
             System.Console.WriteLine("create");
             if (_BodySensorInfoDictionary.ContainsKey(e.ID))
             {
-                SensorInfo temp1 = new SensorInfo();
-                temp1.SensorID = e.ID;
-                temp1.SensorName = e.Name;
-                temp1.MuscleName = e.MuscleName;
-                temp1.LocationX = e.TouchPoint.X;
-                temp1.LocationY = e.TouchPoint.Y;
+                SensorInfo sensorInfo = new SensorInfo();
+                sensorInfo.SensorID = e.ID;
+                sensorInfo.SensorName = e.Name;
+                sensorInfo.MuscleName = e.MuscleName;
+                sensorInfo.LocationX = e.TouchPoint.X;
+                sensorInfo.LocationY = e.TouchPoint.Y;
                 SerializableMatrix matrix = new SerializableMatrix();
                 matrix.Set(e.ImageMatrix);
-                temp1.ImageMatrix = matrix;
-                temp1.BodyMapTag = e.BodymapTag;
-                _BodySensorInfoDictionary[e.ID] = temp1;
+                sensorInfo.ImageMatrix = matrix;
+                sensorInfo.BodyMapTag = e.BodymapTag;
+                _BodySensorInfoDictionary[e.ID] = sensorInfo;
             }
             else
             {
-                SensorInfo temp1 = new SensorInfo();
-                temp1.SensorID = e.ID;
-                temp1.SensorName = e.Name;
-                temp1.MuscleName = e.MuscleName;
-                temp1.LocationX = e.TouchPoint.X;
-                temp1.LocationY = e.TouchPoint.Y;
+                SensorInfo sensorInfo = new SensorInfo();
+                sensorInfo.SensorID = e.ID;
+                sensorInfo.SensorName = e.Name;
+                sensorInfo.MuscleName = e.MuscleName;
+                sensorInfo.LocationX = e.TouchPoint.X;
+                sensorInfo.LocationY = e.TouchPoint.Y;
                 SerializableMatrix matrix = new SerializableMatrix();
                 matrix.Set(e.ImageMatrix);
-                temp1.ImageMatrix = matrix;
-                temp1.BodyMapTag = e.BodymapTag;
-                _BodySensorInfoDictionary.Add(temp1.SensorID, temp1);
+                sensorInfo.ImageMatrix = matrix;
+                sensorInfo.BodyMapTag = e.BodymapTag;
+                _BodySensorInfoDictionary.Add(sensorInfo.SensorID, sensorInfo);
 
             }
         }
