@@ -204,7 +204,6 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 }
 
                 // Start listening for connections.  
-                bool isConnectingOn = false;
                 byte[] buffer = new byte[BufferSize];
 
                 Console.WriteLine("Waiting for a connection...");
@@ -212,7 +211,6 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                 // from a background task.
                 handler = listener.Accept();
                 data = null;
-                isConnectingOn = true;
                 Console.WriteLine("Connection established...");
 
                 #region Receive the response from the Unity host                

@@ -604,8 +604,6 @@ namespace TrignoAvantiAndroid.TrignoActivity
 
             //Setting location of headers
 
-            char loc = 'A';
-            char perloc = 'A';
             int countnum = 1;
 
             // Headers take row 1 in pairs. Channel i uses columns 2i+1 and 2i+2 (1-based), so
@@ -619,7 +617,6 @@ namespace TrignoAvantiAndroid.TrignoActivity
             }
 
             countnum = 1;
-            perloc = 'A';
 
             // Data starts at row 2. Time is built by adding the interval once per row, so row k+2
             // holds k times the interval; over long recordings small rounding errors add up.

@@ -80,7 +80,6 @@ namespace TrignoAvantiAndroid.TrignoAdapter
         {
             ChildExpandableListViewHolder holder = null;
             View childView = convertView;
-            Button childButton = null;
             if (childView != null)
             {
                 //find the view and check it if is a child

@@ -505,7 +505,6 @@ namespace TrignoAvantiAndroid.TrignoLayout
         /// </summary>
         private void GeneratePlotModel(ChartType type1)
         {
-            int i = 0;
             int c = 0;
 
             var type = type1;

@@ -704,7 +704,6 @@ namespace TrignoAvantiAndroid.TrignoLayout
         private void GeneratePlotModel(ChartType type1)
         {
 
-            int ParentChannelIndex = 0;
             int lineindex = 0;
 
             ChartType type = type1;
