@@ -87,6 +87,17 @@ namespace TrignoAvantiAndroid.Tests
             TestHost.OnMain(() => Positive(confirm).PerformClick());
             Assert.False(File.Exists(Path.Combine(RmsFolder, "walkB2.shpf")));
             Assert.Equal(new[] { "walkA" }, Names(browser));
+
+            // All files: a copy of the recording named without a dot is listed as a plain file and opens the EMG
+            // summary titled with its whole name.
+            File.Copy(Path.Combine(RmsFolder, "walkA.shpf"), Path.Combine(RmsFolder, "walkshpf"));
+            SelectFilter(browser, AllFilter);
+            Assert.Equal(new[] { "walkA", "walkA", "walkshpf" }, Names(browser).OrderBy(n => n));
+            AppSteps.TapBrowserRow(browser, "walkshpf");
+            TestHost.WaitFor(() => AndroidHost.CurrentActivity is EMGSummaryActivity, "the EMG summary opens");
+            Assert.Equal("walkshpf", TestHost.OnMain(() => AndroidHost.CurrentActivity.FindViewById<EditText>(Resource.Id.TitleEditText).Text));
+            TestHost.OnMain(() => AndroidHost.CurrentActivity.OnBackPressed());
+            TestHost.WaitFor(() => AndroidHost.CurrentActivity == browser, "back in the file browser");
             TestHost.OnMain(() => browser.FindViewById<ImageButton>(Resource.Id.BtRfHomepage).PerformClick());
             Assert.Equal(new[] { "Customized", "Cyclic", "EMG RMS" }, Names(browser).OrderBy(n => n));
 

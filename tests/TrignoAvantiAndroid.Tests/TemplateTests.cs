@@ -206,13 +206,15 @@ namespace TrignoAvantiAndroid.Tests
         }
 
         /// <summary>
-        /// A shared template file of another device: an EMG RMS trigger over 5 mV on sensor "trigger" and the EMG RMS
-        /// channel of sensor "input" (both Avanti), the trigger sensor placed on the body map.
+        /// A shared template file of another device: an EMG RMS trigger over 5 mV (or the trigger given on the channel
+        /// given) on sensor "trigger" and the EMG RMS channel of sensor "input" (both Avanti), the trigger sensor placed on
+        /// the body map.
         /// </summary>
-        private static string WriteConfig(string name, Guid trigger, Guid input)
+        private static string WriteConfig(string name, Guid trigger, Guid input, TrignoTriggerType type = TrignoTriggerType.Overthreshold,
+            TransformChannelTypes channel = TransformChannelTypes.RMS)
         {
-            var info = new TrignoTriggerInfo { TriggerIndex = 1, TriggerType = TrignoTriggerType.Overthreshold, TriggerSensorID = trigger,
-                SensorType = "14", TriggerChannelType = TransformChannelTypes.RMS, Threshold = 0.005f };
+            var info = new TrignoTriggerInfo { TriggerIndex = 1, TriggerType = type, TriggerSensorID = trigger,
+                SensorType = "14", TriggerChannelType = channel, Threshold = 0.005f };
             var template = new SummaryTemplate { _Name = name };
             template._TriggerInfoList.Add(info);
             template._TriggerManager.TriggerMap.Add(new TriggerTemplate { TriggerType = info.TriggerType, SourceChannelType = TransformChannelTypes.RMS,
@@ -288,6 +290,12 @@ namespace TrignoAvantiAndroid.Tests
             // Once the other app has taken it, the copy written for sharing is removed.
             Assert.True(AndroidHost.AnswerRequest(Result.Ok, new Android.Content.Intent(null, Android.Net.Uri.Parse("file://" + sharedFile))));
             Assert.False(File.Exists(sharedFile));
+            // A share answered Ok without an intent leaves the archive as it is.
+            MoreMenu(app, 1, Resource.Id.more_share);
+            Assert.True(AndroidHost.AnswerRequest(Result.Ok, null));
+            Assert.Empty(AndroidHost.Errors);
+            Assert.Equal(new[] { "Walk J10", "Jog J10" }, Rows().Select(r => r.Name));
+            Assert.Equal("Jog J10", TestHost.OnMain(() => List(app).GetChildAt(1).FindViewById<TextView>(Resource.Id.ItemName).Text));
             MoreMenu(app, 1, Resource.Id.more_delete);
             Assert.Equal(new[] { "Walk J10" }, Rows().Select(r => r.Name));
             Assert.Equal(1, TestHost.OnMain(() => List(app).ChildCount));
@@ -312,6 +320,21 @@ namespace TrignoAvantiAndroid.Tests
             TestHost.OnMain(() => next.PerformClick());
             TestHost.WaitFor(() => Live(app) != null, "the live screen opens");
             Assert.Equal(new[] { 10.0, 20.0, 30.0, 40.0 }, PlayAndReadCyclePeaks(app));
+
+            // An inclination trigger (three outputs) imported, opened and played: the output channels declared are the ones
+            // mapped.
+            AppSteps.TapMenuItem(AppSteps.LiveMenu(app), AppSteps.HomeItem);
+            archive = OpenArchive(app);
+            string tilt = WriteConfig("Tilt J10", Id(7), Id(8), TrignoTriggerType.Inclination, TransformChannelTypes.ACC_X);
+            TestHost.OnMain(() => archive.View.FindViewById<Button>(Resource.Id.ImportButton).PerformClick());
+            Assert.True(AndroidHost.AnswerRequest(Result.Ok, new Android.Content.Intent(null, Android.Net.Uri.Parse("file://" + tilt))));
+            Assert.Equal("Tilt J10", TestHost.OnMain(() => List(app).GetChildAt(1).FindViewById<TextView>(Resource.Id.ItemName).Text));
+            TestHost.OnMain(() => List(app).PerformItemClick(null, 1, 1));
+            TestHost.WaitFor(() => Left<SummaryTemplatePreloadFragment2>(app) != null, "the template opens");
+            TestHost.OnMain(() => Left<SummaryTemplatePreloadFragment2>(app).View.FindViewById<Button>(Resource.Id.NextBtn).PerformClick());
+            TestHost.WaitFor(() => Live(app) != null, "the live screen opens");
+            AppSteps.Play(app, AppSteps.LiveMenu(app));
+            Assert.DoesNotContain(source.DebugLines, l => l.Contains("declared"));
             Assert.Empty(AndroidHost.Errors);
         }
 
