@@ -108,6 +108,27 @@ namespace TrignoAvantiAndroid.Tests
             Assert.Empty(AndroidHost.Errors);
         }
 
+        /// <summary>
+        /// Twelve channels, more than the palette's ten colours, each get a chart that plots.
+        /// </summary>
+        [Fact]
+        public void PlayPlotsMoreChannelsThanPaletteColours()
+        {
+            var source = TestHost.NewSource();
+            var ids = Enumerable.Range(1, 3)
+                .Select(n => source.AddSensor(new Guid("00000000-0000-0000-0005-00000000001" + n), "0000A51" + n, "16", "1.4.0").Id).ToArray();
+            var app = AppSteps.LaunchAndSelect(source, ids);
+
+            var menu = AppSteps.OpenLiveScreen<RmsRealTimeDataFragment>(app, Resource.Id.EmgSummaryBtn);
+            var fragment = Fragment(app);
+            AppSteps.Play(app, menu);
+            TestHost.WaitFor(() => Points(fragment).Count == 12 && Points(fragment).Values.All(p => p.Count > 100), "twelve channels plot");
+            // Past the charts' first 10 s they are built again.
+            AndroidHost.RunFor(TimeSpan.FromSeconds(2));
+            AppSteps.StopPlaying(app, menu);
+            Assert.Empty(AndroidHost.Errors);
+        }
+
         private static IEnumerable<double> Square(double size)
         {
             return Enumerable.Range(0, 3000).Select(k => k % 2 == 0 ? size : -size);

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Android.Host;
 using Android.Widget;
+using DelsysAPI.Pipelines;
 using DelsysAPI.Simulation;
 using DelsysAPI.Utils;
 using Newtonsoft.Json.Linq;
@@ -115,6 +116,29 @@ namespace TrignoAvantiAndroid.Tests
             // A negative percent keeps the ratio.
             TestHost.OnMain(() => list.GetChildAt(0).FindViewById<EditText>(Resource.Id.ratioEditText).Text = "-20");
             Assert.Equal(1f, TestHost.OnMain(() => Singleton.Instance.SensorList[0].MVCRatio));
+            Assert.Empty(AndroidHost.Errors);
+        }
+
+        /// <summary>
+        /// A deselect failing before the MVC dialog opens gives back every sensor's selection and opens no dialog.
+        /// </summary>
+        [Fact]
+        public void MvcWhoseDeselectFailsKeepsTheSelectionAndOpensNoDialog()
+        {
+            var source = TestHost.NewSource();
+            var a = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000031"), "0000A431", "14", "1.2.0");
+            var b = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000032"), "0000A432", "14", "1.2.0");
+            var c = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000033"), "0000A433", "14", "1.2.0");
+            var app = AppSteps.LaunchAndSelect(source, a.Id, b.Id, c.Id);
+            // B drops out of the SDK's sensors, so deselecting it fails.
+            PipelineController.Instance.PipelineIds[0].TrignoBtManager.DisconnectComponentAsync(b.Component).Wait();
+
+            var list = OpenMvcList(app);
+            TestHost.OnMain(() => list.GetChildAt(AppSteps.IndexOfSensor(a.Id)).FindViewById<ImageButton>(Resource.Id.mvcButton).PerformClick());
+            AndroidHost.WaitIdle(TimeSpan.FromSeconds(5));
+            Assert.Null(AppSteps.DialogWith(Resource.Id.mvc_value));
+            Assert.Equal(SelectionState.Selected, c.Component.State);
+            Assert.True(TestHost.OnMain(() => Singleton.Instance.SensorList[AppSteps.IndexOfSensor(c.Id)].IsSelected));
             Assert.Empty(AndroidHost.Errors);
         }
 
