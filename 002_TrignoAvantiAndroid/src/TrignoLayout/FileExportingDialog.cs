@@ -54,6 +54,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
 
         public event EventHandler OnDismissed;
 
+        public FileExportingDialog()
+        {
+        }
+
         public FileExportingDialog(Activity context, string inputfilename, string datafile)
         {
             this.mMainActivity = context;
@@ -67,6 +71,13 @@ namespace TrignoAvantiAndroid.TrignoLayout
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
+
+            // Recreated by the system without its activity; close it.
+            if (mMainActivity == null)
+            {
+                Dismiss();
+                return null;
+            }
             // Dialog already exists here because DialogFragment creates it before inflating the
             // view.
             Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));

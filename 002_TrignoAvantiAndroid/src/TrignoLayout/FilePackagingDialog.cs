@@ -53,6 +53,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
 
         public event EventHandler<OnFilePackaingUploadEventArgs> OnFilePackaingUpload;
 
+        public FilePackagingDialog()
+        {
+        }
+
         public FilePackagingDialog(Activity context, string inputfilename)
         {
             this.mMainActivity = context;
@@ -64,6 +68,13 @@ namespace TrignoAvantiAndroid.TrignoLayout
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
+
+            // Recreated by the system without its activity; close it.
+            if (mMainActivity == null)
+            {
+                Dismiss();
+                return null;
+            }
             Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
 
             var view = inflater.Inflate(Resource.Layout.export_setting_dialog, container, false);

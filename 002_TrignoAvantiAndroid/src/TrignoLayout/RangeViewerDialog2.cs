@@ -39,6 +39,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
         /// </summary>
         private DateTime _OffsetDateTime;
         public event EventHandler<OnRangeViewerSaveEventArgs> OnSaveRangeViewer;
+        public RangeViewerDialog2()
+        {
+        }
+
         public RangeViewerDialog2(Activity context, string filename)
         {
             this._MainActivity = context;
@@ -51,6 +55,13 @@ namespace TrignoAvantiAndroid.TrignoLayout
 
 
             base.OnCreateView(inflater, container, savedInstanceState);
+
+            // Recreated by the system without its activity; close it.
+            if (_MainActivity == null)
+            {
+                Dismiss();
+                return null;
+            }
             View view = inflater.Inflate(Resource.Layout.RangeViewerLayoutv12, container, false);
             _SaveButton = view.FindViewById<Button>(Resource.Id.SaveButton);
             _CancelButton = view.FindViewById<Button>(Resource.Id.cancelButton);

@@ -70,6 +70,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
             get { return mAliasNameEditText.Text; }
         }
 
+        public TrignoBTSensorIdentifyDialog()
+        {
+        }
+
         public TrignoBTSensorIdentifyDialog(Activity context, SensorItem sensorItem, int index)
         {
             mSensorItem = sensorItem;
@@ -84,6 +88,13 @@ namespace TrignoAvantiAndroid.TrignoLayout
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
+
+            // Recreated by the system without its activity; close it.
+            if (mMainActivity == null)
+            {
+                Dismiss();
+                return null;
+            }
 
             // A transparent window background lets the layout's own background and shape show.
             Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Android.Graphics.Color.Transparent));
