@@ -633,8 +633,7 @@ namespace TrignoAvantiAndroid.SummaryActivitys
             if (!DateTime.TryParse(e.AxisLabel.LabelContent.ToString(), out time))
                 return;
             // The labels carry no AM/PM, so the difference is folded into one 12-hour cycle.
-            var halfDay = TimeSpan.FromHours(12).Ticks;
-            var ts = TimeSpan.FromTicks(((time - _OffsetDateTime).Ticks % halfDay + halfDay) % halfDay);
+            var ts = StringUtils.WithinTwelveHours(time - _OffsetDateTime);
             e.AxisLabel.LabelContent = ts;
         }
 

@@ -540,8 +540,7 @@ namespace TrignoAvantiAndroid.SummaryActivitys
             if (parsed)
             {
                 // Labels use a 12-hour clock, so keep the elapsed time within one 12-hour cycle.
-                long halfDay = TimeSpan.FromHours(12).Ticks;
-                timeSpan = TimeSpan.FromTicks(((timeSpan.Ticks % halfDay) + halfDay) % halfDay);
+                timeSpan = StringUtils.WithinTwelveHours(timeSpan);
             }
             e.AxisLabel.LabelContent = timeSpan;
         }

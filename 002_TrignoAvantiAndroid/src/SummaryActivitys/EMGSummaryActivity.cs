@@ -590,8 +590,7 @@ namespace TrignoAvantiAndroid.SummaryActivitys
             if (parsed)
             {
                 // Labels use a 12-hour clock, so keep the elapsed time within one 12-hour cycle.
-                long halfDay = TimeSpan.FromHours(12).Ticks;
-                value = TimeSpan.FromTicks(((value.Ticks % halfDay) + halfDay) % halfDay);
+                value = StringUtils.WithinTwelveHours(value);
             }
             e.AxisLabel.LabelContent = value;       
         }

@@ -66,8 +66,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
             if (parsed)
             {
                 // Tooltips use a 12-hour clock, so keep the elapsed time within one 12-hour cycle.
-                long halfDay = TimeSpan.FromHours(12).Ticks;
-                ts = TimeSpan.FromTicks(((ts.Ticks % halfDay) + halfDay) % halfDay);
+                ts = StringUtils.WithinTwelveHours(ts);
             }
             var formatted = ts.ToString();
             base.DrawLeftTooltip(canvas, formatted, posX, posY);
@@ -80,8 +79,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
             if (parsed)
             {
                 // Tooltips use a 12-hour clock, so keep the elapsed time within one 12-hour cycle.
-                long halfDay = TimeSpan.FromHours(12).Ticks;
-                ts = TimeSpan.FromTicks(((ts.Ticks % halfDay) + halfDay) % halfDay);
+                ts = StringUtils.WithinTwelveHours(ts);
             }
             var formatted = ts.ToString();
             base.DrawRightTooltip(canvas, formatted, posX, posY);

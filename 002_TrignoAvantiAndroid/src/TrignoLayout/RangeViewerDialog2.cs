@@ -321,8 +321,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
             if (parsed)
             {
                 // Labels use a 12-hour clock, so keep the elapsed time within one 12-hour cycle.
-                long halfDay = TimeSpan.FromHours(12).Ticks;
-                span = TimeSpan.FromTicks(((span.Ticks % halfDay) + halfDay) % halfDay);
+                span = StringUtils.WithinTwelveHours(span);
             }
 
             e.AxisLabel.LabelContent = span;

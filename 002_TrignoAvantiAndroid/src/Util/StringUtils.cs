@@ -119,6 +119,14 @@ namespace TrignoAvantiAndroid.Util
             var myDate = new Java.Util.Date(milliseconds);
             return myDate;
         }
+        // Folds a time difference read off a 12-hour clock (labels with no AM/PM) into one 12-hour
+        // cycle, so a time past the 12 o'clock wrap counts on from the offset instead of going
+        // negative.
+        public static TimeSpan WithinTwelveHours(TimeSpan span)
+        {
+            long halfDay = TimeSpan.FromHours(12).Ticks;
+            return TimeSpan.FromTicks(((span.Ticks % halfDay) + halfDay) % halfDay);
+        }
         // conver java native date to date time
         public static DateTime NativeDateToDateTime(Java.Util.Date date)
         {
