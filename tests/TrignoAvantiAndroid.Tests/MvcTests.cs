@@ -142,6 +142,28 @@ namespace TrignoAvantiAndroid.Tests
             Assert.Empty(AndroidHost.Errors);
         }
 
+        /// <summary>
+        /// A sensor dropping out while the MVC dialog is open: closing the dialog still selects the others again.
+        /// </summary>
+        [Fact]
+        public void MvcDialogClosedAfterASensorDroppedOutSelectsTheOthersAgain()
+        {
+            var source = TestHost.NewSource();
+            var a = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000041"), "0000A441", "14", "1.2.0");
+            var b = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000042"), "0000A442", "14", "1.2.0");
+            var c = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000043"), "0000A443", "14", "1.2.0");
+            var app = AppSteps.LaunchAndSelect(source, a.Id, b.Id, c.Id);
+
+            var list = OpenMvcList(app);
+            TestHost.OnMain(() => list.GetChildAt(AppSteps.IndexOfSensor(a.Id)).FindViewById<ImageButton>(Resource.Id.mvcButton).PerformClick());
+            TestHost.WaitFor(() => AppSteps.DialogWith(Resource.Id.mvc_value) != null, "the MVC dialog opens");
+            PipelineController.Instance.PipelineIds[0].TrignoBtManager.DisconnectComponentAsync(b.Component).Wait();
+            TestHost.OnMain(() => AppSteps.DialogWith(Resource.Id.mvc_value).FindViewById<Button>(Resource.Id.cancel).PerformClick());
+            TestHost.WaitFor(() => c.Component.State == SelectionState.Selected, "the sensor after the one gone is selected again");
+            AndroidHost.WaitIdle(TimeSpan.FromSeconds(5));
+            Assert.Empty(AndroidHost.Errors);
+        }
+
         // Options menu, sensor configuration: the MVC list.
         private static ListView OpenMvcList(FirstActivity app)
         {

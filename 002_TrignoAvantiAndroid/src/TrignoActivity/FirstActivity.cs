@@ -2162,7 +2162,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                         var result = await mPipeline.TrignoBtManager.SelectComponentAsync(item.Sensor);
                         if (!result)
                         {
-                            throw new Exception("crazy exception");
+                            continue;
                         }
                         item.IsSelected = result;
                     }
@@ -2174,7 +2174,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                         var result = await mPipeline.TrignoBtManager.DeselectComponentAsync(item.Sensor);
                         if (!result)
                         {
-                            throw new Exception("crazy exception");
+                            continue;
                         }
                         item.IsSelected = !result;
                     }

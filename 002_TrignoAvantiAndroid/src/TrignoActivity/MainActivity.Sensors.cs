@@ -36,7 +36,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
 
         /// <summary>
         /// Selects again the sensors that were selected before DelectOtherComponents and
-        /// deselects the others. Sensors already in that state are left alone.
+        /// deselects the others. Sensors already in that state, or whose call fails, are left alone.
         /// </summary>
         public override async void RelinkSensor()
         {
@@ -49,7 +49,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
                         : await mComponentManager.DeselectComponentAsync(item.Sensor);
                     if (!result)
                     {
-                        throw new Exception("Sensor selection failed");
+                        continue;
                     }
                     item.IsSelected = item.IsPreviousSelected;
                 }

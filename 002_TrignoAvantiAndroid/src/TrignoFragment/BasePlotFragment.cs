@@ -662,8 +662,8 @@ namespace TrignoAvantiAndroid.TrignoFragment
         }
 
         /// <summary>
-        /// This is async void, so the exceptions thrown below go unobserved by callers and nothing
-        /// can await its completion.
+        /// This is async void, so nothing can await its completion; a sensor whose select or
+        /// deselect fails keeps its state.
         /// </summary>
         public virtual async void RelinkSensor()
         {
@@ -689,11 +689,11 @@ namespace TrignoAvantiAndroid.TrignoFragment
                     {
                         //Select the visible item in TrignoPlotCollect
                         flag = await PipelineController.Instance.PipelineIds[0].TrignoBtManager.SelectComponentAsync(item.Sensor);
-                        // A false result from the selection call ends the loop with an exception,
-                        // so any items after it stay unchanged.
+                        // A false result leaves the item as it is and the walk goes on with the
+                        // next items.
                         if (!flag)
                         {
-                            throw new Exception("crazy exception");
+                            continue;
                         }
                         else
                         {
@@ -712,7 +712,7 @@ namespace TrignoAvantiAndroid.TrignoFragment
                         bool flag1 = await PipelineController.Instance.PipelineIds[0].TrignoBtManager.DeselectComponentAsync(item.Sensor);
                         if (!flag1)
                         {
-                            throw new Exception("crazy exception");
+                            continue;
                         }
                         else
                         {
