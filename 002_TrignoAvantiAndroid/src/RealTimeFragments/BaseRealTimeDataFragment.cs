@@ -518,12 +518,16 @@ namespace TrignoAvantiAndroid.RealTimeFragments
         }
 
         /// <summary>
-        /// Unlike StartPlot, this does not check LockSensor for null before ArmSensor is called.
+        /// Unlike StartPlot, this builds the plots even when LockSensor gives null; only the arming
+        /// is skipped then.
         /// </summary>
         protected virtual void UpdateUI()
         {
             var locksensor = LockSensor();
-            ArmSensor(locksensor);
+            if (locksensor != null)
+            {
+                ArmSensor(locksensor);
+            }
             GeneratePlotModel();
             ResetPlotModel();
             AddPlotViewWrapper();

@@ -572,14 +572,17 @@ namespace TrignoAvantiAndroid.TrignoFragment
         }
 
         /// <summary>
-        /// This runs the same sequence as StartPlot but never starts the task, and it does not
-        /// check for a null config before arming.
+        /// This runs the same sequence as StartPlot but never starts the task; a null config is
+        /// not armed, and the plots are still built.
         /// </summary>
         protected virtual void UpdateUI()
         {
             var config = LockSensor();//Lock the sensor to avoid the signal disruption caused by the displayed signal choosen from device list with different channel settings 
 
-            ArmSensor(config);
+            if (config != null)
+            {
+                ArmSensor(config);
+            }
 
             GeneratePlotModel();
 
