@@ -195,14 +195,14 @@ namespace TrignoAvantiAndroid.TrignoFragment
             mBTConfig.NumberOfSensors = PipelineController.Instance.PipelineIds[0].TrignoBtManager.Components.Count;
             foreach (SensorTrignoBt somecomp in PipelineController.Instance.PipelineIds[0].TrignoBtManager.Components.Where(x => x.State == SelectionState.Locked))
             {
-                // Each locked component must have a matching SensorItem, or the next line throws
-                // on null.
+                // Each locked component must have a matching SensorItem, or SelectSampleMode below
+                // throws on null.
                 SensorItem curSensorItem = Singleton.Instance.SensorList.FirstOrDefault(s => s.SensorID.Equals(somecomp.Id));
+                if (somecomp.SensorConfiguration == null)
+                    return null;
                 somecomp.SensorConfiguration.SelectSampleMode(curSensorItem.SensorMode);
                 somecomp.SensorConfiguration.SetGPIO(curSensorItem.SensorGPIO);
 
-                if (somecomp.SensorConfiguration == null)
-                    return null;
                 // Any locked sensor whose first channel is not RF stops the lock and returns null.
                 if (somecomp.SensorConfiguration.GetChanOperationTypeEnum(0) != DelsysAPI.Configurations.Component.BTCompConfig.OperationType.RF)
                     return null;
