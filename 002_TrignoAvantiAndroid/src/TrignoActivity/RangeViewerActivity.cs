@@ -40,6 +40,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
             SetContentView(Resource.Layout.RangeViewerLayout);
             _ChartTop = FindViewById<SfChart>(Resource.Id.ChartTop);
             _SfRangeNavigator = FindViewById<SfDateTimeRangeNavigator>(Resource.Id.sfrangeNavigator);
+            _RootLayout = FindViewById<RelativeLayout>(Resource.Id.RootLayout);
             // When the caller gives no "datafile" extra, this placeholder text is what gets passed
             // to SummaryModel and forwarded to the summary screen.
             _DataFile = Intent.GetStringExtra("datafile") ?? "Data not available";
