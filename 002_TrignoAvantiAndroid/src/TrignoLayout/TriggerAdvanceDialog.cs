@@ -42,6 +42,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
 
         private Action _RestoreTriggerInfo;
 
+        public TriggerAdvanceDialog()
+        {
+        }
+
         public TriggerAdvanceDialog(Activity context, Android.Support.V4.App.Fragment fragment, TrignoTriggerInfo ti)
         {
             _TriggerInfo = ti;
@@ -62,6 +66,13 @@ namespace TrignoAvantiAndroid.TrignoLayout
         {
 
             base.OnCreateView(inflater, container, savedInstanceState);
+
+            // Recreated by the system without its activity and trigger; close it.
+            if (_Activity == null)
+            {
+                Dismiss();
+                return null;
+            }
             View view = inflater.Inflate(Resource.Layout.trigger_advance_dialog_layout, container, false);
 
 

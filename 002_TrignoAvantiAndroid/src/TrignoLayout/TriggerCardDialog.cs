@@ -46,6 +46,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
         private Spinner _ChannelSpinner;
         private CheckBox _CheckBox;
 
+        public TriggerCardDialog()
+        {
+        }
+
         public TriggerCardDialog(TopActivity context, Android.Support.V4.App.Fragment fragment, TrignoTriggerInfo ti)
         {
             _TriggerInfo = ti;
@@ -59,6 +63,13 @@ namespace TrignoAvantiAndroid.TrignoLayout
         {
 
             base.OnCreateView(inflater, container, savedInstanceState);
+
+            // Recreated by the system without its activity and trigger; close it.
+            if (_Activity == null)
+            {
+                Dismiss();
+                return null;
+            }
             View view = inflater.Inflate(Resource.Layout.trigger_card_dialog_layout, container, false);
             var ft = this.FragmentManager;
 

@@ -122,6 +122,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
         private float clippingscore;
         private float baselinescore;
 
+        public TrignoBTSQDialog()
+        {
+        }
+
         public TrignoBTSQDialog(Android.App.Activity context, SensorTrignoBt component, ITrignoBtManager manager, SensorItem item)
         {
             mActivity = context as TopActivity;
@@ -137,6 +141,13 @@ namespace TrignoAvantiAndroid.TrignoLayout
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+
+            // Recreated by the system without its sensor; close it.
+            if (mComponent == null)
+            {
+                Dismiss();
+                return;
+            }
             mComponentManager = mActivity.mComponentManager;
             mTransformManager = mActivity.mTransformManager;
             mActivity.mCurrentDialogFrag = this;
@@ -185,6 +196,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
+            if (mComponent == null)
+            {
+                return null;
+            }
 
             View rootview = inflater.Inflate(Resource.Layout.batterysq_dialog, container, false);
 
@@ -226,6 +241,10 @@ namespace TrignoAvantiAndroid.TrignoLayout
         public override async void OnResume()
         {
             base.OnResume();
+            if (mComponent == null)
+            {
+                return;
+            }
 
             await DisarmIfRunning();
             LockSensor();
