@@ -205,6 +205,22 @@ namespace TrignoAvantiAndroid.Tests
             Assert.Empty(AndroidHost.Errors);
         }
 
+        [Fact]
+        public void DualSensorWithGyroChannelsOnlyRunsLiveInItsGyroMode()
+        {
+            var source = TestHost.NewSource();
+            var dual = source.AddSensor(Id(9), "0000D909", "27", "1.2.0");
+            var app = AppSteps.LaunchAndSelect(source, Id(9));
+            OpenArchive(app);
+
+            // Trigger on EMG RMS 1, and Gyro-X (row 5: EMG RMS 1 and 2, Acc-X/Y/Z, Gyro-X/Y/Z) as the channel of interest.
+            var config = BuildTemplate(app, Id(9), "Threshold", "EMG RMS 1", "5", 5);
+            TestHost.OnMain(() => config.View.FindViewById<Button>(Resource.Id.nextconfigStep).PerformClick());
+            TestHost.WaitFor(() => Live(app) != null, "the live screen opens");
+            Assert.Equal("EMG RMS x2 plus Gyro,GYRO:+/-1000dps", dual.Component.SensorConfiguration.SampleKeyString);
+            Assert.Empty(AndroidHost.Errors);
+        }
+
         /// <summary>
         /// A shared template file of another device: an EMG RMS trigger over 5 mV (or the trigger given on the channel
         /// given) on sensor "trigger" and the EMG RMS channel of sensor "input" (both Avanti), the trigger sensor placed on

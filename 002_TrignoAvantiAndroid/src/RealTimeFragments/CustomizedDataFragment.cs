@@ -588,7 +588,7 @@ namespace TrignoAvantiAndroid.RealTimeFragments
                         }
                         else if (!item.typelist.Any(t => t.IsEnumContainAttribute<AccAttribute>()) && item.typelist.Any(t => t.IsEnumContainAttribute<GyroAttribute>()))
                         {
-                            mode = "EMG RMS x4 plus Gyro,GYRO:+/-2000dps";
+                            mode = "EMG RMS x2 plus Gyro,GYRO:+/-1000dps";
                         }
                         else
                         {
