@@ -392,9 +392,13 @@ namespace TrignoAvantiAndroid.TrignoFragment
 
             mTxtShowData.Text = Singleton.Instance.AppSetting.IsShowSummary ? GetString(Resource.String.turn_on) : GetString(Resource.String.turn_off);
 
-            // The normalization label is not set here; it is only written when the switch value
-            // actually changes and CheckedChange fires.
             mNormalizeEMGgraph.Checked = Singleton.Instance.AppSetting.IsNormalizeEMGGraph;
+
+            mtxtdisplayNormalization.Text = Singleton.Instance.AppSetting.IsNormalizeEMGGraph ? GetString(Resource.String.turn_on) : GetString(Resource.String.turn_off);
+
+            mChangeThemeSwitch.Checked = Singleton.Instance.AppSetting.IsLightTheme;
+
+            mTxtShowsTheme.Text = Singleton.Instance.AppSetting.IsLightTheme ? GetString(Resource.String.db_luminance_light) : GetString(Resource.String.db_luminance_dark);
         }
 
         private void MNormalizeEMGgraph_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
