@@ -97,11 +97,21 @@ namespace TrignoAvantiAndroid.Tests
             var dialog = OpenIdentifyDialog(app);
             Assert.True(first.IsIdentifying);
             TestHost.OnMain(() => dialog.FindViewById<EditText>(Resource.Id.AliasNameEditText).Text = "Right Quad");
-            TestHost.OnMain(() => dialog.FindViewById<Button>(Resource.Id.CancelSettingButton).PerformClick());
+            TestHost.OnMain(() => dialog.FindViewById<Button>(Resource.Id.SaveSettingButton).PerformClick());
             TestHost.WaitFor(() => !first.IsIdentifying, "the sensor is idle again");
 
             Assert.Null(AppSteps.DialogWith(Resource.Id.AliasNameEditText));
             Assert.Equal("Right Quad", Shown(app, Resource.Id.DeviceNameTextView)[0]);
+            Assert.Equal("Right Quad", ReadSaved()[Id(1)].AliasName);
+
+            // Cancel drops an edit and still idles the sensor.
+            AppSteps.TapInSensorRow(app, 0, Resource.Id.ExpandArea);
+            dialog = OpenIdentifyDialog(app);
+            TestHost.OnMain(() => dialog.FindViewById<EditText>(Resource.Id.AliasNameEditText).Text = "Left Quad");
+            TestHost.OnMain(() => dialog.FindViewById<Button>(Resource.Id.CancelSettingButton).PerformClick());
+            TestHost.WaitFor(() => !first.IsIdentifying, "the sensor is idle again");
+            Assert.Equal("Right Quad", Shown(app, Resource.Id.DeviceNameTextView)[0]);
+            Assert.Equal("Right Quad", TestHost.OnMain(() => Singleton.Instance.SensorList[0].AliasName));
             Assert.Equal("Right Quad", ReadSaved()[Id(1)].AliasName);
 
             // The saved alias is merged on the next scan (a pull on the list): the named sensor goes last.
@@ -128,7 +138,7 @@ namespace TrignoAvantiAndroid.Tests
                 var field = dialog.FindViewById<EditText>(Resource.Id.AliasNameEditText);
                 Assert.Equal(shown, field.Text);
                 TestHost.OnMain(() => field.Text = alias);
-                TestHost.OnMain(() => dialog.FindViewById<Button>(Resource.Id.CancelSettingButton).PerformClick());
+                TestHost.OnMain(() => dialog.FindViewById<Button>(Resource.Id.SaveSettingButton).PerformClick());
                 TestHost.WaitFor(() => !sensor.IsIdentifying, "the sensor is idle again");
                 AppSteps.TapInSensorRow(app, 0, Resource.Id.ExpandArea);
                 shown = alias;

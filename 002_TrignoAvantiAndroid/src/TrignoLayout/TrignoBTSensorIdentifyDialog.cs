@@ -61,6 +61,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
         private static string PACKAGE_NAME;
         private SensorItem mSensorItem;
         private int mIndex;
+        private string mAliasNameBefore;
         public EditText mAliasNameEditText;
 
         public event EventHandler<OnIdentifySaveEventArgs> OnSaveIdentify;
@@ -77,6 +78,7 @@ namespace TrignoAvantiAndroid.TrignoLayout
         public TrignoBTSensorIdentifyDialog(Activity context, SensorItem sensorItem, int index)
         {
             mSensorItem = sensorItem;
+            mAliasNameBefore = sensorItem.AliasName;
             mMainActivity = context;
             // PACKAGE_NAME is static, so every new dialog overwrites it with its activity's
             // package name.
@@ -104,6 +106,9 @@ namespace TrignoAvantiAndroid.TrignoLayout
             mAliasNameEditText = view.FindViewById<EditText>(Resource.Id.AliasNameEditText);
             mAliasNameEditText.TextChanged += MAliasNameEditText_TextChanged;
 
+            mSaveSettingButton = view.FindViewById<Button>(Resource.Id.SaveSettingButton);
+            mSaveSettingButton.Click += MSaveSettingButton_Click;
+
             mCancelSettingButton = view.FindViewById<Button>(Resource.Id.CancelSettingButton);
             mCancelSettingButton.Click += MCancelSettingButton_Click;
 
@@ -130,7 +135,18 @@ namespace TrignoAvantiAndroid.TrignoLayout
             mSensorItem.AliasName = e.Text.ToString();
         }
 
+        /// <summary>
+        /// Drops the edit: the alias goes back to what it was, nothing is written, and listeners
+        /// still hear of the close, so the sensor leaves identify mode.
+        /// </summary>
         private void MCancelSettingButton_Click(object sender, EventArgs e)
+        {
+            mSensorItem.AliasName = mAliasNameBefore;
+            OnSaveIdentify?.Invoke(this, new OnIdentifySaveEventArgs(mIndex, mSensorItem.AliasName, mSensorID));
+            Dismiss();
+        }
+
+        private void MSaveSettingButton_Click(object sender, EventArgs e)
         {
             // Raised before the save, so listeners see the alias even if saving then throws. The
             // args carry null when the field was left blank.
