@@ -16,8 +16,7 @@ namespace TrignoAvantiAndroid.TrignoActivity
         /// </summary>
         int SEND_REQUEST_CODE = 3;
         /// <summary>
-        /// The layout sets no handler on _FileButton, so ShareFile is only reachable if the button
-        /// is wired elsewhere.
+        /// _FileButton opens the file picker through ShareFile.
         /// </summary>
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -25,6 +24,8 @@ namespace TrignoAvantiAndroid.TrignoActivity
 
             // Set our view from the layout resource
             SetContentView(Resource.Layout.Blank);
+            _FileButton = FindViewById<Button>(Resource.Id.FileButton);
+            _FileButton.Click += _FileButton_Click;
         }
 
         private void _FileButton_Click(object sender, EventArgs e)
