@@ -198,8 +198,8 @@ namespace TrignoAvantiAndroid.TrignoSummary
                     var temp = mFile.ReadDataFrame();
                     for (int j = 0; j < temp.Length; j++)
                     {
-                        // The division is integer, so times move in whole-second steps: at 2000 Hz
-                        // samples 0 to 1999 all fall on second 0.
+                        // The rate is a float, so the division is too and each sample keeps its own
+                        // time: at 2000 Hz sample 1 falls at 0.5 ms.
                         templist[perframetoindex[j]].Add(new SummaryDataPoint(_StartDateTime.AddSeconds(ctotalz[perframetoindex[j]] / mChannelList[perframetoindex[j]].PerChannelSampleRate), temp[j] * gain));
                         // ctotalz counts samples per channel, so channels at different rates each
                         // advance on their own clock.
@@ -237,7 +237,7 @@ namespace TrignoAvantiAndroid.TrignoSummary
                     var temp = mFile.ReadDataFrame();
                     for (int j = 0; j < temp.Length; j++)
                     {
-                        // Relative points carry seconds from the start as an integer instead of a
+                        // Relative points carry seconds from the start as a float instead of a
                         // DateTime.
                         templist[perframetoindex[j]].Add(new SummaryDataPoint(ctotalz[perframetoindex[j]] / mChannelList[perframetoindex[j]].PerChannelSampleRate, temp[j] * gain));
                         ctotalz[perframetoindex[j]] += 1;
