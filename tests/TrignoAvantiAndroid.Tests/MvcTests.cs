@@ -125,11 +125,7 @@ namespace TrignoAvantiAndroid.Tests
         [Fact]
         public void MvcWhoseDeselectFailsKeepsTheSelectionAndOpensNoDialog()
         {
-            var source = TestHost.NewSource();
-            var a = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000031"), "0000A431", "14", "1.2.0");
-            var b = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000032"), "0000A432", "14", "1.2.0");
-            var c = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000033"), "0000A433", "14", "1.2.0");
-            var app = AppSteps.LaunchAndSelect(source, a.Id, b.Id, c.Id);
+            var app = LaunchWithThreeSelected(out var a, out var b, out var c);
             // B drops out of the SDK's sensors, so deselecting it fails.
             PipelineController.Instance.PipelineIds[0].TrignoBtManager.DisconnectComponentAsync(b.Component).Wait();
 
@@ -148,11 +144,7 @@ namespace TrignoAvantiAndroid.Tests
         [Fact]
         public void MvcDialogClosedAfterASensorDroppedOutSelectsTheOthersAgain()
         {
-            var source = TestHost.NewSource();
-            var a = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000041"), "0000A441", "14", "1.2.0");
-            var b = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000042"), "0000A442", "14", "1.2.0");
-            var c = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000043"), "0000A443", "14", "1.2.0");
-            var app = AppSteps.LaunchAndSelect(source, a.Id, b.Id, c.Id);
+            var app = LaunchWithThreeSelected(out var a, out var b, out var c);
 
             var list = OpenMvcList(app);
             TestHost.OnMain(() => list.GetChildAt(AppSteps.IndexOfSensor(a.Id)).FindViewById<ImageButton>(Resource.Id.mvcButton).PerformClick());
@@ -162,6 +154,16 @@ namespace TrignoAvantiAndroid.Tests
             TestHost.WaitFor(() => c.Component.State == SelectionState.Selected, "the sensor after the one gone is selected again");
             AndroidHost.WaitIdle(TimeSpan.FromSeconds(5));
             Assert.Empty(AndroidHost.Errors);
+        }
+
+        // Three Avantis, all selected.
+        private static FirstActivity LaunchWithThreeSelected(out SimulatedSensor a, out SimulatedSensor b, out SimulatedSensor c)
+        {
+            var source = TestHost.NewSource();
+            a = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000031"), "0000A431", "14", "1.2.0");
+            b = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000032"), "0000A432", "14", "1.2.0");
+            c = source.AddSensor(new Guid("00000000-0000-0000-0004-000000000033"), "0000A433", "14", "1.2.0");
+            return AppSteps.LaunchAndSelect(source, a.Id, b.Id, c.Id);
         }
 
         // Options menu, sensor configuration: the MVC list.
